@@ -1,0 +1,56 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+public class JumpBackInStory : MonoBehaviour {
+
+    public string buttonText;
+	
+    /// <summary>
+    /// Remembers which speech bubble opened the confirm panel so the panel's buttons can act on it.
+    /// </summary>
+    public void OnClickMessageMe () {
+		GM.gm.sm.panelJumpBackInStory.SetActive(true);
+		GM.gm.sm.PlayClickSoundOnClick();
+		GM.gm.sm.clickedSpeechMe = this.gameObject;
+	}
+
+	public void OnClickJumpBackInStoryYes () {
+		GM.gm.sm.PlayClickSoundOnClick();
+
+	    buttonText = GetComponentInChildren<Text>().text.ToString();
+
+	    // Choice lines are stored as "&1#" or "&2#" plus the button text; IndexOf returns -1 when
+	    // neither form is found.
+	    int line = Array.IndexOf(GM.gm.tm.textLines, "&1#" + buttonText);
+        int line2 = Array.IndexOf(GM.gm.tm.textLines, "&2#" + buttonText);
+
+        // subtract int by 1 because new line automatically adds 1
+        if (line > 0)
+        {
+            PlayerPrefs.SetInt("SAVED_LINE_" + GM.gm.storyID, line - 1);
+            PlayerPrefs.DeleteKey((line + 3).ToString() + "_LINE_BUTTON_" + GM.gm.storyID);
+            line2 = 0;
+        }
+
+        // Line is reset to zero above, so only one of the two rewinds can apply; an "&1#" match
+        // wins over "&2#".
+        if (line2 > 0)
+        {
+            // The "&2#" form rewinds three lines rather than one, e.g. a match at 40 saves 37 and
+            // clears key "41_LINE_BUTTON_".
+            PlayerPrefs.SetInt("SAVED_LINE_" + GM.gm.storyID, line2 - 3);
+            PlayerPrefs.DeleteKey((line2 + 1).ToString() + "_LINE_BUTTON_" + GM.gm.storyID);
+            line = 0;
+        }
+
+        // Reloading the scene makes the story resume from the rewound SAVED_LINE_ value.
+        SceneManager.LoadScene("Sceene1");
+    }
+
+	public void OnClickJumpBackInStoryNo () {
+		GM.gm.sm.PlayClickSoundOnClick();
+		GM.gm.sm.panelJumpBackInStory.SetActive(false);
+	}
+}

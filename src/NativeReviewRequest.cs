@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Review request popup.
+/// </summary>
+
+public class NativeReviewRequest
+{
+	public NativeReviewRequest ()
+	{
+	}
+
+	/// <summary>
+	/// A call has no effect.
+	/// </summary>
+	public static void RequestReview()
+	{
+	}
+}
