@@ -1,0 +1,9 @@
+using System;
+
+/// <summary>
+/// One level of the spell battle, as LevelManager's list holds it.
+/// </summary>
+[Serializable]
+public class Level
+{
+}
