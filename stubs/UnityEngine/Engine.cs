@@ -41,6 +41,27 @@ namespace UnityEngine
             if (Reported != null) Reported(message);
         }
 
+        /// <summary>Clears the player loop for a new launch of the app.</summary>
+        public static void Reset()
+        {
+            roots.Clear();
+            coroutines.Clear();
+            invokes.Clear();
+            scheduled.Clear();
+            destroyQueue.Clear();
+            sceneBuilders.Clear();
+            pendingScene = null;
+            FrameCount = 0;
+            Errors.Clear();
+            Reported = null;
+            QuitRequested = false;
+            Input.EndFrame();
+            DG.Tweening.DOTween.KillAll();
+        }
+
+        /// <summary>Makes Random repeatable.</summary>
+        public static void Seed(int seed) { Random.source = new System.Random(seed); }
+
         public static void RegisterScene(string name, Action build) { sceneBuilders[name] = build; }
 
         /// <summary>Makes a prefab: an object kept outside the scene, used by Instantiate and Spawn.</summary>
@@ -173,7 +194,17 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children.ToArray()) CollectActive(child.gameObjectRef, list);
         }
 
-        internal static Component AddComponent(GameObject go, Type type)
+        /// <summary>The components of an object, for the host, which names their types at run time.</summary>
+        public static IEnumerable<Component> Components(GameObject go) { return go.components.ToArray(); }
+
+        public static Component GetComponent(GameObject go, Type type)
+        {
+            foreach (Component c in go.components)
+                if (type.IsInstanceOfType(c) && !c.destroyed) return c;
+            return null;
+        }
+
+        public static Component AddComponent(GameObject go, Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObjectRef = go;

@@ -58,7 +58,7 @@ namespace UnityEngine
                 string text = kv.Value is float f ? f.ToString(System.Globalization.CultureInfo.InvariantCulture) : kv.Value.ToString();
                 sb.Append(type).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(text)).Append('\n');
             }
-            File.WriteAllText(file, sb.ToString(), Encoding.UTF8);
+            File.WriteAllText(file, sb.ToString(), new UTF8Encoding(false));
         }
 
         static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }

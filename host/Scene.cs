@@ -1,0 +1,287 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Builds scene "Sceene1" in code, as the editor's scene file would: one object per scene script,
+/// and the Inspector's references filled. A null field of a Unity type gets a blank object of that
+/// type, named after the field; a field of a manager's type gets the scene's manager; the objects
+/// the code looks up by name, tag or child get that name, tag or child; prefabs get the parts the
+/// code reads from their copies; tuning values and data are set plainly below.
+/// </summary>
+static class Scene
+{
+    // Scene scripts, each on its own object, in the order they wake. GM comes first: the others
+    // reach each other through GM.gm from their Awake on.
+    static readonly Type[] Managers =
+    {
+        typeof(GM), typeof(LocalisationManager), typeof(CurrencyManager), typeof(TextBoxManager), typeof(SettingsController),
+        typeof(MiniGameManager), typeof(TutorialManager), typeof(MapManager), typeof(ShopManager), typeof(AvatarManager),
+        typeof(ItemManager), typeof(Sharing), typeof(InGameNotificationManager), typeof(TextInput), typeof(InputTouch),
+        typeof(LevelManager), typeof(AndroidLocalNotifications), typeof(iOSLocalNotifications),
+    };
+
+    // Objects the scripts read a component from: the field's blank object gets these parts.
+    static readonly Dictionary<string, Type[]> Parts = new Dictionary<string, Type[]>
+    {
+        ["gameMusic"] = new[] { typeof(AudioSource) },
+        ["headerStatusText"] = new[] { typeof(Text) },
+        ["blinking"] = new[] { typeof(Image), typeof(Animator) },
+        ["buttonClickMap"] = new[] { typeof(Animator) },
+        ["buttonLeft"] = new[] { typeof(Image), typeof(OptionButtonClick) },
+        ["buttonRight"] = new[] { typeof(Image), typeof(OptionButtonClick) },
+        ["buttonOneOption"] = new[] { typeof(OneOptionButton) },
+        ["mapExtraStoryUnlockButton"] = new[] { typeof(Button) },
+        ["mapExtraStoryBuyButton"] = new[] { typeof(Button) },
+        ["buttonShopNoAdsTop"] = new[] { typeof(Button) },
+        ["buttonShopNoAdsBottom"] = new[] { typeof(Button) },
+        ["mapExtraStoryGem"] = new[] { typeof(Image) },
+        ["mapExtraStoryButtonBackground"] = new[] { typeof(Image) },
+        ["buttonPreviousDodge"] = new[] { typeof(Image), typeof(Button) },
+        ["buttonNextDodge"] = new[] { typeof(Image), typeof(Button) },
+        ["puzzleGamePanel"] = new[] { typeof(Animator) },
+        ["dodgeGamePanel"] = new[] { typeof(Animator) },
+        ["jumpGamePanel"] = new[] { typeof(Animator) },
+        ["dexterityGamePanel"] = new[] { typeof(Animator) },
+        ["CameraDodge"] = new[] { typeof(Camera) },
+    };
+
+    // Objects that start hidden in the scene, besides every panel.
+    static readonly HashSet<string> Hidden = new HashSet<string>
+    {
+        "buttonLeft", "buttonRight", "buttonOneOption", "waitBox", "_rewardLayer", "doubleRewardSection", "backgroundOverlay",
+        "_lockPickGame", "_daggerGame", "_dexterityGame", "_puzzleGame", "_jumpGame", "_dodgeGame",
+        "CameraDagger", "CameraDexterity", "CameraPuzzle", "CameraJump", "CameraDodge",
+        "buttonNoAdsStory", "previousMessagesContainerEN", "previousMessagesContainerDE", "previousMessagesContainerHU",
+    };
+
+    // Labels that sit inside a panel rather than on their script's object: field name, panel field of
+    // SettingsController (or of TextBoxManager, after a '.').
+    static readonly Dictionary<string, string> LabelPanels = new Dictionary<string, string>
+    {
+        ["_restartText"] = "panelRestart", ["_restartYes"] = "panelRestart", ["_restartNo"] = "panelRestart",
+        ["_quitText"] = "panelQuit", ["_quitYes"] = "panelQuit", ["_quitNo"] = "panelQuit",
+        ["_jumpBackText"] = "panelJumpBackInStory", ["_jumpBackYes"] = "panelJumpBackInStory", ["_jumpBackNo"] = "panelJumpBackInStory",
+        ["_fastModeText"] = "panelFastMode", ["_fastModeYes"] = "panelFastMode", ["_fastModeNo"] = "panelFastMode",
+        ["_languageText"] = "panelLanguage", ["_english"] = "panelLanguage", ["_german"] = "panelLanguage", ["_hungarian"] = "panelLanguage", ["_closeLanguage"] = "panelLanguage",
+        ["_creditsText"] = "panelCredits", ["_closeCredits"] = "panelCredits",
+        ["_gameOverText"] = "panelGameOver", ["_gameOverRestart"] = "panelGameOver", ["_closeGameOver"] = "panelGameOver",
+        ["_endOfStory"] = "panelEndOfStory", ["_closeEndOfStory"] = "panelEndOfStory",
+        ["_closeImage"] = "panelBigImage",
+        ["_musicOn"] = "panelSettings", ["_musicOff"] = "panelSettings", ["_soundFXOn"] = "panelSettings", ["_soundFXOff"] = "panelSettings",
+        ["_fastModeOn"] = "panelSettings", ["_fastModeOff"] = "panelSettings", ["_notificationOn"] = "panelSettings", ["_notificationOff"] = "panelSettings",
+        ["_language"] = "panelSettings", ["_rateTheApp"] = "panelSettings", ["_credits"] = "panelSettings", ["_quit"] = "panelSettings",
+        ["_jumpBackTutorial1"] = "panelJumpBackInStory", ["_jumpBackTutorial2"] = "panelJumpBackInStory",
+        ["textGemsSettings"] = "panelSettings", ["textHearthsSettings"] = "panelSettings",
+        ["textGemsMap"] = "panelMap", ["textHearthsMap"] = "panelMap",
+        ["textGemsSkills"] = "panelPractice", ["textHearthsSkills"] = "panelPractice",
+        ["text_skill1_bonus_item"] = "panelProfile", ["text_skill2_bonus_item"] = "panelProfile", ["text_skill3_bonus_item"] = "panelProfile",
+        ["text_skill4_bonus_item"] = "panelProfile", ["text_skill5_bonus_item"] = "panelProfile", ["text_skill6_bonus_item"] = "panelProfile",
+        ["text_skillTotal_bonus_skill"] = "panelProfile", ["text_skill1_bonus_skill"] = "panelProfile", ["text_skill2_bonus_skill"] = "panelProfile",
+        ["text_skill3_bonus_skill"] = "panelProfile", ["text_skill4_bonus_skill"] = "panelProfile", ["text_skill5_bonus_skill"] = "panelProfile",
+        ["text_skill6_bonus_skill"] = "panelProfile", ["_jumpBack"] = "panelJumpBackInStory",
+        ["textFastModeSetting"] = "panelSettings", ["textNotificationSetting"] = "panelSettings",
+        ["questionText"] = "panelQuestion", ["nameInputField"] = "panelName", ["nameInputButton"] = "panelName",
+        ["questionInputField"] = "panelQuestion", ["questionInputButton"] = "panelQuestion",
+        ["IAPText_GemShop_pack_2"] = "shopm._panelShopGem", ["IAPText_GemShop_pack_3"] = "shopm._panelShopGem", ["IAPText_GemShop_pack_4"] = "shopm._panelShopGem",
+        ["IAPText_GemShop_pack_5"] = "shopm._panelShopGem", ["IAPText_GemShop_pack_6"] = "shopm._panelShopGem", ["IAPText_NoAdsGemShop"] = "shopm._panelShopGem",
+        ["IAPText_GemShop_pack_2_bottom"] = "shopm._panelShopGemBottom", ["IAPText_GemShop_pack_3_bottom"] = "shopm._panelShopGemBottom",
+        ["IAPText_GemShop_pack_4_bottom"] = "shopm._panelShopGemBottom", ["IAPText_GemShop_pack_5_bottom"] = "shopm._panelShopGemBottom",
+        ["IAPText_GemShop_pack_6_bottom"] = "shopm._panelShopGemBottom", ["IAPText_NoAdsGemShop_bottom"] = "shopm._panelShopGemBottom",
+        ["IAPText_NotEnoughShop_pack_2"] = "shopm._panelShopNotEnough", ["IAPText_NotEnoughShop_pack_3"] = "shopm._panelShopNotEnough",
+        ["IAPText_NotEnoughShop_pack_4"] = "shopm._panelShopNotEnough", ["IAPText_NotEnoughShop_pack_5"] = "shopm._panelShopNotEnough",
+        ["IAPText_NotEnoughShop_pack_6"] = "shopm._panelShopNotEnough", ["IAPText_NotEnoughShop_pack_6_Best"] = "shopm._panelShopNotEnough",
+        ["IAPText_NoAds"] = "shopm.buttonNoAdsStory", ["IAPText_StarterPack"] = "panelStarterPack", ["IAPText_BuyStory"] = "panelExtraStoriesBuy",
+        ["_busy"] = "tm.waitBox", ["_loadPrevious"] = "tm.loadPreviousMessagesButton",
+    };
+
+    static readonly List<Component> filled = new List<Component>();
+
+    /// <summary>The story files shipped with the game, by number.</summary>
+    public static string Story(int n)
+    {
+        using (Stream s = typeof(GM).Assembly.GetManifestResourceStream("Stories/story" + n + ".txt"))
+        using (StreamReader r = new StreamReader(s))
+            return r.ReadToEnd();
+    }
+
+    public static void Build()
+    {
+        filled.Clear();
+        Dictionary<Type, Component> managers = new Dictionary<Type, Component>();
+        foreach (Type t in Managers) managers[t] = Engine.AddComponent(new GameObject(t.Name), t);
+        GM gm = (GM)managers[typeof(GM)];
+        TextBoxManager tm = (TextBoxManager)managers[typeof(TextBoxManager)];
+        SettingsController sm = (SettingsController)managers[typeof(SettingsController)];
+        MiniGameManager mgm = (MiniGameManager)managers[typeof(MiniGameManager)];
+        ShopManager shopm = (ShopManager)managers[typeof(ShopManager)];
+        sm.gameObject.AddComponent<AudioSource>();
+        shopm.gameObject.AddComponent<UnityAds>();
+        shopm.gameObject.AddComponent<Purchaser>();
+
+        // The story canvas holds the chat: the grid the bubbles go in is both tm.grid and GM's
+        // messagesGrid.
+        mgm._canvasStory = new GameObject("CanvasStory");
+        gm.messagesGrid = tm.grid = Child(mgm._canvasStory, "messagesGrid");
+        GameObject scroll = Child(mgm._canvasStory, "scrollRect");
+        tm.scrollRect = scroll;
+        tm.scrollBar = Child(scroll, "scrollBar");
+        scroll.AddComponent<ScrollRect>().verticalScrollbar = tm.scrollBar.AddComponent<Scrollbar>();
+        tm.textfileStory1 = new TextAsset("story1", Story(1));
+        tm.textfileStory2 = new TextAsset("story2", Story(2));
+        tm.textfileStory3 = new TextAsset("story3", Story(3));
+        tm.textfileStory4 = new TextAsset("story4", Story(4));
+        tm.textfileStory5 = new TextAsset("story5", Story(5));
+        tm.textfileStory6 = new TextAsset("story6", Story(6));
+        tm.textfileStory7 = new TextAsset("story7", Story(7));
+        tm.startStoryFromLine = 1;
+
+        foreach (Component c in managers.Values.Concat(new Component[] { shopm.GetComponent<Purchaser>() }))
+            Fill(c, c == tm || c is TutorialManager || c is InGameNotificationManager ? mgm._canvasStory : c.gameObject);
+
+        PlaceLabels(filled.ToArray(), sm, tm, shopm);
+
+        // The language panels hold their language's previous messages, kept through a respawn.
+        foreach (GameObject box in new[] { tm.previousMessagesContainerEN, tm.previousMessagesContainerDE, tm.previousMessagesContainerHU })
+        {
+            box.transform.SetParent(gm.messagesGrid.transform, false);
+            box.tag = "DontDestroy";
+        }
+
+        // Children of the background named as the stories' +BackgroundImage lines.
+        for (int n = 1; n <= 7; n++)
+            foreach (string line in Story(n).Split('\n'))
+                if (line.StartsWith("+BackgroundImage:") && tm.backgroundImage.Find(line.Substring(17)) == null)
+                    Child(tm.backgroundImage.gameObject, line.Substring(17));
+
+        // Panels that carry their own script.
+        sm.panelJumpBackInStory.AddComponent<JumpBackInStoryPanel>();
+        sm.panelRateUs.name = "PanelRateUs";
+        ProfileManager pm = sm.panelProfile.AddComponent<ProfileManager>();
+        Fill(pm, pm.gameObject);
+
+        // Tuning values the Inspector sets.
+        gm._startPotions = 3;
+        gm.videoShownAfterFix = gm.videoShownAfter = 3;
+        gm.spinCost = 30;
+        gm.readShortest = 1.5f; gm.readShort = 2f; gm.readMedium = 2.5f; gm.readLong = 3.5f; gm.readLongest = 4.5f;
+        gm.readShortestFastMode = 1.5f; gm.readShortFastMode = 1.5f; gm.readMediumFastMode = 1.5f; gm.readLongFastMode = 2f; gm.readLongestFastMode = 2.5f;
+
+        // Every remaining reference to a game script points at the scene's object of that type.
+        foreach (Component c in filled.ToArray()) Link(c);
+        gm.buttonOneOption = tm.buttonOneOption.GetComponent<OneOptionButton>();
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    static IEnumerable<FieldInfo> InspectorFields(Type type)
+    {
+        for (Type t = type; t != null && t.Assembly == typeof(GM).Assembly && t.Namespace != "UnityEngine"; t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(HideInInspector)) && !f.IsInitOnly)
+                    yield return f;
+    }
+
+    static bool IsGameType(Type t) { return typeof(MonoBehaviour).IsAssignableFrom(t) && t.Namespace != "UnityEngine" && t != typeof(ScrollSnapRect); }
+
+    /// <summary>Gives each empty field of a Unity type a blank object, under the given parent.</summary>
+    static void Fill(Component c, GameObject parent)
+    {
+        filled.Add(c);
+        foreach (FieldInfo f in InspectorFields(c.GetType()))
+        {
+            Type t = f.FieldType;
+            if (f.GetValue(c) != null || IsGameType(t)) continue;
+            if (t == typeof(Sprite) || t == typeof(AudioClip) || t == typeof(Texture) || t == typeof(Shader))
+            {
+                UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(t, true);
+                asset.name = f.Name;
+                f.SetValue(c, asset);
+                continue;
+            }
+            if (t != typeof(GameObject) && !typeof(Component).IsAssignableFrom(t)) continue;
+            bool prefab = (t == typeof(Transform) || t == typeof(GameObject)) && (f.Name.StartsWith("prefab") || f.Name == "Panel_Speech");
+            GameObject go = prefab ? Prefab(f.Name) : Child(parent, f.Name);
+            if (!prefab && (Hidden.Contains(f.Name) || f.Name.ToLowerInvariant().Contains("panel"))) go.SetActive(false);
+            if (Parts.TryGetValue(f.Name, out Type[] parts))
+                foreach (Type p in parts) Engine.AddComponent(go, p);
+            if (t == typeof(Toggle)) go.AddComponent<Animator>();
+            if (f.Name.StartsWith("buttonInstant") || f.Name == "buttonLeft" || f.Name == "buttonRight") Child(go, f.Name + "Text").AddComponent<Text>();
+            object value = t == typeof(GameObject) ? go : t == typeof(Transform) || t == typeof(RectTransform) ? go.transform : (object)(Engine.GetComponent(go, t) ?? Engine.AddComponent(go, t));
+            f.SetValue(c, value);
+            foreach (Component part in Engine.Components(go)) if (IsGameType(part.GetType()) && !filled.Contains(part)) Fill(part, go);
+        }
+    }
+
+    /// <summary>Moves the labels that sit inside a panel under that panel.</summary>
+    static void PlaceLabels(IEnumerable<Component> owners, params Component[] panelOwners)
+    {
+        foreach (Component c in owners)
+            foreach (FieldInfo f in InspectorFields(c.GetType()))
+            {
+                if (!LabelPanels.TryGetValue(f.Name, out string panel)) continue;
+                GameObject label = f.GetValue(c) is Component part ? part.gameObject : f.GetValue(c) as GameObject;
+                string[] path = panel.Contains(".") ? panel.Split('.') : new[] { "sm", panel };
+                Component holder = panelOwners.First(o => path[0] == (o is TextBoxManager ? "tm" : o is ShopManager ? "shopm" : "sm"));
+                GameObject target = (GameObject)holder.GetType().GetField(path[1]).GetValue(holder);
+                label.transform.SetParent(target.transform, false);
+            }
+    }
+
+    /// <summary>Points each empty field of a game script's type at the scene's object of that type.</summary>
+    static void Link(Component c)
+    {
+        foreach (FieldInfo f in InspectorFields(c.GetType()))
+        {
+            if (f.GetValue(c) != null || !IsGameType(f.FieldType)) continue;
+            foreach (GameObject go in Engine.AllSceneObjects())
+            {
+                Component found = Engine.GetComponent(go, f.FieldType);
+                if (found != null) { f.SetValue(c, found); break; }
+            }
+        }
+    }
+
+    /// <summary>A chat prefab: a root with a sound and a child Text named after the bubble's speaker, and
+    /// the parts the code reads from its copies.</summary>
+    static GameObject Prefab(string name)
+    {
+        GameObject root = Engine.CreateAsset(name);
+        root.AddComponent<AudioSource>();
+        switch (name)
+        {
+            case "prefabImage":
+                Child(Child(root, "Panel_ImageHolder"), "Frame").AddComponent<Image>();
+                break;
+            case "prefabAudio":
+                root.AddComponent<Image>();
+                Child(root, "AudioMessage").AddComponent<Text>().text = "Play Audio Message";
+                AudioMessage audio = root.AddComponent<AudioMessage>();
+                audio._audioText = root.transform.Find("AudioMessage").GetComponent<Text>();
+                Fill(audio, root);
+                break;
+            case "prefabSpeechMe":
+                Child(root, "You").AddComponent<Text>();
+                root.AddComponent<JumpBackInStory>();
+                break;
+            case "prefabSpeechMiniGame":
+                Child(root, "MiniGameDone").AddComponent<Text>();
+                Fill(root.AddComponent<InstantiateMiniGameMessage>(), root);
+                break;
+            default:
+                string speaker = name.StartsWith("prefabChar") ? name.Replace("prefab", "").Replace("WithAvatar", "") : name == "prefabWaitFastModeOn" ? "Away" : "Speech";
+                Child(root, speaker).AddComponent<Text>();
+                break;
+        }
+        return root;
+    }
+}
