@@ -56,7 +56,7 @@ static class Scene
         "buttonLeft", "buttonRight", "buttonOneOption", "waitBox", "_rewardLayer", "doubleRewardSection", "backgroundOverlay",
         "_lockPickGame", "_daggerGame", "_dexterityGame", "_puzzleGame", "_jumpGame", "_dodgeGame",
         "CameraDagger", "CameraDexterity", "CameraPuzzle", "CameraJump", "CameraDodge",
-        "buttonNoAdsStory", "previousMessagesContainerEN", "previousMessagesContainerDE", "previousMessagesContainerHU",
+        "buttonNoAdsStory", "tut1", "tut2", "tut3", "tutOptions", "imageDarken", "previousMessagesContainerEN", "previousMessagesContainerDE", "previousMessagesContainerHU",
     };
 
     // Labels that sit inside a panel rather than on their script's object: field name, panel field of
@@ -96,7 +96,20 @@ static class Scene
         ["IAPText_NotEnoughShop_pack_4"] = "shopm._panelShopNotEnough", ["IAPText_NotEnoughShop_pack_5"] = "shopm._panelShopNotEnough",
         ["IAPText_NotEnoughShop_pack_6"] = "shopm._panelShopNotEnough", ["IAPText_NotEnoughShop_pack_6_Best"] = "shopm._panelShopNotEnough",
         ["IAPText_NoAds"] = "shopm.buttonNoAdsStory", ["IAPText_StarterPack"] = "panelStarterPack", ["IAPText_BuyStory"] = "panelExtraStoriesBuy",
+        ["buttonGameTextLeft"] = "tm.buttonOneOption", ["buttonGameTextRight"] = "tm.buttonOneOption", ["buttonTextSkillLevel"] = "tm.buttonOneOption",
+        ["buttonTextItemSkillLevel"] = "tm.buttonOneOption", ["textMiniGameDifficulty"] = "tm.buttonOneOption",
+        ["_rewardTextValue"] = "cm._rewardLayer", ["rewardLayerSkillUpgradeText"] = "cm.rewardSkillUpgradePanel",
         ["_busy"] = "tm.waitBox", ["_loadPrevious"] = "tm.loadPreviousMessagesButton",
+    };
+
+    /// <summary>
+    /// The buttons some presses go through, as their onClick wiring has it: a press is refused while
+    /// none of them is showing and interactable.
+    /// </summary>
+    public static readonly Dictionary<string, Func<Component, Selectable[]>> Buttons = new Dictionary<string, Func<Component, Selectable[]>>
+    {
+        ["TextInput.OnNameInputDoneClick"] = c => new Selectable[] { ((TextInput)c).nameInputButton },
+        ["TextInput.OnQuestionInputDoneClick"] = c => new Selectable[] { ((TextInput)c).questionInputButton },
     };
 
     static readonly List<Component> filled = new List<Component>();
@@ -143,7 +156,18 @@ static class Scene
         foreach (Component c in managers.Values.Concat(new Component[] { shopm.GetComponent<Purchaser>() }))
             Fill(c, c == tm || c is TutorialManager || c is InGameNotificationManager ? mgm._canvasStory : c.gameObject);
 
-        PlaceLabels(filled.ToArray(), sm, tm, shopm);
+        PlaceLabels(filled.ToArray(), sm, tm, shopm, managers[typeof(CurrencyManager)]);
+        CurrencyManager cm = (CurrencyManager)managers[typeof(CurrencyManager)];
+        cm._currentGemsText.transform.SetParent(mgm._canvasStory.transform, false);
+
+        // Art the host has no picture for is shown by name: the tutorial's pointing fingers, and the
+        // older messages the previous-messages panels hold.
+        TutorialManager tut = (TutorialManager)managers[typeof(TutorialManager)];
+        foreach (GameObject hint in new[] { tut.tut1, tut.tut2, tut.tut3, tut.tutOptions })
+            hint.AddComponent<Image>().sprite = Art("Art/TutorialFinger");
+        tm.previousMessagesContainerEN.AddComponent<Image>().sprite = Art("Art/PreviousMessagesEN");
+        tm.previousMessagesContainerDE.AddComponent<Image>().sprite = Art("Art/PreviousMessagesDE");
+        tm.previousMessagesContainerHU.AddComponent<Image>().sprite = Art("Art/PreviousMessagesHU");
 
         // The language panels hold their language's previous messages, kept through a respawn.
         foreach (GameObject box in new[] { tm.previousMessagesContainerEN, tm.previousMessagesContainerDE, tm.previousMessagesContainerHU })
@@ -174,6 +198,13 @@ static class Scene
         // Every remaining reference to a game script points at the scene's object of that type.
         foreach (Component c in filled.ToArray()) Link(c);
         gm.buttonOneOption = tm.buttonOneOption.GetComponent<OneOptionButton>();
+    }
+
+    static Sprite Art(string name)
+    {
+        Sprite art = (Sprite)Activator.CreateInstance(typeof(Sprite), true);
+        art.name = name;
+        return art;
     }
 
     static GameObject Child(GameObject parent, string name)
@@ -215,6 +246,7 @@ static class Scene
             if (Parts.TryGetValue(f.Name, out Type[] parts))
                 foreach (Type p in parts) Engine.AddComponent(go, p);
             if (t == typeof(Toggle)) go.AddComponent<Animator>();
+            if (f.Name.StartsWith("_reward") && (f.Name.EndsWith("White") || f.Name.EndsWith("Full"))) go.AddComponent<Image>();
             if (f.Name.StartsWith("buttonInstant") || f.Name == "buttonLeft" || f.Name == "buttonRight") Child(go, f.Name + "Text").AddComponent<Text>();
             object value = t == typeof(GameObject) ? go : t == typeof(Transform) || t == typeof(RectTransform) ? go.transform : (object)(Engine.GetComponent(go, t) ?? Engine.AddComponent(go, t));
             f.SetValue(c, value);
@@ -231,7 +263,7 @@ static class Scene
                 if (!LabelPanels.TryGetValue(f.Name, out string panel)) continue;
                 GameObject label = f.GetValue(c) is Component part ? part.gameObject : f.GetValue(c) as GameObject;
                 string[] path = panel.Contains(".") ? panel.Split('.') : new[] { "sm", panel };
-                Component holder = panelOwners.First(o => path[0] == (o is TextBoxManager ? "tm" : o is ShopManager ? "shopm" : "sm"));
+                Component holder = panelOwners.First(o => path[0] == (o is TextBoxManager ? "tm" : o is ShopManager ? "shopm" : o is CurrencyManager ? "cm" : "sm"));
                 GameObject target = (GameObject)holder.GetType().GetField(path[1]).GetValue(holder);
                 label.transform.SetParent(target.transform, false);
             }
@@ -260,7 +292,7 @@ static class Scene
         switch (name)
         {
             case "prefabImage":
-                Child(Child(root, "Panel_ImageHolder"), "Frame").AddComponent<Image>();
+                Child(Child(root, "Panel_ImageHolder"), "Image").AddComponent<Image>();
                 break;
             case "prefabAudio":
                 root.AddComponent<Image>();

@@ -60,7 +60,10 @@ public sealed class Session
         line = line.Trim();
         if (line.Length == 0 || line.StartsWith("#")) return true;
         output.WriteLine("> " + line);
-        string[] words = line.Split(new[] { ' ' }, 2);
+        // A selector in brackets may hold spaces: "Type[some text].Method args".
+        int close = line.IndexOf('[') >= 0 && line.IndexOf('[') < (line + " ").IndexOf(' ') ? line.IndexOf("].") : -1;
+        int split = line.IndexOf(' ', close < 0 ? 0 : close);
+        string[] words = split < 0 ? new[] { line } : new[] { line.Substring(0, split), line.Substring(split + 1) };
         string rest = words.Length > 1 ? words[1].Trim() : "";
         try
         {
@@ -115,6 +118,12 @@ public sealed class Session
         MethodInfo method = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == values.Length);
         if (method == null) throw new MissingMethodException(owner.GetType().Name + " has no button " + name);
+        if (Scene.Buttons.TryGetValue(owner.GetType().Name + "." + name, out var buttons)
+            && !buttons(owner).Any(b => b != null && b.interactable && b.gameObject.activeInHierarchy))
+        {
+            output.WriteLine("  (the button can't be pressed now)");
+            return;
+        }
         object[] parameters = method.GetParameters().Select((p, i) => Convert.ChangeType(values[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
         try { method.Invoke(owner, parameters); }
         catch (TargetInvocationException e) { Engine.Errors.Add(e.InnerException); Console.Error.WriteLine("EXCEPTION: " + e.InnerException); }

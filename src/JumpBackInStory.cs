@@ -21,15 +21,16 @@ public class JumpBackInStory : MonoBehaviour {
 
 	    buttonText = GetComponentInChildren<Text>().text.ToString();
 
-	    // Choice lines are stored as "&1#" or "&2#" plus the button text; IndexOf returns -1 when
-	    // neither form is found.
-	    int line = Array.IndexOf(GM.gm.tm.textLines, "&1#" + buttonText);
-        int line2 = Array.IndexOf(GM.gm.tm.textLines, "&2#" + buttonText);
+	    // Choice lines are stored as "&1#" or "&2#" plus the button text, or plus "short$" when the
+	    // bubble shows a long form; FindIndex returns -1 when neither form is found.
+	    int line = Array.FindIndex(GM.gm.tm.textLines, l => l == "&1#" + buttonText || l.StartsWith("&1#") && l.EndsWith("$" + buttonText));
+        int line2 = Array.FindIndex(GM.gm.tm.textLines, l => l == "&2#" + buttonText || l.StartsWith("&2#") && l.EndsWith("$" + buttonText));
 
         // subtract int by 1 because new line automatically adds 1
         if (line > 0)
         {
             PlayerPrefs.SetInt("SAVED_LINE_" + GM.gm.storyID, line - 1);
+            PlayerPrefs.SetInt("SAVED_CHAPTER_" + GM.gm.storyID, line - 1);
             PlayerPrefs.DeleteKey((line + 3).ToString() + "_LINE_BUTTON_" + GM.gm.storyID);
             line2 = 0;
         }
@@ -41,11 +42,12 @@ public class JumpBackInStory : MonoBehaviour {
             // The "&2#" form rewinds three lines rather than one, e.g. a match at 40 saves 37 and
             // clears key "41_LINE_BUTTON_".
             PlayerPrefs.SetInt("SAVED_LINE_" + GM.gm.storyID, line2 - 3);
+            PlayerPrefs.SetInt("SAVED_CHAPTER_" + GM.gm.storyID, line2 - 3);
             PlayerPrefs.DeleteKey((line2 + 1).ToString() + "_LINE_BUTTON_" + GM.gm.storyID);
             line = 0;
         }
 
-        // Reloading the scene makes the story resume from the rewound SAVED_LINE_ value.
+        // Reloading the scene makes the story resume from the rewound SAVED_LINE_ and SAVED_CHAPTER_.
         SceneManager.LoadScene("Sceene1");
     }
 
