@@ -99,6 +99,11 @@ static class Scene
         ["buttonGameTextLeft"] = "tm.buttonOneOption", ["buttonGameTextRight"] = "tm.buttonOneOption", ["buttonTextSkillLevel"] = "tm.buttonOneOption",
         ["buttonTextItemSkillLevel"] = "tm.buttonOneOption", ["textMiniGameDifficulty"] = "tm.buttonOneOption",
         ["_rewardTextValue"] = "cm._rewardLayer", ["rewardLayerSkillUpgradeText"] = "cm.rewardSkillUpgradePanel",
+        ["textMapLocationTitle"] = "mm.panelMapLocation", ["textMapLocationDescription"] = "mm.panelMapLocation",
+        ["storyOverlayTitleText"] = "panelExtraStoriesBuy", ["completeMainStoryText"] = "panelExtraStoriesBuy",
+        ["mapExtraStoryBuyButtonTextBuy"] = "panelExtraStoriesBuy", ["mapExtraStoryBuyButtonTextPrice"] = "panelExtraStoriesBuy",
+        ["mapExtraStoryUnlockButtonText"] = "panelExtraStoriesBuy", ["storyOverlayStartTitleText"] = "panelExtraStoriesStart",
+        ["startStoryExtraBodyText"] = "panelExtraStoriesStart",
         ["_busy"] = "tm.waitBox", ["_loadPrevious"] = "tm.loadPreviousMessagesButton",
     };
 
@@ -156,7 +161,6 @@ static class Scene
         foreach (Component c in managers.Values.Concat(new Component[] { shopm.GetComponent<Purchaser>() }))
             Fill(c, c == tm || c is TutorialManager || c is InGameNotificationManager ? mgm._canvasStory : c.gameObject);
 
-        PlaceLabels(filled.ToArray(), sm, tm, shopm, managers[typeof(CurrencyManager)]);
         CurrencyManager cm = (CurrencyManager)managers[typeof(CurrencyManager)];
         cm._currentGemsText.transform.SetParent(mgm._canvasStory.transform, false);
 
@@ -182,6 +186,35 @@ static class Scene
                 if (line.StartsWith("+BackgroundImage:") && tm.backgroundImage.Find(line.Substring(17)) == null)
                     Child(tm.backgroundImage.gameObject, line.Substring(17));
 
+        // Each mini-game's scripts sit on its game's root; the wheel's on the spin panel.
+        Attach(mgm._lockPickGame, typeof(TalroDor.StopTheLock.LockGameManager), typeof(TalroDor.StopTheLock.Player));
+        Attach(mgm._daggerGame, typeof(CanvasManager), typeof(DaggerGameManager));
+        Attach(mgm._dexterityGame, typeof(TalroDor.SpringPong.DexterityGameManager), typeof(TalroDor.UI.UIController));
+        Attach(mgm._puzzleGame, typeof(ST_PuzzleDisplay));
+        Attach(mgm._jumpGame, typeof(TalroDor.Boing.JumpGameManager));
+        Attach(mgm._dodgeGame, typeof(TalroDor.BallX.ManaFocusGameManager));
+        Attach(sm.panelSpin, typeof(ObraNor.SpinWheel), typeof(ObraNor.SpinUIManager));
+
+        // The map: ten locations of the main story, each with its script, and one entry a story. The
+        // paged menus page with ScrollSnapRect.
+        MapManager mm = (MapManager)managers[typeof(MapManager)];
+        for (int n = 1; n <= 10; n++)
+        {
+            GameObject spot = (GameObject)typeof(MapManager).GetField("mapLocation" + n).GetValue(mm);
+            spot.AddComponent<Animator>();
+            MapLocation location = spot.AddComponent<MapLocation>();
+            location.mapLocationID = n;
+            location.mapLocationTitle = "Location " + n;
+            location.storyID = "1";
+            Fill(location, spot);
+        }
+        // Story 1 reaches location 2 in its first chapter.
+        mm.mapLocation2.GetComponent<MapLocation>().mapLocationChapterInt1 = 2;
+        foreach (string story in new[] { "1", "2", "3", "4", "6", "7" })
+            Child(sm.panelMap, "mapStory" + story).AddComponent<MapLocation>().storyID = story;
+        Child(sm.panelMap, "mapPages").AddComponent<ScrollSnapRect>();
+        Child(sm.panelPractice, "practicePages").AddComponent<ScrollSnapRect>();
+
         // Panels that carry their own script.
         sm.panelJumpBackInStory.AddComponent<JumpBackInStoryPanel>();
         sm.panelRateUs.name = "PanelRateUs";
@@ -198,6 +231,12 @@ static class Scene
         // Every remaining reference to a game script points at the scene's object of that type.
         foreach (Component c in filled.ToArray()) Link(c);
         gm.buttonOneOption = tm.buttonOneOption.GetComponent<OneOptionButton>();
+        PlaceLabels(gm);
+    }
+
+    static void Attach(GameObject root, params Type[] scripts)
+    {
+        foreach (Type t in scripts) Fill(Engine.AddComponent(Child(root, t.Name), t), root);
     }
 
     static Sprite Art(string name)
@@ -254,16 +293,17 @@ static class Scene
         }
     }
 
-    /// <summary>Moves the labels that sit inside a panel under that panel.</summary>
-    static void PlaceLabels(IEnumerable<Component> owners, params Component[] panelOwners)
+    /// <summary>Moves the labels that sit inside a panel under that panel ("sm.panelX" or "panelX" are
+    /// fields of GM's managers).</summary>
+    static void PlaceLabels(GM gm)
     {
-        foreach (Component c in owners)
+        foreach (Component c in filled)
             foreach (FieldInfo f in InspectorFields(c.GetType()))
             {
                 if (!LabelPanels.TryGetValue(f.Name, out string panel)) continue;
                 GameObject label = f.GetValue(c) is Component part ? part.gameObject : f.GetValue(c) as GameObject;
                 string[] path = panel.Contains(".") ? panel.Split('.') : new[] { "sm", panel };
-                Component holder = panelOwners.First(o => path[0] == (o is TextBoxManager ? "tm" : o is ShopManager ? "shopm" : o is CurrencyManager ? "cm" : "sm"));
+                object holder = typeof(GM).GetField(path[0]).GetValue(gm);
                 GameObject target = (GameObject)holder.GetType().GetField(path[1]).GetValue(holder);
                 label.transform.SetParent(target.transform, false);
             }

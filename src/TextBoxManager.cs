@@ -3054,8 +3054,6 @@ public class TextBoxManager : MonoBehaviour
       currentLine = currentLineInt;
       currentChapter = currentLine;
       currentChapter = currentLine;
-
-      PlayerPrefs.SetInt("SAVED_CHAPTER_" + GM.gm.storyID, currentLine);
    }
    
    /// <summary>

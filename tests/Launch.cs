@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -36,6 +37,25 @@ sealed class Launch
         Session.End();
         return new Launch(Prefs);
     }
+
+    /// <summary>A launch on a saved game holding these prefs ("KEY=value"; digits make an int, quotes a string).</summary>
+    public static Launch Saved(params string[] prefs)
+    {
+        string file = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid() + ".txt");
+        File.WriteAllLines(file, prefs.Select(p =>
+        {
+            string[] kv = p.Split(new[] { '=' }, 2);
+            return (int.TryParse(kv[1], out _) ? "int" : "string") + "\t" + kv[0] + "\t" + kv[1].Trim('"');
+        }));
+        return new Launch(file);
+    }
+
+    // Saved games in story 1 (src/Stories/story1.txt): at the choice, after the right answer at the
+    // riddle, and at the reward of the last chapter.
+    public static readonly string[] AtChoice = { "SAVED_LINE_1=18", "SAVED_CHAPTER_1=18", "USER_NAME=Ana" };
+    public static readonly string[] AtForest = { "SAVED_LINE_1=26", "SAVED_CHAPTER_1=26", "22_LINE_BUTTON_1=2", "USER_NAME=Ana" };
+    public static readonly string[] AtRiddle = { "SAVED_LINE_1=38", "SAVED_CHAPTER_1=38", "22_LINE_BUTTON_1=2", "USER_NAME=Ana" };
+    public static readonly string[] AtEnd = AtRiddle.Concat(new[] { "SAVED_LINE_1=42", "SAVED_CHAPTER_1=42", "39_ANSWER_1=1", "39_PLAYER_ANSWER_STRING_1=piano" }).ToArray();
 
     public static void NoErrors() { Assert.Empty(Engine.Errors); }
 }
