@@ -56,7 +56,7 @@ static class Scene
         "buttonLeft", "buttonRight", "buttonOneOption", "waitBox", "_rewardLayer", "doubleRewardSection", "backgroundOverlay",
         "_lockPickGame", "_daggerGame", "_dexterityGame", "_puzzleGame", "_jumpGame", "_dodgeGame",
         "CameraDagger", "CameraDexterity", "CameraPuzzle", "CameraJump", "CameraDodge",
-        "buttonNoAdsStory", "tut1", "tut2", "tut3", "tutOptions", "imageDarken", "previousMessagesContainerEN", "previousMessagesContainerDE", "previousMessagesContainerHU",
+        "buttonNoAdsStory", "buttonInstantLock", "buttonInstantSpell", "buttonInstantDex", "buttonInstantPuzz", "buttonInstantJump", "buttonInstantDodge", "tut1", "tut2", "tut3", "tutOptions", "imageDarken", "previousMessagesContainerEN", "previousMessagesContainerDE", "previousMessagesContainerHU",
     };
 
     // Labels that sit inside a panel rather than on their script's object: field name, panel field of
@@ -98,7 +98,7 @@ static class Scene
         ["IAPText_NoAds"] = "shopm.buttonNoAdsStory", ["IAPText_StarterPack"] = "panelStarterPack", ["IAPText_BuyStory"] = "panelExtraStoriesBuy",
         ["buttonGameTextLeft"] = "tm.buttonOneOption", ["buttonGameTextRight"] = "tm.buttonOneOption", ["buttonTextSkillLevel"] = "tm.buttonOneOption",
         ["buttonTextItemSkillLevel"] = "tm.buttonOneOption", ["textMiniGameDifficulty"] = "tm.buttonOneOption",
-        ["_rewardTextValue"] = "cm._rewardLayer", ["rewardLayerSkillUpgradeText"] = "cm.rewardSkillUpgradePanel",
+        ["textNoOfPotions"] = "tm.buttonOneOption", ["_rewardTextValue"] = "cm._rewardLayer", ["rewardLayerSkillUpgradeText"] = "cm.rewardSkillUpgradePanel",
         ["textMapLocationTitle"] = "mm.panelMapLocation", ["textMapLocationDescription"] = "mm.panelMapLocation",
         ["storyOverlayTitleText"] = "panelExtraStoriesBuy", ["completeMainStoryText"] = "panelExtraStoriesBuy",
         ["mapExtraStoryBuyButtonTextBuy"] = "panelExtraStoriesBuy", ["mapExtraStoryBuyButtonTextPrice"] = "panelExtraStoriesBuy",
@@ -109,12 +109,27 @@ static class Scene
 
     /// <summary>
     /// The buttons some presses go through, as their onClick wiring has it: a press is refused while
-    /// none of them is showing and interactable.
+    /// none of them is showing (and interactable, for a Button).
     /// </summary>
-    public static readonly Dictionary<string, Func<Component, Selectable[]>> Buttons = new Dictionary<string, Func<Component, Selectable[]>>
+    public static readonly Dictionary<string, Func<Component, Component[]>> Buttons = new Dictionary<string, Func<Component, Component[]>>
     {
-        ["TextInput.OnNameInputDoneClick"] = c => new Selectable[] { ((TextInput)c).nameInputButton },
-        ["TextInput.OnQuestionInputDoneClick"] = c => new Selectable[] { ((TextInput)c).questionInputButton },
+        ["TextInput.OnNameInputDoneClick"] = c => new Component[] { ((TextInput)c).nameInputButton },
+        ["TextInput.OnQuestionInputDoneClick"] = c => new Component[] { ((TextInput)c).questionInputButton },
+        ["MiniGameManager.OnGiveUpButtonClick"] = c => new Component[] { GM.gm.mgm.buttonGiveUpLock, GM.gm.mgm.buttonGiveUpSpell, GM.gm.mgm.buttonGiveUpDexterity, GM.gm.mgm.buttonGiveUpPuzzle, GM.gm.mgm.buttonGiveUpJump, GM.gm.mgm.buttonGiveUpDodge },
+        ["MiniGameManager.OnMiniGameCompleteStoryModeClick"] = c => new Component[] { GM.gm.sm.panelLevelCleared.transform },
+        ["JumpGameManager.RestartGame"] = c => new Component[] { ((TalroDor.Boing.JumpGameManager)c).buttonStart.transform },
+    };
+
+    // Each mini-game's labels and buttons sit on its game's root: the game's names in the fields,
+    // then its root in MiniGameManager.
+    static readonly string[][] GameRoots =
+    {
+        new[] { "_lockPickGame", "textGemsLockGame", "textHearthsLockGame", "buttonInstantLock", "buttonGiveUpLock", "textPotionsGame1" },
+        new[] { "_daggerGame", "textGemsDaggerGame", "textHearthsDaggerGame", "buttonInstantSpell", "buttonGiveUpSpell", "textPotionsGame2", "buttonPreviousDagger", "buttonNextDagger" },
+        new[] { "_dexterityGame", "textGemsDexterityGame", "textHearthsDexterityGame", "buttonInstantDex", "buttonGiveUpDexterity", "textPotionsGame3", "dexterityGamePanel", "buttonPreviousDexterity", "buttonNextDexterity" },
+        new[] { "_puzzleGame", "textGemsPuzzleGame", "textHearthsPuzzleGame", "buttonInstantPuzz", "buttonGiveUpPuzzle", "textPotionsGame4", "puzzleGamePanel", "puzzleLevelInGame", "_puzzleNextLevel", "_puzzlePreviousLevel" },
+        new[] { "_jumpGame", "textGemsJumpGame", "textHearthsJumpGame", "buttonInstantJump", "buttonGiveUpJump", "textPotionsGame5", "jumpGamePanel", "buttonPreviousJump", "buttonNextJump" },
+        new[] { "_dodgeGame", "textGemsDodgeGame", "textHearthsDodgeGame", "buttonInstantDodge", "buttonGiveUpDodge", "textPotionsGame6", "dodgeGamePanel", "buttonPreviousDodge", "buttonNextDodge" },
     };
 
     static readonly List<Component> filled = new List<Component>();
@@ -141,11 +156,11 @@ static class Scene
         shopm.gameObject.AddComponent<UnityAds>();
         shopm.gameObject.AddComponent<Purchaser>();
 
-        // The story canvas holds the chat: the grid the bubbles go in is both tm.grid and GM's
-        // messagesGrid.
-        mgm._canvasStory = new GameObject("CanvasStory");
-        gm.messagesGrid = tm.grid = Child(mgm._canvasStory, "messagesGrid");
-        GameObject scroll = Child(mgm._canvasStory, "scrollRect");
+        // The chat: the grid the bubbles go in is both tm.grid and GM's messagesGrid. It stays up
+        // while a mini-game covers the story canvases, as the story goes on typing meanwhile.
+        GameObject chat = new GameObject("Chat");
+        gm.messagesGrid = tm.grid = Child(chat, "messagesGrid");
+        GameObject scroll = Child(chat, "scrollRect");
         tm.scrollRect = scroll;
         tm.scrollBar = Child(scroll, "scrollBar");
         scroll.AddComponent<ScrollRect>().verticalScrollbar = tm.scrollBar.AddComponent<Scrollbar>();
@@ -159,10 +174,10 @@ static class Scene
         tm.startStoryFromLine = 1;
 
         foreach (Component c in managers.Values.Concat(new Component[] { shopm.GetComponent<Purchaser>() }))
-            Fill(c, c == tm || c is TutorialManager || c is InGameNotificationManager ? mgm._canvasStory : c.gameObject);
+            Fill(c, c == tm || c is TutorialManager || c is InGameNotificationManager ? chat : c.gameObject);
 
         CurrencyManager cm = (CurrencyManager)managers[typeof(CurrencyManager)];
-        cm._currentGemsText.transform.SetParent(mgm._canvasStory.transform, false);
+        cm._currentGemsText.transform.SetParent(chat.transform, false);
 
         // Art the host has no picture for is shown by name: the tutorial's pointing fingers, and the
         // older messages the previous-messages panels hold.
@@ -189,9 +204,9 @@ static class Scene
         // Each mini-game's scripts sit on its game's root; the wheel's on the spin panel.
         Attach(mgm._lockPickGame, typeof(TalroDor.StopTheLock.LockGameManager), typeof(TalroDor.StopTheLock.Player));
         Attach(mgm._daggerGame, typeof(CanvasManager), typeof(DaggerGameManager));
-        Attach(mgm._dexterityGame, typeof(TalroDor.SpringPong.DexterityGameManager), typeof(TalroDor.UI.UIController));
+        var dex = (TalroDor.SpringPong.DexterityGameManager)Attach(mgm._dexterityGame, typeof(TalroDor.SpringPong.DexterityGameManager), typeof(TalroDor.UI.UIController));
         Attach(mgm._puzzleGame, typeof(ST_PuzzleDisplay));
-        Attach(mgm._jumpGame, typeof(TalroDor.Boing.JumpGameManager));
+        var jump = (TalroDor.Boing.JumpGameManager)Attach(mgm._jumpGame, typeof(TalroDor.Boing.JumpGameManager));
         Attach(mgm._dodgeGame, typeof(TalroDor.BallX.ManaFocusGameManager));
         Attach(sm.panelSpin, typeof(ObraNor.SpinWheel), typeof(ObraNor.SpinUIManager));
 
@@ -215,6 +230,25 @@ static class Scene
         Child(sm.panelMap, "mapPages").AddComponent<ScrollSnapRect>();
         Child(sm.panelPractice, "practicePages").AddComponent<ScrollSnapRect>();
 
+        // The start buttons of the jump and dexterity games, and the dexterity one is GM's too.
+        Child(dex.buttonStart, "buttonStartText").AddComponent<Text>().text = "TAP TO START";
+        gm.buttonStartDexGame = dex.buttonStart;
+        Child(jump.buttonStart, "buttonStartText").AddComponent<Text>().text = "RESTART";
+        foreach (Button giveUp in new[] { mgm.buttonGiveUpLock, mgm.buttonGiveUpSpell, mgm.buttonGiveUpDexterity, mgm.buttonGiveUpPuzzle, mgm.buttonGiveUpJump, mgm.buttonGiveUpDodge })
+            Child(giveUp.gameObject, "giveUpText").AddComponent<Text>().text = "GIVE UP";
+        // The instant-clear buttons carry the script that charges the gems.
+        foreach (GameObject instant in new[] { mgm.buttonInstantLock, mgm.buttonInstantSpell, mgm.buttonInstantDex, mgm.buttonInstantPuzz, mgm.buttonInstantJump, mgm.buttonInstantDodge })
+            instant.AddComponent<InstantChallengeUnlock>();
+        // The Skills panel's six upgrade buttons, one a game.
+        for (int n = 1; n <= 6; n++)
+        {
+            BuyUpgrade upgrade = Child(sm.panelPractice, "buttonBuyUpg" + n).AddComponent<BuyUpgrade>();
+            upgrade.buttonUpgradesMiniGame = n;
+            typeof(MiniGameManager).GetField("buttonBuyUpg" + n).SetValue(mgm, upgrade);
+        }
+
+        Child(sm.panelLevelCleared, "levelClearedText").AddComponent<Text>().text = "LEVEL CLEARED!";
+
         // Panels that carry their own script.
         sm.panelJumpBackInStory.AddComponent<JumpBackInStoryPanel>();
         sm.panelRateUs.name = "PanelRateUs";
@@ -234,9 +268,16 @@ static class Scene
         PlaceLabels(gm);
     }
 
-    static void Attach(GameObject root, params Type[] scripts)
+    static Component Attach(GameObject root, params Type[] scripts)
     {
-        foreach (Type t in scripts) Fill(Engine.AddComponent(Child(root, t.Name), t), root);
+        Component first = null;
+        foreach (Type t in scripts)
+        {
+            Component c = Engine.AddComponent(Child(root, t.Name), t);
+            Fill(c, c.gameObject);
+            first = first ?? c;
+        }
+        return first;
     }
 
     static Sprite Art(string name)
@@ -297,6 +338,8 @@ static class Scene
     /// fields of GM's managers).</summary>
     static void PlaceLabels(GM gm)
     {
+        foreach (string[] game in GameRoots)
+            foreach (string part in game.Skip(1)) LabelPanels[part] = "mgm." + game[0];
         foreach (Component c in filled)
             foreach (FieldInfo f in InspectorFields(c.GetType()))
             {

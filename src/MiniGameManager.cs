@@ -411,7 +411,7 @@ public class MiniGameManager : MonoBehaviour
 	{
 		// The potion counter is read from PlayerPrefs each time, so it reflects purchases made
 		// since the last open.
-		textNoOfPotions.text = "x" + PlayerPrefs.GetInt("CURRENT_POTIONS").ToString();
+		textNoOfPotions.text = "x" + PlayerPrefs.GetInt("HEARTHS").ToString();
 
 		if (GM.gm.tut.tutorialOn)
 			GM.gm.tut.HideTutorialFingers();
@@ -1182,7 +1182,7 @@ public class MiniGameManager : MonoBehaviour
 				GM.gm.buttonTextItemSkillLevel.text = "+" + GM.gm.im.skill4_bonus_selected.ToString();
 				GM.gm.activeItemSkillBonus = GM.gm.im.skill4_bonus_selected;
 				GM.gm.buttonGameTextRight.text = "PLAY CHALLENGE!";
-				GM.gm.textMiniGameDifficulty.text = "MANA FOCUS LVL. " + miniGameLevel;
+				GM.gm.textMiniGameDifficulty.text = "DEXTERITY LVL. " + miniGameLevel;
 				GM.gm.imgLock.SetActive(false);
 				GM.gm.imgSpell.SetActive(false);
 				GM.gm.imgDex.SetActive(true);
@@ -1261,13 +1261,13 @@ public class MiniGameManager : MonoBehaviour
 		switch (miniGameNumber)
 		{
 			case "1":
-				// For game "1", the handler returns and does nothing unless the puzzle manager
-				// reports doneJuggling.
-				if (GM.gm.puzzleGameManager.doneJuggling == false)
-					return;
-
 				_lockPickGame.SetActive(false);
 				backgroundOverlay.SetActive(false);
+
+				if (!GM.gm.tm.gameView)
+					ActivateStoryModeCanvasesFromPractice();
+				else
+					ActivateStoryModeCanvasesFromGameView();
 				break;
 			case "2":
 				backgroundOverlay.SetActive(false);
@@ -1297,6 +1297,10 @@ public class MiniGameManager : MonoBehaviour
 					ActivateStoryModeCanvasesFromGameView();
 				break;
 			case "4":
+				// The puzzle can be given up only once its shuffle is done.
+				if (GM.gm.puzzleGameManager.doneJuggling == false)
+					return;
+
 				FAILED_OPEN = false;
 				backgroundOverlay.SetActive(false);
 				CameraPuzzle.SetActive(false);

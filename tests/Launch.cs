@@ -31,6 +31,19 @@ sealed class Launch
         return Output.ToString().Substring(from);
     }
 
+    /// <summary>Lets time pass until the game shows the cue, then taps; returns what was printed.</summary>
+    public string TapOn(string cue, float limit = 5f)
+    {
+        string printed = "";
+        for (float t = 0; t < limit; t += 0.05f)
+        {
+            string step = Do("wait 0.05");
+            printed += step;
+            if (step.Contains("textCue: " + cue)) return printed + Do("tap");
+        }
+        throw new Xunit.Sdk.XunitException("no " + cue + " within " + limit + " s");
+    }
+
     /// <summary>Quits the app (its prefs are saved) and starts it again on the same saved game.</summary>
     public Launch Restart()
     {

@@ -148,8 +148,8 @@ public class StoryTests
     [Fact]
     public void EndOfTheSecondPartOpensTheOtherStories()
     {
-        Launch game = Launch.Saved("PLAYED_STORY=\"5\"");
-        string ended = game.Do("wait 10");
+        Launch game = Launch.Saved("PLAYED_STORY=\"5\"", "SAVED_LINE_5=16", "SAVED_CHAPTER_5=16");
+        string ended = game.Do("wait 4");
         Assert.Contains("textOneOption: Other stories!", ended);
         Assert.Contains("_endOfStory: ", ended);
         Assert.Equal(2, PlayerPrefs.GetInt("EXTRA_STORIES_PLAYABLE_"));
