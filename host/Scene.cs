@@ -118,6 +118,16 @@ static class Scene
         ["MiniGameManager.OnGiveUpButtonClick"] = c => new Component[] { GM.gm.mgm.buttonGiveUpLock, GM.gm.mgm.buttonGiveUpSpell, GM.gm.mgm.buttonGiveUpDexterity, GM.gm.mgm.buttonGiveUpPuzzle, GM.gm.mgm.buttonGiveUpJump, GM.gm.mgm.buttonGiveUpDodge },
         ["MiniGameManager.OnMiniGameCompleteStoryModeClick"] = c => new Component[] { GM.gm.sm.panelLevelCleared.transform },
         ["JumpGameManager.RestartGame"] = c => new Component[] { ((TalroDor.Boing.JumpGameManager)c).buttonStart.transform },
+        ["CanvasManager.OnLastLevelClick"] = c => new Component[] { ((CanvasManager)c).buttonLastLevel },
+        ["CanvasManager.OnNextLevelClick"] = c => new Component[] { ((CanvasManager)c).buttonNextLevel },
+        ["ManaFocusGameManager.PreviousLevelClick"] = c => new Component[] { GM.gm.buttonPreviousDodge.GetComponent<Button>() },
+        ["ManaFocusGameManager.NextLevelClick"] = c => new Component[] { GM.gm.buttonNextDodge.GetComponent<Button>() },
+        ["MiniGameManager.OnPuzzlePreviousLevelClick"] = c => new Component[] { GM.gm.mgm._puzzlePreviousLevel.transform },
+        ["MiniGameManager.OnPuzzleNextLevelClick"] = c => new Component[] { GM.gm.mgm._puzzleNextLevel.transform },
+        ["MiniGameManager.RestartMiniGame"] = c => new Component[] { GM.gm.sm.panelFailedToComplete.transform },
+        ["MiniGameManager.FailedToCompleteOverlayFadeOut"] = c => new Component[] { GM.gm.sm.panelFailedToComplete.transform },
+        ["UIManager.OnPlayButtonClick"] = c => new Component[] { Get<GameObject>(c, "titlecard").transform },
+        ["UIManager.OnReplayButtonClick"] = c => new Component[] { GM.gm.dodgeGameManager.buttonReplay.transform },
     };
 
     // Each mini-game's labels and buttons sit on its game's root: the game's names in the fields,
@@ -203,12 +213,72 @@ static class Scene
 
         // Each mini-game's scripts sit on its game's root; the wheel's on the spin panel.
         Attach(mgm._lockPickGame, typeof(TalroDor.StopTheLock.LockGameManager), typeof(TalroDor.StopTheLock.Player));
-        Attach(mgm._daggerGame, typeof(CanvasManager), typeof(DaggerGameManager));
-        var dex = (TalroDor.SpringPong.DexterityGameManager)Attach(mgm._dexterityGame, typeof(TalroDor.SpringPong.DexterityGameManager), typeof(TalroDor.UI.UIController));
-        Attach(mgm._puzzleGame, typeof(ST_PuzzleDisplay));
-        var jump = (TalroDor.Boing.JumpGameManager)Attach(mgm._jumpGame, typeof(TalroDor.Boing.JumpGameManager));
-        Attach(mgm._dodgeGame, typeof(TalroDor.BallX.ManaFocusGameManager));
+        Component[] battle = Attach(mgm._daggerGame, typeof(CanvasManager), typeof(DaggerGameManager));
+        var canvas = (CanvasManager)battle[0];
+        var dagger = (DaggerGameManager)battle[1];
+        var dex = (TalroDor.SpringPong.DexterityGameManager)Attach(mgm._dexterityGame, typeof(TalroDor.SpringPong.DexterityGameManager), typeof(TalroDor.UI.UIController))[0];
+        var puzzle = (ST_PuzzleDisplay)Attach(mgm._puzzleGame, typeof(ST_PuzzleDisplay))[0];
+        var jump = (TalroDor.Boing.JumpGameManager)Attach(mgm._jumpGame, typeof(TalroDor.Boing.JumpGameManager))[0];
+        Component[] dodgeParts = Attach(mgm._dodgeGame, typeof(TalroDor.BallX.ManaFocusGameManager), typeof(TalroDor.BallX.UIManager), typeof(TalroDor.BallX.Player));
+        var dodge = (TalroDor.BallX.ManaFocusGameManager)dodgeParts[0];
+        var screens = (TalroDor.BallX.UIManager)dodgeParts[1];
         Attach(sm.panelSpin, typeof(ObraNor.SpinWheel), typeof(ObraNor.SpinUIManager));
+
+        // The spell battle: a hundred levels, each a spell more and its ward a little faster; the
+        // practice arrows; the burst of a won battle (also the dexterity game's).
+        ((LevelManager)managers[typeof(LevelManager)]).levels = Enumerable.Range(1, 100).Select(n => new Level { spellCount = n + 2, rotationSpeed = 60f + 3f * n }).ToList();
+        GameObject burst = Engine.CreateAsset("Explosion");
+        burst.AddComponent<ParticleEmitter>();
+        burst.AddComponent<ParticleExplosionLogic>().particleAnimator = burst.AddComponent<ParticleAnimator>();
+        Set(dagger, "explosion", burst.GetComponent<ParticleExplosionLogic>());
+        Set(dex, "explosion", burst.GetComponent<ParticleExplosionLogic>());
+
+        // The puzzle's tiles: a prefab with its script, a renderer and a label; the display holds
+        // only the tiles, as it clears all its children.
+        GameObject tile = Engine.CreateAsset("Tile");
+        tile.AddComponent<MeshRenderer>();
+        Set(tile.AddComponent<ST_PuzzleTile>(), "label", Child(tile, "Tile").AddComponent<Text>());
+        puzzle.Tile = tile;
+        puzzle.tilesParent = puzzle.gameObject;
+
+        // The dodge game: its camera, walls (the bottom one is the floor), bricks and pickups.
+        mgm.CameraDodge.tag = "DodgeCamera";
+        GameObject brick = Engine.CreateAsset("Cell");
+        brick.layer = 9;
+        Set(brick.AddComponent<TalroDor.BallX.Cell>(), "label", Child(brick, "Cell").AddComponent<Text>());
+        GameObject addBall = Engine.CreateAsset("AddBall");
+        addBall.layer = 10;
+        addBall.tag = TalroDor.Utils.Constants.PICKABLE_TAG;
+        Child(addBall, "AddBall").AddComponent<Text>().text = "+1 ball";
+        GameObject addCoin = Engine.CreateAsset("AddCoin");
+        addCoin.layer = 10;
+        addCoin.tag = TalroDor.Utils.Constants.PICKABLE_GEM;
+        Child(addCoin, "AddCoin").AddComponent<Text>().text = "gem";
+        Set(dodge, "brickPrefabs", new[] { brick.GetComponent<TalroDor.BallX.Cell>() });
+        Set(dodge, "brickProbabilities", new[] { 1f });
+        Set(dodge, "cellColors", new[] { new Color(1, 0.8f, 0.2f), new Color(1, 0.4f, 0.2f), new Color(0.8f, 0.1f, 0.3f) });
+        Set(dodge, "addBallPrefab", addBall.AddComponent<TalroDor.BallX.AddBall>());
+        Set(dodge, "addCoinPrefab", addCoin.AddComponent<TalroDor.BallX.AddCoin>());
+
+        canvas.buttonLastLevel = gm.buttonPreviousDagger.AddComponent<Button>();
+        canvas.buttonNextLevel = gm.buttonNextDagger.AddComponent<Button>();
+        foreach (GameObject arrow in new[] { gm.buttonPreviousDagger, gm.buttonPreviousDodge, gm.buttonNextDagger, gm.buttonNextDodge })
+            Child(arrow, arrow.name + "Text").AddComponent<Text>().text = arrow.name.Contains("Next") ? "NEXT LEVEL" : "PREVIOUS LEVEL";
+
+        foreach (Component game in battle.Concat(dodgeParts).Concat(new Component[] { dex, puzzle, jump }))
+            Fill(game, game.transform.parent.gameObject);
+        foreach (Component part in new[] { mgm._lockPickGame, mgm._dexterityGame, sm.panelSpin }.SelectMany(root => root.transform.Cast<Transform>().SelectMany(t => Engine.Components(t.gameObject))))
+            if (IsGameType(part.GetType()) && !filled.Contains(part)) Fill(part, part.transform.parent.gameObject);
+        Get<BoxCollider2D>(dodge, "bottomWall").gameObject.tag = TalroDor.Utils.Constants.FLOOR_TAG;
+        // The dodge game's screens: the HUD holds the gem count, the game-over screen the replay.
+        GameObject hud = Get<GameObject>(screens, "hud");
+        GameObject over = Get<GameObject>(screens, "gameOverScreen");
+        GameObject title = Get<GameObject>(screens, "titlecard");
+        screens.hudCurrentScore.transform.SetParent(hud.transform, false);
+        dodge.buttonReplay.transform.SetParent(over.transform, false);
+        Child(title, "titlecardText").AddComponent<Text>().text = "PLAY";
+        Child(over, "gameOverText").AddComponent<Text>().text = "GAME OVER";
+        Child(dodge.buttonReplay, "buttonReplayText").AddComponent<Text>().text = "REPLAY";
 
         // The map: ten locations of the main story, each with its script, and one entry a story. The
         // paged menus page with ScrollSnapRect.
@@ -268,16 +338,22 @@ static class Scene
         PlaceLabels(gm);
     }
 
-    static Component Attach(GameObject root, params Type[] scripts)
+    /// <summary>Puts each script on an object of its own under the root.</summary>
+    static Component[] Attach(GameObject root, params Type[] scripts)
     {
-        Component first = null;
-        foreach (Type t in scripts)
-        {
-            Component c = Engine.AddComponent(Child(root, t.Name), t);
-            Fill(c, c.gameObject);
-            first = first ?? c;
-        }
-        return first;
+        return scripts.Select(t => Engine.AddComponent(Child(root, t.Name), t)).ToArray();
+    }
+
+    /// <summary>Reads a field the Inspector shows, private ones too.</summary>
+    static T Get<T>(object owner, string field)
+    {
+        return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+    }
+
+    /// <summary>Sets a field the Inspector shows, private ones too.</summary>
+    static void Set(object owner, string field, object value)
+    {
+        owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(owner, value);
     }
 
     static Sprite Art(string name)

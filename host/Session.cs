@@ -119,7 +119,7 @@ public sealed class Session
             .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == values.Length);
         if (method == null) throw new MissingMethodException(owner.GetType().Name + " has no button " + name);
         if (Scene.Buttons.TryGetValue(owner.GetType().Name + "." + name, out var buttons)
-            && !buttons(owner).Any(b => b != null && b.gameObject.activeInHierarchy && (!(b is Selectable s) || s.interactable)))
+            && !buttons(owner).Any(b => b != null && b.gameObject.activeInHierarchy && (!(b is Behaviour be) || be.enabled) && (!(b is Selectable s) || s.interactable)))
         {
             output.WriteLine("  (the button can't be pressed now)");
             return;

@@ -23,10 +23,14 @@ namespace DG.Tweening
     public static class TweenExtensions
     {
         public static void Kill(this Tween t, bool complete = false) { if (t != null) t.End(); }
+
+        public static bool IsActive(this Tween t) { return t != null && !t.killed; }
     }
 
     public static class DOTween
     {
+        public static Sequence Sequence() { return new Sequence(); }
+
         public static int KillAll(bool complete = false)
         {
             int count = Tween.alive.Count;

@@ -37,9 +37,8 @@ sealed class Launch
         string printed = "";
         for (float t = 0; t < limit; t += 0.05f)
         {
-            string step = Do("wait 0.05");
-            printed += step;
-            if (step.Contains("textCue: " + cue)) return printed + Do("tap");
+            if (Session.VisibleTexts().Any(g => g.gameObject.name == "textCue" && ((UnityEngine.UI.Text)g).text == cue)) return printed + Do("tap");
+            printed += Do("wait 0.05");
         }
         throw new Xunit.Sdk.XunitException("no " + cue + " within " + limit + " s");
     }

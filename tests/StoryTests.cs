@@ -148,7 +148,7 @@ public class StoryTests
     [Fact]
     public void EndOfTheSecondPartOpensTheOtherStories()
     {
-        Launch game = Launch.Saved("PLAYED_STORY=\"5\"", "SAVED_LINE_5=16", "SAVED_CHAPTER_5=16");
+        Launch game = Launch.Saved("PLAYED_STORY=\"5\"", "SAVED_LINE_5=22", "SAVED_CHAPTER_5=22");
         string ended = game.Do("wait 4");
         Assert.Contains("textOneOption: Other stories!", ended);
         Assert.Contains("_endOfStory: ", ended);

@@ -39,6 +39,7 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
+        public bool enabled = true;
         public Material material;
         public int sortingOrder;
     }

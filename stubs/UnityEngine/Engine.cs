@@ -44,6 +44,12 @@ namespace UnityEngine
         /// <summary>Clears the player loop for a new launch of the app.</summary>
         public static void Reset()
         {
+            foreach (GameObject root in roots)
+                foreach (GameObject go in Subtree(root))
+                {
+                    go.destroyed = true;
+                    foreach (Component c in go.components) c.destroyed = true;
+                }
             roots.Clear();
             coroutines.Clear();
             invokes.Clear();
@@ -87,7 +93,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in ActiveBehaviours()) CallMagic(mb, "OnApplicationPause", pause);
         }
 
-        /// <summary>Runs one frame: Start for new scripts, physics contacts, taps, Update, callbacks, coroutines, then end-of-frame work.</summary>
+        /// <summary>Runs one frame: Start for new scripts, physics contacts, Update, callbacks, coroutines, then end-of-frame work.</summary>
         public static void Frame()
         {
             FrameCount++;
@@ -98,7 +104,6 @@ namespace UnityEngine
                     CallMagic(mb, "Start");
                 }
             Physics2D.Step();
-            Input.DeliverMouseDown();
             foreach (MonoBehaviour mb in ActiveBehaviours())
                 if (mb.started && mb.enabledFlag && !mb.destroyed && mb.gameObjectRef.activeInHierarchy) CallMagic(mb, "Update");
             RunScheduled();

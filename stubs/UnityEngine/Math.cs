@@ -78,6 +78,7 @@ namespace UnityEngine
     {
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
         public static float Min(float a, float b) { return a < b ? a : b; }
+        public static float Abs(float f) { return Math.Abs(f); }
     }
 
     public static class Random

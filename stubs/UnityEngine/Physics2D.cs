@@ -1,6 +1,5 @@
 // Stand-in for Unity's 2D physics, boxes only: BoxCollider2D, Physics2D.Raycast against the active
 // boxes, and the contact callbacks (OnCollisionEnter2D/Exit2D) for boxes that start or stop touching.
-// A tap also calls OnMouseDown on the script whose box lies under it.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -99,11 +98,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb) Engine.CallMagic(mb, method, new Collision2D { collider = pair.Item2 });
             foreach (Component c in pair.Item2.gameObject.components.ToArray())
                 if (c is MonoBehaviour mb) Engine.CallMagic(mb, method, new Collision2D { collider = pair.Item1 });
-        }
-
-        /// <summary>A tap: OnMouseDown on the scripts of the box under the point, seen through the main camera.</summary>
-        internal static void MouseDown(Vector3 screenPoint)
-        {
         }
     }
 }

@@ -110,7 +110,6 @@ namespace UnityEngine
     public static class Input
     {
         static bool mouseDown;
-        static bool delivered;
 
         public static Vector3 mousePosition { get; private set; }
         public static int touchCount { get { return 0; } }
@@ -122,14 +121,6 @@ namespace UnityEngine
         {
             mousePosition = screenPoint;
             mouseDown = true;
-            delivered = false;
-        }
-
-        internal static void DeliverMouseDown()
-        {
-            if (!mouseDown || delivered) return;
-            delivered = true;
-            Physics2D.MouseDown(mousePosition);
         }
 
         internal static void EndFrame() { mouseDown = false; }

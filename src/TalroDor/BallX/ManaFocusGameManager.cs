@@ -231,7 +231,7 @@ namespace TalroDor.BallX
 			nBricks = 0;
 
 			currentMinCellCount = startMinCellCount;
-			currentMaxCellCount = startMinCellCount;
+			currentMaxCellCount = startMaxCellCount;
 
 			StartPlayer();
 			NextTurn();

@@ -20,6 +20,7 @@ namespace TalroDor.SpringPong
 
 		[SerializeField] private Text textLevel;
 		[SerializeField] private Text textCue;
+		[SerializeField] private ParticleExplosionLogic explosion;
 
 		// Height of the ball, from 1 (top) to 0 (the ground), below which a tap bounces it.
 		private const float bounceHeight = 0.15f;
@@ -126,6 +127,7 @@ namespace TalroDor.SpringPong
 		private void Cleared()
 		{
 			textScore.text = "COMPLETED";
+			Instantiate(explosion).DoDexGame();
 			if (GM.gm.tm.gameView)
 			{
 				GM.gm.mgm._CanvasOverlay.SetActive(true);

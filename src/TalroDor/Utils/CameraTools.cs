@@ -7,13 +7,16 @@ namespace TalroDor.Utils
 	/// </summary>
 	public static class CameraTools
 	{
+		/// <summary>
+		/// The world rectangle the "DodgeCamera" sees.
+		/// </summary>
 		public static Rect GetScreenRect()
 		{
-			return new Rect();
-		}
-
-		public static void DOMove(this Transform t, Vector3 from, Vector3 to, float seconds)
-		{
+			Camera camera = GameObject.FindGameObjectWithTag("DodgeCamera").GetComponent<Camera>();
+			float height = 2f * camera.orthographicSize;
+			float width = height * camera.aspect;
+			Vector3 centre = camera.transform.position;
+			return new Rect(centre.x - width / 2, centre.y - height / 2, width, height);
 		}
 	}
 }
