@@ -84,6 +84,14 @@ static class Scene
         ["text_skillTotal_bonus_skill"] = "panelProfile", ["text_skill1_bonus_skill"] = "panelProfile", ["text_skill2_bonus_skill"] = "panelProfile",
         ["text_skill3_bonus_skill"] = "panelProfile", ["text_skill4_bonus_skill"] = "panelProfile", ["text_skill5_bonus_skill"] = "panelProfile",
         ["text_skill6_bonus_skill"] = "panelProfile", ["_jumpBack"] = "panelJumpBackInStory",
+        ["textGemsShopGem"] = "shopm._panelShopGem", ["textHearthsShopGem"] = "shopm._panelShopGem",
+        ["textGemsShopHearth"] = "shopm._panelShopHearth", ["textHearthsShopHearth"] = "shopm._panelShopHearth",
+        ["textGemsOutofPot"] = "shopm._panelShopOutOfPotions", ["textHearthsOutofPot"] = "shopm._panelShopOutOfPotions",
+        ["textGemsShopGemBottomNav"] = "shopm._panelShopGemBottom", ["textHearthsShopGemBottomNav"] = "shopm._panelShopGemBottom",
+        ["textGemsSpinShop"] = "shopm._panelShopSpin", ["textSpinSpinShop"] = "shopm._panelShopSpin",
+        ["textGemsAvatarShop"] = "am.panelAvatarShop", ["textHearthsAvatarShop"] = "am.panelAvatarShop",
+        ["textGemsStarterPackShop"] = "panelStarterPack", ["textHearthsStarterPackShop"] = "panelStarterPack",
+        ["textGemsSellItem"] = "panelSellItem", ["textHearthsSellItem"] = "panelSellItem",
         ["textFastModeSetting"] = "panelSettings", ["textNotificationSetting"] = "panelSettings",
         ["questionText"] = "panelQuestion", ["nameInputField"] = "panelName", ["nameInputButton"] = "panelName",
         ["questionInputField"] = "panelQuestion", ["questionInputButton"] = "panelQuestion",
@@ -127,6 +135,10 @@ static class Scene
         ["MiniGameManager.RestartMiniGame"] = c => new Component[] { GM.gm.sm.panelFailedToComplete.transform },
         ["MiniGameManager.FailedToCompleteOverlayFadeOut"] = c => new Component[] { GM.gm.sm.panelFailedToComplete.transform },
         ["UIManager.OnPlayButtonClick"] = c => new Component[] { Get<GameObject>(c, "titlecard").transform },
+        ["SpinUIManager.OnSpinButtonClick"] = c => new Component[] { Get<Button>(c, "spinButton") },
+        ["ItemAttributes.OnSellItemButtonClick"] = c => new Component[] { ((ItemAttributes)c).buttonSell.GetComponent<Button>() },
+        ["ShopManager.BuyExtraStory"] = c => new Component[] { GM.gm.mm.mapExtraStoryBuyButton.GetComponent<Button>() },
+        ["ShopManager.BuyNoAds"] = c => new Component[] { ((ShopManager)c).buttonShopNoAdsTop.GetComponent<Button>(), ((ShopManager)c).buttonShopNoAdsBottom.GetComponent<Button>(), ((ShopManager)c).buttonNoAdsStory.transform },
         ["UIManager.OnReplayButtonClick"] = c => new Component[] { GM.gm.dodgeGameManager.buttonReplay.transform },
     };
 
@@ -141,6 +153,28 @@ static class Scene
         new[] { "_jumpGame", "textGemsJumpGame", "textHearthsJumpGame", "buttonInstantJump", "buttonGiveUpJump", "textPotionsGame5", "jumpGamePanel", "buttonPreviousJump", "buttonNextJump" },
         new[] { "_dodgeGame", "textGemsDodgeGame", "textHearthsDodgeGame", "buttonInstantDodge", "buttonGiveUpDodge", "textPotionsGame6", "dodgeGamePanel", "buttonPreviousDodge", "buttonNextDodge" },
     };
+
+    /// <summary>
+    /// The scene's buttons call handlers named On…Click; these are the other methods a button
+    /// calls. Nothing else can be pressed: not the store's answers nor the game's inner steps.
+    /// </summary>
+    public static readonly HashSet<string> OtherButtons = new HashSet<string>
+    {
+        "BuyExtraStory", "BuyGemPack2", "BuyGemPack3", "BuyGemPack4", "BuyGemPack5", "BuyGemPack6", "BuyNoAds", "BuyStarterPack",
+        "CloseSuccessShop", "FailedToCompleteOverlayFadeOut", "LoadPreviousMessages", "RestartGame", "RestartMiniGame", "RestorePurchases",
+        "ShowRewardedAdVideoGem", "ShowRewardedAdVideoPotion", "ShowVideoAsDoubleReward", "SwitchToDE", "SwitchToEN", "SwitchToHU",
+    };
+
+    static Scene()
+    {
+        // Each avatar's buy and select buttons; a select button shows only for an owned avatar.
+        for (int n = 1; n <= 8; n++)
+        {
+            string avatar = "A" + n;
+            Buttons["AvatarManager.OnSelectAvatar" + n + "Click"] = c => new Component[] { Get<GameObject>(c, "selectButton" + avatar).transform };
+            if (n > 1) Buttons["AvatarManager.OnBuyAvatar" + n + "Click"] = c => new Component[] { Get<GameObject>(c, "buyButton" + avatar).transform };
+        }
+    }
 
     static readonly List<Component> filled = new List<Component>();
 
@@ -222,7 +256,7 @@ static class Scene
         Component[] dodgeParts = Attach(mgm._dodgeGame, typeof(TalroDor.BallX.ManaFocusGameManager), typeof(TalroDor.BallX.UIManager), typeof(TalroDor.BallX.Player));
         var dodge = (TalroDor.BallX.ManaFocusGameManager)dodgeParts[0];
         var screens = (TalroDor.BallX.UIManager)dodgeParts[1];
-        Attach(sm.panelSpin, typeof(ObraNor.SpinWheel), typeof(ObraNor.SpinUIManager));
+        Component[] spin = Attach(sm.panelSpin, typeof(ObraNor.SpinWheel), typeof(ObraNor.SpinUIManager));
 
         // The spell battle: a hundred levels, each a spell more and its ward a little faster; the
         // practice arrows; the burst of a won battle (also the dexterity game's).
@@ -322,8 +356,47 @@ static class Scene
         // Panels that carry their own script.
         sm.panelJumpBackInStory.AddComponent<JumpBackInStoryPanel>();
         sm.panelRateUs.name = "PanelRateUs";
-        ProfileManager pm = sm.panelProfile.AddComponent<ProfileManager>();
-        Fill(pm, pm.gameObject);
+        Fill(new GameObject("ProfileManager").AddComponent<ProfileManager>(), sm.panelProfile);
+
+        // Labels the shop's panels show for each pack, and the avatars the player chooses from: the
+        // story's panel avatar and the avatar of the main character's bubbles are the player's.
+        foreach (FieldInfo f in typeof(ShopManager).GetFields())
+            if ((f.Name.StartsWith("justEnoughPack") || f.Name.StartsWith("success")) && f.FieldType == typeof(GameObject))
+                Child((GameObject)f.GetValue(shopm), f.Name + "Text").AddComponent<Text>().text = f.Name;
+        Avatar(gm.avatarStory1, true);
+        foreach (Transform bubble in new[] { tm.prefabTextSpeechWithAvatar, tm.prefabTextSpeechWithAvatarOnly })
+            Avatar(Child(bubble.gameObject, "Avatar"), false);
+
+        // An item card: its script, texts and buttons, as ItemManager fills them.
+        ItemManager im = (ItemManager)managers[typeof(ItemManager)];
+        im.itemPanel = Engine.CreateAsset("itemPanel");
+        ItemAttributes card = im.itemPanel.AddComponent<ItemAttributes>();
+        Fill(card, im.itemPanel);
+        card.buttonSell.AddComponent<Button>();
+        card.noOfItems.transform.SetParent(card.badgeNoOfItems.transform, false);
+        card.textSellPrice.transform.SetParent(card.buttonSell.transform, false);
+        card.buttonSellText.transform.SetParent(card.buttonSell.transform, false);
+        foreach (GameObject answer in new[] { im.sell_buttonYes, im.sell_buttonNo, im.sell_buttonDone })
+            Child(answer, answer.name + "Text").AddComponent<Text>().text = answer.name.Substring(11).ToUpper();
+
+        // The lucky wheel: eight segments with a pin each round its centre, the pointer at the top,
+        // and each segment's prize.
+        var wheel = (ObraNor.SpinWheel)spin[0];
+        ObraNor.PointCollider[] pins = new ObraNor.PointCollider[8];
+        for (int n = 0; n < 8; n++)
+        {
+            GameObject pin = Child(wheel.gameObject, "segment" + (n + 1));
+            pin.AddComponent<SpriteRenderer>();
+            pin.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 1.2f);
+            pins[n] = pin.AddComponent<ObraNor.PointCollider>();
+        }
+        GameObject pointer = Child(wheel.gameObject, "pointer");
+        pointer.transform.localPosition = new Vector3(0, 2.3f, 0);
+        pointer.AddComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
+        Set(wheel, "pins", pins);
+        Set(wheel, "prizeCurrencies", new[] { "1", "2", "4", "1", "3", "2", "1", "3" });
+        Set(wheel, "prizeValues", new[] { 10, 1, 1, 25, 101, 3, 50, 201 });
+        Child(Get<Button>(spin[1], "spinButton").gameObject, "spinButtonText").AddComponent<Text>().text = "SPIN";
 
         // Tuning values the Inspector sets.
         gm._startPotions = 3;
@@ -331,6 +404,20 @@ static class Scene
         gm.spinCost = 30;
         gm.readShortest = 1.5f; gm.readShort = 2f; gm.readMedium = 2.5f; gm.readLong = 3.5f; gm.readLongest = 4.5f;
         gm.readShortestFastMode = 1.5f; gm.readShortFastMode = 1.5f; gm.readMediumFastMode = 1.5f; gm.readLongFastMode = 2f; gm.readLongestFastMode = 2.5f;
+
+        // The reward's gems cover half a level's price, given on 40 % of first clears.
+        CurrencyManager money = (CurrencyManager)managers[typeof(CurrencyManager)];
+        money.coverCostRewTier1 = money.coverCostRewTier2 = money.coverCostRewTier3 = money.coverCostRewTier4 = money.coverCostRewTier5 = 0.5f;
+        money.showRewardTier1 = money.showRewardTier2 = money.showRewardTier3 = money.showRewardTier4 = money.showRewardTier5 = 0.4f;
+        // The shop's packs, in gems, and the avatars' and extra stories' prices.
+        shopm.potionPack1Cost = 10; shopm.potionPack2Cost = 25; shopm.potionPack3Cost = 60;
+        shopm.potionPack1Give = 3; shopm.potionPack2Give = 10; shopm.potionPack3Give = 30; shopm.potionPackVideoGive = 2;
+        shopm.spinPack1Cost = 30; shopm.spinPack2Cost = 75; shopm.spinPack3Cost = 150;
+        shopm.spinPack1Give = 1; shopm.spinPack2Give = 3; shopm.spinPack3Give = 7;
+        shopm.gemPack1Give = 5; shopm.gemPack2Give = 100; shopm.gemPack3Give = 300; shopm.gemPack4Give = 700; shopm.gemPack5Give = 1500; shopm.gemPack6Give = 4000;
+        shopm.storyGemCost = 500;
+        AvatarManager am = (AvatarManager)managers[typeof(AvatarManager)];
+        am.avatar2Cost = 100; am.avatar3Cost = 150; am.avatar4Cost = 200; am.avatar5Cost = 250; am.avatar6Cost = 300; am.avatar7Cost = 400; am.avatar8Cost = 500;
 
         // Every remaining reference to a game script points at the scene's object of that type.
         foreach (Component c in filled.ToArray()) Link(c);
@@ -354,6 +441,20 @@ static class Scene
     static void Set(object owner, string field, object value)
     {
         owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(owner, value);
+    }
+
+    /// <summary>An "Avatar"-tagged holder of the eight avatars; the first shows until one is chosen.</summary>
+    static void Avatar(GameObject holder, bool art)
+    {
+        holder.tag = "Avatar";
+        AvatarObjectInstantiate avatar = holder.AddComponent<AvatarObjectInstantiate>();
+        for (int n = 1; n <= 8; n++)
+        {
+            GameObject variant = Child(holder, "A" + n);
+            variant.SetActive(n == 1);
+            if (art) variant.AddComponent<Image>().sprite = Art("Art/Avatar" + n);
+            typeof(AvatarObjectInstantiate).GetField("A" + n).SetValue(avatar, variant);
+        }
     }
 
     static Sprite Art(string name)
@@ -412,8 +513,34 @@ static class Scene
 
     /// <summary>Moves the labels that sit inside a panel under that panel ("sm.panelX" or "panelX" are
     /// fields of GM's managers).</summary>
+    // Parts of a panel named by how their fields start: prefix, owner, panel.
+    static readonly string[][] PanelParts =
+    {
+        new[] { "justEnoughPack", "shopm", "_panelShopNotEnough" }, new[] { "success", "shopm", "_panelShopSuccess" },
+        new[] { "textNow", "shopm", "_panelShopSuccess" }, new[] { "imageSuccessSmall", "shopm", "_panelShopSuccess" },
+        new[] { "noAdsBadgeGemTop", "shopm", "_panelShopGem" }, new[] { "buttonShopNoAdsTop", "shopm", "_panelShopGem" },
+        new[] { "noAdsBadgeGemBottom", "shopm", "_panelShopGemBottom" }, new[] { "buttonShopNoAdsBottom", "shopm", "_panelShopGemBottom" },
+        new[] { "purchasedCheckA", "am", "panelAvatarShop" }, new[] { "buyButtonA", "am", "panelAvatarShop" },
+        new[] { "selectButtonA", "am", "panelAvatarShop" }, new[] { "selectCheckmarkA", "am", "panelAvatarShop" },
+        new[] { "sell_", "im", "panelSellItem" }, new[] { "gridItemA", "im", "panelItemA" }, new[] { "gridItemB", "im", "panelItemB" },
+        new[] { "gridItemC", "im", "panelItemC" }, new[] { "image", "im", "panelProfile" }, new[] { "_", "pm", "panelProfile" },
+    };
+
     static void PlaceLabels(GM gm)
     {
+        foreach (string[] rule in PanelParts)
+        {
+            object owner = typeof(GM).GetField(rule[1]).GetValue(gm);
+            foreach (FieldInfo f in InspectorFields(owner.GetType()))
+                if (f.Name.StartsWith(rule[0]) && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)) && !LabelPanels.ContainsKey(f.Name))
+                    LabelPanels[f.Name] = (rule[2] == "panelSellItem" || rule[2] == "panelProfile" || rule[2].StartsWith("panelItem") ? "sm." : rule[1] + ".") + rule[2];
+        }
+        // A cost or choice label sits on its avatar's button.
+        for (int n = 1; n <= 8; n++)
+        {
+            LabelPanels["buyCostA" + n] = "am.buyButtonA" + n;
+            LabelPanels["selectTextA" + n] = "am.selectButtonA" + n;
+        }
         foreach (string[] game in GameRoots)
             foreach (string part in game.Skip(1)) LabelPanels[part] = "mgm." + game[0];
         foreach (Component c in filled)

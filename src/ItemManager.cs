@@ -150,6 +150,7 @@ public class ItemManager : MonoBehaviour
                             if(child.GetComponent<ItemAttributes>().ID == x)
                             {
                                 child.GetComponent<ItemAttributes>().noOfOwnedItem = noOfItem;
+                                item = child.gameObject;
                                 ShowNumberOfItemsorNot();
                                 willCreateItemA = true;
                                 // A notification value of 2 marks a newly received item. It is
@@ -253,6 +254,7 @@ public class ItemManager : MonoBehaviour
                             if(child.GetComponent<ItemAttributes>().ID == x)
                             {
                                 child.GetComponent<ItemAttributes>().noOfOwnedItem = noOfItem;
+                                item = child.gameObject;
                                 ShowNumberOfItemsorNot();
                                 willCreateItemB = true;    
                                 if (PlayerPrefs.GetInt("NOTIFICATION_ITEM_ID_"+x.ToString(), 1) == 2)
@@ -350,6 +352,7 @@ public class ItemManager : MonoBehaviour
                             if(child.GetComponent<ItemAttributes>().ID == x)
                             {
                                 child.GetComponent<ItemAttributes>().noOfOwnedItem = noOfItem;
+                                item = child.gameObject;
                                 ShowNumberOfItemsorNot();
                                 willCreateItemC = true;
                                 if (PlayerPrefs.GetInt("NOTIFICATION_ITEM_ID_"+x.ToString(), 1) == 2)
@@ -447,6 +450,7 @@ public class ItemManager : MonoBehaviour
                             if(child.GetComponent<ItemAttributes>().ID == a)
                             {
                                 child.GetComponent<ItemAttributes>().noOfOwnedItem = noOfItem;
+                                item = child.gameObject;
                                 ShowNumberOfItemsorNot();
                                 willCreateItemA = true;
                                 if (PlayerPrefs.GetInt("NOTIFICATION_ITEM_ID_"+a.ToString(), 1) == 2)

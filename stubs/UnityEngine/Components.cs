@@ -46,7 +46,10 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
-    public class SpriteRenderer : Renderer { }
+    public class SpriteRenderer : Renderer
+    {
+        public Color color = Color.white;
+    }
 
     /// <summary>Records the triggers set, in order, and whether it runs.</summary>
     public class Animator : Behaviour

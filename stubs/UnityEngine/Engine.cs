@@ -401,8 +401,11 @@ namespace UnityEngine
         {
             MethodInfo m = FindMethod(mb.GetType(), name);
             if (m == null) return;
-            try { m.Invoke(mb, m.GetParameters().Length == 0 ? null : args); }
+            object result = null;
+            try { result = m.Invoke(mb, m.GetParameters().Length == 0 ? null : args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+            // A magic method written as a coroutine runs as one, as in Unity.
+            if (result is IEnumerator routine) StartCoroutine(mb, routine, null);
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)

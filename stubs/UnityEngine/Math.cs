@@ -79,6 +79,9 @@ namespace UnityEngine
         public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static float Abs(float f) { return Math.Abs(f); }
+        public const float PI = (float)Math.PI;
+        public static float Sin(float f) { return (float)Math.Sin(f); }
+        public static float Cos(float f) { return (float)Math.Cos(f); }
     }
 
     public static class Random
