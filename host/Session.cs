@@ -54,6 +54,23 @@ public sealed class Session
         PrintChanges();
     }
 
+    /// <summary>
+    /// Places a story-checking robot (1 or 2) in the scene, as a developer would in the editor, with
+    /// its prefab under Resources "RobotLoopFinder" for the robots it spawns; both walk story 1.
+    /// They wipe the prefs as they go, so they want a prefs file of their own.
+    /// </summary>
+    public void AddRobot(int which)
+    {
+        Type robot = which == 2 ? typeof(LoopFinderRobot2) : typeof(LoopFinderRobot);
+        GameObject prefab = Engine.CreateAsset("RobotLoopFinder");
+        foreach (GameObject holder in new[] { prefab, new GameObject("RobotLoopFinder") })
+        {
+            Component placed = Engine.AddComponent(holder, robot);
+            if (placed is LoopFinderRobot2 second) second.storyToTestTxt = GM.gm.tm.textfileStory1;
+        }
+        Resources.Register("RobotLoopFinder", prefab);
+    }
+
     /// <summary>Carries out one command; false once the game has quit.</summary>
     public bool Run(string line)
     {

@@ -364,9 +364,9 @@ public class LoopFinderRobot2 : MonoBehaviour
         // Loads the "RobotLoopFinder" prefab from Resources and hands over the parsed lines, since
         // later robots do not split the asset.
         GameObject robot = (GameObject)Instantiate(Resources.Load("RobotLoopFinder"));
-        robot.GetComponent<LoopFinderRobot>()._storyByLines = _storyByLines;
-        robot.GetComponent<LoopFinderRobot>()._currentLine = 1;
-        robot.GetComponent<LoopFinderRobot>()._numberOfLinesInStory = _numberOfLinesInStory;
+        robot.GetComponent<LoopFinderRobot2>()._storyByLines = _storyByLines;
+        robot.GetComponent<LoopFinderRobot2>()._currentLine = 1;
+        robot.GetComponent<LoopFinderRobot2>()._numberOfLinesInStory = _numberOfLinesInStory;
     }
 
     IEnumerator DestroyCurrentRobot()
