@@ -139,6 +139,19 @@ static class Scene
         ["ItemAttributes.OnSellItemButtonClick"] = c => new Component[] { ((ItemAttributes)c).buttonSell.GetComponent<Button>() },
         ["ShopManager.BuyExtraStory"] = c => new Component[] { GM.gm.mm.mapExtraStoryBuyButton.GetComponent<Button>() },
         ["ShopManager.BuyNoAds"] = c => new Component[] { ((ShopManager)c).buttonShopNoAdsTop.GetComponent<Button>(), ((ShopManager)c).buttonShopNoAdsBottom.GetComponent<Button>(), ((ShopManager)c).buttonNoAdsStory.transform },
+        ["MapManager.OnContinueClick"] = c => new Component[] { GM.gm.sm.panelExtraStoriesStart.transform },
+        ["MapManager.OnRestartClick"] = c => new Component[] { GM.gm.sm.panelExtraStoriesStart.transform },
+        ["MapManager.OnMapJumpLocationYesClick"] = c => new Component[] { GM.gm.mm.panelMapLocation.transform },
+        ["UnityAds.ShowRewardedAdVideoGem"] = c => new Component[] { GM.gm.shopm._panelShopGem.transform, GM.gm.shopm._panelShopGemBottom.transform },
+        ["UnityAds.ShowRewardedAdVideoPotion"] = c => new Component[] { GM.gm.shopm._panelShopHearth.transform, GM.gm.shopm._panelShopOutOfPotions.transform },
+        ["UnityAds.ShowVideoAsDoubleReward"] = c => new Component[] { GM.gm.cm.doubleRewardSection.transform },
+        ["CurrencyManager.OnDoubleRewardNoClick"] = c => new Component[] { GM.gm.cm.doubleRewardSection.transform },
+        ["CurrencyManager.OnRewardLayerClick"] = c => new Component[] { GM.gm.cm._rewardLayer.transform },
+        ["ShopManager.CloseSuccessShop"] = c => new Component[] { GM.gm.shopm._panelShopSuccess.transform },
+        ["ItemManager.OnSellItemYesClick"] = c => new Component[] { GM.gm.im.sell_buttonYes.transform },
+        ["GM.RespawnButtonClick"] = c => new Component[] { GM.gm.sm.panelGameOver.transform },
+        ["SettingsController.OnGameRestartClickYes"] = c => new Component[] { GM.gm.sm.panelRestart.transform },
+        ["SettingsController.OnGameQuitClickYes"] = c => new Component[] { GM.gm.sm.panelQuit.transform },
         ["UIManager.OnReplayButtonClick"] = c => new Component[] { GM.gm.dodgeGameManager.buttonReplay.transform },
     };
 
@@ -165,8 +178,25 @@ static class Scene
         "ShowRewardedAdVideoGem", "ShowRewardedAdVideoPotion", "ShowVideoAsDoubleReward", "SwitchToDE", "SwitchToEN", "SwitchToHU",
     };
 
+    /// <summary>
+    /// Handlers no button of this scene is wired to: the developer's wipe, the map's direct story
+    /// switches (the map plays a story through OnPlayStoryClick, which checks it is unlocked) and
+    /// the location jump's inner step.
+    /// </summary>
+    public static readonly HashSet<string> NotWired = new HashSet<string>
+    {
+        "OnDeleteClick", "OnExtraStory2Click", "OnExtraStory3Click", "OnExtraStory4Click", "OnExtraStory6Click", "OnExtraStory7Click",
+        "OnMapMainStoryLocationYesClick",
+    };
+
     static Scene()
     {
+        // The Skills panel's cards open the games in practice; each game's X closes it.
+        foreach (string open in new[] { "OnLockGameOpenFromSkillsClick", "OnDaggerGameOpenFromSkillClick", "OnDexterityGameOpenFromSkillsClick", "OnPuzzleGameOpenFromSkillsClick", "OnJumpGameOpenFromSkillsClick", "OnDodgeGameOpenFromSkillsClick" })
+            Buttons["MiniGameManager." + open] = c => new Component[] { GM.gm.sm.panelPractice.transform };
+        foreach (var close in new[] { ("Lock", "_lockPickGame"), ("Dagger", "_daggerGame"), ("Dexterity", "_dexterityGame"), ("Jump", "_jumpGame"), ("Dodge", "_dodgeGame") })
+            Buttons["MiniGameManager.On" + close.Item1 + "GameCloseClick"] = c => new Component[] { Get<GameObject>(c, close.Item2).transform };
+        Buttons["MiniGameManager.OnPuzzleGameCloseClickPart1"] = c => new Component[] { GM.gm.mgm._puzzleGame.transform };
         // Each avatar's buy and select buttons; a select button shows only for an owned avatar.
         for (int n = 1; n <= 8; n++)
         {

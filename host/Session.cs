@@ -131,7 +131,7 @@ public sealed class Session
         if (dot < 0) throw new ArgumentException("unknown command: " + call);
         Component owner = Find(call.Substring(0, dot));
         string name = call.Substring(dot + 1);
-        if (!((name.StartsWith("On") && name.Contains("Click") || name.EndsWith("Click")) && name != "OnDeleteClick" || Scene.OtherButtons.Contains(name)))
+        if (!((name.StartsWith("On") && name.Contains("Click") || name.EndsWith("Click")) && !Scene.NotWired.Contains(name) || Scene.OtherButtons.Contains(name)))
             throw new ArgumentException(name + " is not a button");
         string[] values = args.Length == 0 ? new string[0] : args.Split(' ');
         MethodInfo method = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)

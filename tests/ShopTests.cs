@@ -100,7 +100,9 @@ public class ShopTests
         Launch game = new Launch();
         game.Do("ShopManager.OnShopGemOpenClick", "UnityAds.ShowRewardedAdVideoGem", "wait 0.1");
         Assert.Equal(5, PlayerPrefs.GetInt("GEMS"));
-        game.Do("ShopManager.CloseSuccessShop", "UnityAds.ShowRewardedAdVideoPotion", "wait 0.1");
+        game.Do("ShopManager.CloseSuccessShop", "ShopManager.OnShopGemCloseClick");
+        Assert.Contains("can't be pressed now", game.Do("UnityAds.ShowRewardedAdVideoGem"));
+        game.Do("ShopManager.OnShopHearthOpenClick", "UnityAds.ShowRewardedAdVideoPotion", "wait 0.1");
         Assert.Equal(5, PlayerPrefs.GetInt("HEARTHS"));
     }
 

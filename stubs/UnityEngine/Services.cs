@@ -46,7 +46,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) { values[key] = value; }
         public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
-        internal static bool HasKey(string key) { return values.ContainsKey(key); }
 
         public static void Save()
         {
