@@ -173,7 +173,7 @@ static class Scene
     /// </summary>
     public static readonly HashSet<string> OtherButtons = new HashSet<string>
     {
-        "BuyExtraStory", "BuyGemPack2", "BuyGemPack3", "BuyGemPack4", "BuyGemPack5", "BuyGemPack6", "BuyNoAds", "BuyStarterPack",
+        "BuyExtraStory", "BuyNonConsumableExtraStory2", "BuyNonConsumableExtraStory3", "BuyNonConsumableExtraStory4", "BuyGemPack2", "BuyGemPack3", "BuyGemPack4", "BuyGemPack5", "BuyGemPack6", "BuyNoAds", "BuyStarterPack",
         "CloseSuccessShop", "FailedToCompleteOverlayFadeOut", "LoadPreviousMessages", "RestartGame", "RestartMiniGame", "RestorePurchases",
         "ShowRewardedAdVideoGem", "ShowRewardedAdVideoPotion", "ShowVideoAsDoubleReward", "SwitchToDE", "SwitchToEN", "SwitchToHU",
     };
@@ -196,6 +196,9 @@ static class Scene
             Buttons["MiniGameManager." + open] = c => new Component[] { GM.gm.sm.panelPractice.transform };
         foreach (var close in new[] { ("Lock", "_lockPickGame"), ("Dagger", "_daggerGame"), ("Dexterity", "_dexterityGame"), ("Jump", "_jumpGame"), ("Dodge", "_dodgeGame") })
             Buttons["MiniGameManager.On" + close.Item1 + "GameCloseClick"] = c => new Component[] { Get<GameObject>(c, close.Item2).transform };
+        // The extra stories sell for money on the same buy button as for gems.
+        for (int n = 2; n <= 4; n++)
+            Buttons["Purchaser.BuyNonConsumableExtraStory" + n] = Buttons["ShopManager.BuyExtraStory"];
         Buttons["MiniGameManager.OnPuzzleGameCloseClickPart1"] = c => new Component[] { GM.gm.mgm._puzzleGame.transform };
         // Each avatar's buy and select buttons; a select button shows only for an owned avatar.
         for (int n = 1; n <= 8; n++)

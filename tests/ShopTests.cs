@@ -249,6 +249,19 @@ public class ShopTests
     }
 
     [Fact]
+    public void ExtraStoryBoughtWithMoneyOnlyWhenPaidAndOnceTheMainStoryEnds()
+    {
+        Launch game = new Launch();
+        game.Do("wait 0.1", "SettingsController.OnMapClick", "MapLocation[mapStory3].OnPlayStoryClick");
+        Store.PayNextPurchase();
+        Assert.Contains("can't be pressed now", game.Do("Purchaser.BuyNonConsumableExtraStory3"));
+        PlayerPrefs.SetInt("EXTRA_STORIES_PLAYABLE_", 2);
+        game.Do("MapManager.OnExtraStoryBuyCloseClick", "MapLocation[mapStory3].OnPlayStoryClick", "Purchaser.BuyNonConsumableExtraStory3", "wait 0.1");
+        Assert.Equal(2, PlayerPrefs.GetInt("EXTRA_STORY_3_UNLOCKED"));
+        Assert.True(GM.gm.sm.panelExtraStoriesStart.activeSelf);
+    }
+
+    [Fact]
     public void HalloweenStoryOpensAtItsSkillTotalAndRestarts()
     {
         Launch locked = Launch.Saved("SAVED_LINE_6=5");
