@@ -104,9 +104,7 @@ static class Scene
         ["IAPText_NotEnoughShop_pack_4"] = "shopm._panelShopNotEnough", ["IAPText_NotEnoughShop_pack_5"] = "shopm._panelShopNotEnough",
         ["IAPText_NotEnoughShop_pack_6"] = "shopm._panelShopNotEnough", ["IAPText_NotEnoughShop_pack_6_Best"] = "shopm._panelShopNotEnough",
         ["IAPText_NoAds"] = "shopm.buttonNoAdsStory", ["IAPText_StarterPack"] = "panelStarterPack", ["IAPText_BuyStory"] = "panelExtraStoriesBuy",
-        ["buttonGameTextLeft"] = "tm.buttonOneOption", ["buttonGameTextRight"] = "tm.buttonOneOption", ["buttonTextSkillLevel"] = "tm.buttonOneOption",
-        ["buttonTextItemSkillLevel"] = "tm.buttonOneOption", ["textMiniGameDifficulty"] = "tm.buttonOneOption",
-        ["textNoOfPotions"] = "tm.buttonOneOption", ["_rewardTextValue"] = "cm._rewardLayer", ["rewardLayerSkillUpgradeText"] = "cm.rewardSkillUpgradePanel",
+        ["_rewardTextValue"] = "cm._rewardLayer", ["rewardLayerSkillUpgradeText"] = "cm.rewardSkillUpgradePanel",
         ["textMapLocationTitle"] = "mm.panelMapLocation", ["textMapLocationDescription"] = "mm.panelMapLocation",
         ["storyOverlayTitleText"] = "panelExtraStoriesBuy", ["completeMainStoryText"] = "panelExtraStoriesBuy",
         ["mapExtraStoryBuyButtonTextBuy"] = "panelExtraStoriesBuy", ["mapExtraStoryBuyButtonTextPrice"] = "panelExtraStoriesBuy",
@@ -211,6 +209,15 @@ static class Scene
 
     static readonly List<Component> filled = new List<Component>();
 
+    // What the scene's animation clips show and hide: an animator, its trigger, and the effect.
+    static readonly Dictionary<(Animator, string), Action> Clips = new Dictionary<(Animator, string), Action>();
+
+    /// <summary>Plays a clip: the part it animates shows or hides.</summary>
+    public static void Play(Animator animator, string trigger)
+    {
+        if (Clips.TryGetValue((animator, trigger), out Action clip)) clip();
+    }
+
     /// <summary>The story files shipped with the game, by number.</summary>
     public static string Story(int n)
     {
@@ -222,6 +229,7 @@ static class Scene
     public static void Build()
     {
         filled.Clear();
+        Clips.Clear();
         Dictionary<Type, Component> managers = new Dictionary<Type, Component>();
         foreach (Type t in Managers) managers[t] = Engine.AddComponent(new GameObject(t.Name), t);
         GM gm = (GM)managers[typeof(GM)];
@@ -456,6 +464,18 @@ static class Scene
         foreach (Component c in filled.ToArray()) Link(c);
         gm.buttonOneOption = tm.buttonOneOption.GetComponent<OneOptionButton>();
         PlaceLabels(gm);
+
+        // The story's mini-game button rises from the Skills bar (ShowMiniGame / HideMiniGame); the
+        // single button's label fades in for its own lines and out for the mini-game's.
+        GameObject miniGameButton = Child(chat, "miniGameButton");
+        miniGameButton.SetActive(false);
+        foreach (Component label in new Component[] { gm.buttonGameTextLeft, gm.buttonGameTextRight, gm.buttonTextSkillLevel, gm.buttonTextItemSkillLevel, gm.textMiniGameDifficulty, mgm.textNoOfPotions })
+            label.transform.SetParent(miniGameButton.transform, false);
+        Clips[(sm.practiceExpandAnimator, "ShowMiniGame")] = () => miniGameButton.SetActive(true);
+        Clips[(sm.practiceExpandAnimator, "HideMiniGame")] = () => miniGameButton.SetActive(false);
+        GameObject oneOptionLabel = tm.buttonOneOption.GetComponent<OneOptionButton>().textOneOption.gameObject;
+        Clips[(tm.animatorButtons, "FadeInOneOption")] = () => oneOptionLabel.SetActive(true);
+        Clips[(tm.animatorButtons, "FadeInMiniGame")] = () => oneOptionLabel.SetActive(false);
     }
 
     /// <summary>Puts each script on an object of its own under the root.</summary>

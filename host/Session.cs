@@ -32,6 +32,7 @@ public sealed class Session
         PlayerPrefs.FilePath = prefsFile;
         Engine.RegisterScene("Sceene1", Scene.Build);
         Engine.Reported += m => reports.Add(m);
+        Engine.Animated += Scene.Play;
     }
 
     /// <summary>A new launch starts with the game's static references empty, as a new process has them.</summary>

@@ -56,7 +56,11 @@ namespace UnityEngine
     {
         internal List<string> triggers = new List<string>();
 
-        public void SetTrigger(string name) { triggers.Add(name); }
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+            Engine.Animate(this, name);
+        }
 
         internal override void OnCloned() { triggers = new List<string>(); }
     }

@@ -33,6 +33,14 @@ namespace UnityEngine
         /// <summary>What the game asked of the device or the outside world: URLs, notifications, shares, store calls.</summary>
         public static event Action<string> Reported;
 
+        /// <summary>An animator was triggered: the scene's clips show or hide what they animate.</summary>
+        public static event Action<Animator, string> Animated;
+
+        internal static void Animate(Animator animator, string trigger)
+        {
+            if (Animated != null) Animated(animator, trigger);
+        }
+
         /// <summary>Set when the game called Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 
@@ -60,6 +68,7 @@ namespace UnityEngine
             FrameCount = 0;
             Errors.Clear();
             Reported = null;
+            Animated = null;
             QuitRequested = false;
             Input.EndFrame();
             DG.Tweening.DOTween.KillAll();
