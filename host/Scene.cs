@@ -104,7 +104,7 @@ static class Scene
         ["IAPText_NotEnoughShop_pack_4"] = "shopm._panelShopNotEnough", ["IAPText_NotEnoughShop_pack_5"] = "shopm._panelShopNotEnough",
         ["IAPText_NotEnoughShop_pack_6"] = "shopm._panelShopNotEnough", ["IAPText_NotEnoughShop_pack_6_Best"] = "shopm._panelShopNotEnough",
         ["IAPText_NoAds"] = "shopm.buttonNoAdsStory", ["IAPText_StarterPack"] = "panelStarterPack", ["IAPText_BuyStory"] = "panelExtraStoriesBuy",
-        ["_rewardTextValue"] = "cm._rewardLayer", ["rewardLayerSkillUpgradeText"] = "cm.rewardSkillUpgradePanel",
+        ["_rewardTextValue"] = "cm._rewardLayer", ["rewardSkillUpgradePanel"] = "cm._rewardLayer", ["doubleRewardSection"] = "cm._rewardLayer", ["rewardLayerSkillUpgradeText"] = "cm.rewardSkillUpgradePanel",
         ["textMapLocationTitle"] = "mm.panelMapLocation", ["textMapLocationDescription"] = "mm.panelMapLocation",
         ["storyOverlayTitleText"] = "panelExtraStoriesBuy", ["completeMainStoryText"] = "panelExtraStoriesBuy",
         ["mapExtraStoryBuyButtonTextBuy"] = "panelExtraStoriesBuy", ["mapExtraStoryBuyButtonTextPrice"] = "panelExtraStoriesBuy",
