@@ -163,8 +163,7 @@ public class StoryTests
     {
         Launch game = Launch.Saved(Launch.AtChoice);
         game.Do("wait 1", "OptionButtonClick[buttonLeft].OnOptionButtonClick", "wait 1");
-        game.Do("JumpBackInStory[left path].OnClickMessageMe", "JumpBackInStoryPanel.OnClickPanelYes");
-        string reloaded = game.Do("wait 1");
+        string reloaded = game.Do("JumpBackInStory[left path].OnClickMessageMe", "JumpBackInStoryPanel.OnClickPanelYes", "wait 1");
         Assert.Contains("buttonLeftText: Left", reloaded);
         Assert.DoesNotContain("You: Let's take the left path.", reloaded);
         Assert.Equal(0, PlayerPrefs.GetInt("22_LINE_BUTTON_1"));
@@ -175,8 +174,7 @@ public class StoryTests
     public void JumpBackOffersAChoiceOfAnEarlierChapterAgain()
     {
         Launch game = Launch.Saved(Launch.AtRiddle);
-        game.Do("JumpBackInStory[right path].OnClickMessageMe", "JumpBackInStoryPanel.OnClickPanelYes");
-        string reloaded = game.Do("wait 1");
+        string reloaded = game.Do("JumpBackInStory[right path].OnClickMessageMe", "JumpBackInStoryPanel.OnClickPanelYes", "wait 1");
         Assert.Contains("buttonRightText: Right", reloaded);
         Assert.DoesNotContain("Great job", reloaded);
         Assert.Equal(18, PlayerPrefs.GetInt("SAVED_CHAPTER_1"));

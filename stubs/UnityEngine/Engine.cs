@@ -106,12 +106,7 @@ namespace UnityEngine
         public static void Frame()
         {
             FrameCount++;
-            foreach (MonoBehaviour mb in ActiveBehaviours())
-                if (!mb.started && mb.enabledFlag)
-                {
-                    mb.started = true;
-                    CallMagic(mb, "Start");
-                }
+            StartPass();
             Physics2D.Step();
             foreach (MonoBehaviour mb in ActiveBehaviours())
                 if (mb.started && mb.enabledFlag && !mb.destroyed && mb.gameObjectRef.activeInHierarchy) CallMagic(mb, "Update");
@@ -120,6 +115,16 @@ namespace UnityEngine
             RunCoroutines();
             EndOfFrame();
             Input.EndFrame();
+        }
+
+        static void StartPass()
+        {
+            foreach (MonoBehaviour mb in ActiveBehaviours())
+                if (!mb.started && mb.enabledFlag)
+                {
+                    mb.started = true;
+                    CallMagic(mb, "Start");
+                }
         }
 
         static void RunScheduled()
@@ -152,6 +157,8 @@ namespace UnityEngine
                 string name = pendingScene;
                 pendingScene = null;
                 LoadScene(name);
+                // The new scene's scripts start before it is first seen.
+                StartPass();
             }
         }
 
