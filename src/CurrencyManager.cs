@@ -407,6 +407,22 @@ public class CurrencyManager : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// Grants GM.gm.rewardValue of GM.gm.rewardCurrency: "1" gems, "2" potions, "3" the item whose
+	/// id is the value, anything else spins, as the double-reward video counts them.
+	/// </summary>
+	public void AddReward(){
+		int value = int.Parse (GM.gm.rewardValue);
+		showRewardGem = GM.gm.rewardCurrency == "1";
+		showRewardPotion = GM.gm.rewardCurrency == "2";
+		showRewardItem = GM.gm.rewardCurrency == "3";
+		showRewardSpin = !showRewardGem && !showRewardPotion && !showRewardItem;
+		_addGems = showRewardGem ? value : 0;
+		_addHearths = showRewardPotion ? value : 0;
+		_addSpins = showRewardSpin ? value : 0;
+		AddStaticRewards ();
+	}
+
+	/// <summary>
 	/// Grants whichever reward is already flagged, using the _add* values or rewardValue set by the
 	/// caller. With no flag set, nothing opens and REWARD_OPEN is cleared.
 	/// </summary>

@@ -41,7 +41,10 @@ public class OneOptionButton : MonoBehaviour
 					break;
 				}
 				PlayerPrefs.SetInt(collectedKey, 2);
-				GiveReward();
+				// The reward layer adds a mini-game's "cleared" message while this flag is set; a story
+				// reward is not a mini-game's.
+				GM.gm.mgm.miniGameFromStory = false;
+				GM.gm.cm.AddReward();
 				break;
 
 			/* VIDEO: UnityAds goes on with the story after the ad */
@@ -76,27 +79,6 @@ public class OneOptionButton : MonoBehaviour
 		GM.gm.tm.animatorButtons.SetTrigger("FadeOut");
 		textOneOption.text = string.Empty;
 		gameObject.SetActive(false);
-	}
-
-	/// <summary>
-	/// Grants the line's reward: currency "1" gems, "2" potions, "3" the item whose id is the value,
-	/// anything else spins, as the double-reward video counts them.
-	/// </summary>
-	void GiveReward()
-	{
-		CurrencyManager cm = GM.gm.cm;
-		int value = int.Parse(GM.gm.rewardValue);
-		cm.showRewardGem = GM.gm.rewardCurrency == "1";
-		cm.showRewardPotion = GM.gm.rewardCurrency == "2";
-		cm.showRewardItem = GM.gm.rewardCurrency == "3";
-		cm.showRewardSpin = !cm.showRewardGem && !cm.showRewardPotion && !cm.showRewardItem;
-		cm._addGems = cm.showRewardGem ? value : 0;
-		cm._addHearths = cm.showRewardPotion ? value : 0;
-		cm._addSpins = cm.showRewardSpin ? value : 0;
-		// The reward layer adds a mini-game's "cleared" message while this flag is set; a story
-		// reward is not a mini-game's.
-		GM.gm.mgm.miniGameFromStory = false;
-		cm.AddStaticRewards();
 	}
 
 	void OpenMiniGame()

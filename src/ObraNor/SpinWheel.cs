@@ -93,17 +93,9 @@ namespace ObraNor
 		{
 			float step = 360f / pins.Length;
 			int segment = ((int)Mathf.Round((90f - angle) / step) % pins.Length + pins.Length) % pins.Length;
-			CurrencyManager cm = GM.gm.cm;
 			GM.gm.rewardCurrency = prizeCurrencies[segment];
 			GM.gm.rewardValue = prizeValues[segment].ToString();
-			cm.showRewardGem = GM.gm.rewardCurrency == "1";
-			cm.showRewardPotion = GM.gm.rewardCurrency == "2";
-			cm.showRewardItem = GM.gm.rewardCurrency == "3";
-			cm.showRewardSpin = !cm.showRewardGem && !cm.showRewardPotion && !cm.showRewardItem;
-			cm._addGems = cm.showRewardGem ? prizeValues[segment] : 0;
-			cm._addHearths = cm.showRewardPotion ? prizeValues[segment] : 0;
-			cm._addSpins = cm.showRewardSpin ? prizeValues[segment] : 0;
-			cm.AddStaticRewards();
+			GM.gm.cm.AddReward();
 			GM.gm._SpinUIManager.SpinCompleted();
 		}
 	}

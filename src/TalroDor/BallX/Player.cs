@@ -116,12 +116,13 @@ namespace TalroDor.BallX
 
 			for (int i = balls.Count - 1; i >= 0; i--)
 			{
-				for (int s = 0; s < steps && i < balls.Count; s++)
+				for (int s = 0; s < steps; s++)
 				{
 					if (!MoveBall(i, Time.deltaTime / steps))
 					{
 						balls.RemoveAt(i);
 						velocities.RemoveAt(i);
+						break;
 					}
 				}
 			}
@@ -151,13 +152,11 @@ namespace TalroDor.BallX
 			foreach (UnityEngine.Object found in FindObjectsOfType(typeof(Cell)))
 			{
 				Cell cell = (Cell)found;
-				Vector3 c = cell.transform.position;
-				float half = cell.transform.localScale.x / 2 + radius;
-				float dx = p.x - c.x, dy = p.y - c.y;
-				if (Mathf.Abs(dx) >= half || Mathf.Abs(dy) >= half)
+				if (!Touches(cell.transform, p, radius))
 					continue;
 				// Bounces off the side the ball came through.
-				if (half - Mathf.Abs(dx) < half - Mathf.Abs(dy))
+				Vector3 c = cell.transform.position;
+				if (Mathf.Abs(p.x - c.x) > Mathf.Abs(p.y - c.y))
 					v = new Vector3(-v.x, v.y, 0);
 				else
 					v = new Vector3(v.x, -v.y, 0);

@@ -128,13 +128,13 @@ namespace TalroDor.SpringPong
 		{
 			textScore.text = "COMPLETED";
 			Instantiate(explosion).DoDexGame();
+			DOGameOver();
 			if (GM.gm.tm.gameView)
 			{
 				GM.gm.mgm._CanvasOverlay.SetActive(true);
 				GM.gm.sm.panelLevelCleared.SetActive(true);
 				GM.gm.sm.canvasOverlayAnimator.SetTrigger("LevelCleared");
 				GM.gm.sm.SuccessSoundPlay();
-				DOGameOver();
 			}
 			else
 			{
@@ -142,7 +142,6 @@ namespace TalroDor.SpringPong
 				{
 					GM.gm.audioSuccess.Play();
 				}
-				DOGameOver();
 				LevelUp();
 
 				GM.gm.videoShownAfter--;
