@@ -72,8 +72,10 @@ static class Scene
         ["_gameOverText"] = "panelGameOver", ["_gameOverRestart"] = "panelGameOver", ["_closeGameOver"] = "panelGameOver",
         ["_endOfStory"] = "panelEndOfStory", ["_closeEndOfStory"] = "panelEndOfStory",
         ["_closeImage"] = "panelBigImage",
-        ["_musicOn"] = "panelSettings", ["_musicOff"] = "panelSettings", ["_soundFXOn"] = "panelSettings", ["_soundFXOff"] = "panelSettings",
-        ["_fastModeOn"] = "panelSettings", ["_fastModeOff"] = "panelSettings", ["_notificationOn"] = "panelSettings", ["_notificationOff"] = "panelSettings",
+        ["_musicOn"] = "sm.toggleMusic", ["_musicOff"] = "sm.toggleMusic", ["_soundFXOn"] = "sm.toggleSoundFX", ["_soundFXOff"] = "sm.toggleSoundFX",
+        ["_fastModeOn"] = "sm.toggleFastMode", ["_fastModeOff"] = "sm.toggleFastMode", ["_notificationOn"] = "sm.toggleNotifications", ["_notificationOff"] = "sm.toggleNotifications",
+        ["toggleMusic"] = "panelSettings", ["toggleSoundFX"] = "panelSettings", ["toggleFastMode"] = "panelSettings", ["toggleNotifications"] = "panelSettings",
+        ["textOverlayTitle"] = "panelFailedToComplete", ["textOverlaySubTitle"] = "panelFailedToComplete", ["mapStoryRestartButton"] = "panelExtraStoriesStart",
         ["_language"] = "panelSettings", ["_rateTheApp"] = "panelSettings", ["_credits"] = "panelSettings", ["_quit"] = "panelSettings",
         ["_jumpBackTutorial1"] = "panelJumpBackInStory", ["_jumpBackTutorial2"] = "panelJumpBackInStory",
         ["textGemsSettings"] = "panelSettings", ["textHearthsSettings"] = "panelSettings",
@@ -113,6 +115,9 @@ static class Scene
         ["_busy"] = "tm.waitBox", ["_loadPrevious"] = "tm.loadPreviousMessagesButton",
     };
 
+    // The Skills panel's level and price labels, one a game.
+    static readonly string[] SkillsLabels = Enumerable.Range(1, 6).SelectMany(n => new[] { "textGame" + n + "Level", "textReqGemGame" + n }).Concat(new[] { "textReqGemGameUpgrade" }).ToArray();
+
     /// <summary>
     /// The buttons some presses go through, as their onClick wiring has it: a press is refused while
     /// none of them is showing (and interactable, for a Button).
@@ -138,7 +143,6 @@ static class Scene
         ["ShopManager.BuyExtraStory"] = c => new Component[] { GM.gm.mm.mapExtraStoryBuyButton.GetComponent<Button>() },
         ["ShopManager.BuyNoAds"] = c => new Component[] { ((ShopManager)c).buttonShopNoAdsTop.GetComponent<Button>(), ((ShopManager)c).buttonShopNoAdsBottom.GetComponent<Button>(), ((ShopManager)c).buttonNoAdsStory.transform },
         ["MapManager.OnContinueClick"] = c => new Component[] { GM.gm.sm.panelExtraStoriesStart.transform },
-        ["MapManager.OnRestartClick"] = c => new Component[] { GM.gm.sm.panelExtraStoriesStart.transform },
         ["MapManager.OnMapJumpLocationYesClick"] = c => new Component[] { GM.gm.mm.panelMapLocation.transform },
         ["UnityAds.ShowRewardedAdVideoGem"] = c => new Component[] { GM.gm.shopm._panelShopGem.transform, GM.gm.shopm._panelShopGemBottom.transform },
         ["UnityAds.ShowRewardedAdVideoPotion"] = c => new Component[] { GM.gm.shopm._panelShopHearth.transform, GM.gm.shopm._panelShopOutOfPotions.transform },
@@ -151,6 +155,47 @@ static class Scene
         ["SettingsController.OnGameRestartClickYes"] = c => new Component[] { GM.gm.sm.panelRestart.transform },
         ["SettingsController.OnGameQuitClickYes"] = c => new Component[] { GM.gm.sm.panelQuit.transform },
         ["UIManager.OnReplayButtonClick"] = c => new Component[] { GM.gm.dodgeGameManager.buttonReplay.transform },
+    };
+
+    // The panels or buttons that show other handlers' buttons ("sm.panelX" names a field of GM's
+    // sm), then the handlers, as "Type.Method".
+    static readonly string[][] ShownBy =
+    {
+        new[] { "sm.panelSettings", "SettingsController.OnMusicSettingsClick SettingsController.OnSoundFXSettingsClick SettingsController.OnFastModeSettingsClick SettingsController.OnNotificationSettingsClick SettingsController.OnLanguageClick SettingsController.OnRateAppButtonClick SettingsController.OnCreditsSettingsClick SettingsController.OnQuitButtonClick SettingsController.OnRestartButtonClick SettingsController.OnMoreGamesButtonClick SettingsController.OnDownloadMagicStory SettingsController.OnFacebookLikeClick Sharing.OnShareClick Sharing.OnToplistClick" },
+        new[] { "sm.panelSettings sm.panelPractice sm.panelMap sm.panelSpin", "SettingsController.OnOverlayCancelClick" },
+        new[] { "sm.panelMap", "SettingsController.OnMapCloseClick" },
+        new[] { "sm.panelRestart", "SettingsController.OnGameRestartClickNo" },
+        new[] { "sm.panelQuit", "SettingsController.OnGameQuitClickNo" },
+        new[] { "sm.panelFastMode", "SettingsController.OnFastModeYesClick SettingsController.OnFastModeNoClick" },
+        new[] { "sm.panelLanguage", "SettingsController.OnLanguageCloseClick LocalisationManager.SwitchToEN LocalisationManager.SwitchToDE LocalisationManager.SwitchToHU" },
+        new[] { "sm.panelCredits", "SettingsController.OnCreditsCloseClick" },
+        new[] { "sm.panelRateUs", "SettingsController.OnRateAppCloseButtonClick" },
+        new[] { "sm.panelLikeTheGame", "SettingsController.OnLikeTheGameYesClick SettingsController.OnLikeTheGameNoClick" },
+        new[] { "sm.panelBigImage", "SettingsController.OnBigImageCloseClick" },
+        new[] { "sm.panelEndOfStory", "SettingsController.OnEndOfStoryCancelClick SettingsController.OnEndOfStoryOtherStoriesClick" },
+        new[] { "gm.starterPackButton", "SettingsController.OnStarterPackOpenClick" },
+        new[] { "sm.panelStarterPack", "SettingsController.OnStarterPackCloseClick ShopManager.BuyStarterPack" },
+        new[] { "sm.panelSellItem", "SettingsController.OnSellItemCloseClick" },
+        new[] { "sm.panelProfile", "ProfileManager.OnChangeNameClick ProfileManager.OnProfileCloseClick ItemManager.OnItemAOpenClick ItemManager.OnItemBOpenClick ItemManager.OnItemCOpenClick" },
+        new[] { "sm.panelItemA", "ItemManager.OnItemACloseClick" },
+        new[] { "sm.panelItemB", "ItemManager.OnItemBCloseClick" },
+        new[] { "sm.panelItemC", "ItemManager.OnItemCCloseClick" },
+        new[] { "sm.panelUpgrade", "ShopManager.OnUpgradeCloseButtonClick BuyUpgrade.OnUpgradeVideoButtonClick" },
+        new[] { "tm.loadPreviousMessagesButton", "TextBoxManager.LoadPreviousMessages" },
+        new[] { "shopm._panelShopOutOfPotions", "ShopManager.CloseOutOfPotionsButtonClick" },
+        new[] { "shopm._panelShopGem shopm._panelShopGemBottom shopm._panelShopNotEnough", "ShopManager.BuyGemPack2 ShopManager.BuyGemPack3 ShopManager.BuyGemPack4 ShopManager.BuyGemPack5 ShopManager.BuyGemPack6" },
+        new[] { "shopm._panelShopGem", "ShopManager.OnShopGemCloseClick" },
+        new[] { "shopm._panelShopGemBottom", "ShopManager.OnShopGemCloseBottomNavClick" },
+        new[] { "shopm._panelShopHearth shopm._panelShopOutOfPotions", "ShopManager.OnPotionPack1Click ShopManager.OnPotionPack2Click ShopManager.OnPotionPack3Click" },
+        new[] { "shopm._panelShopHearth", "ShopManager.OnShopHearthCloseClick" },
+        new[] { "shopm._panelShopSpin", "ShopManager.OnShopSpinCloseClick ShopManager.OnSpinPack1Click ShopManager.OnSpinPack2Click ShopManager.OnSpinPack3Click" },
+        new[] { "shopm._panelShopNotEnough", "ShopManager.OnShopNotEnoughCloseClick" },
+        new[] { "am.panelAvatarShop", "AvatarManager.OnAvatarShopCloseClick" },
+        new[] { "am.avatarTutorial", "AvatarManager.OnAvatarTutorialClick" },
+        new[] { "mm.mapStoryRestartButton", "MapManager.OnRestartClick" },
+        new[] { "sm.panelExtraStoriesBuy", "MapManager.OnExtraStoryBuyCloseClick" },
+        new[] { "sm.panelExtraStoriesStart", "MapManager.OnExtraStoryStartCloseClick" },
+        new[] { "mm.panelMapLocation", "MapManager.OnMapMainStoryLocationCloseClick" },
     };
 
     // Each mini-game's labels and buttons sit on its game's root: the game's names in the fields,
@@ -172,20 +217,27 @@ static class Scene
     public static readonly HashSet<string> OtherButtons = new HashSet<string>
     {
         "BuyExtraStory", "BuyNonConsumableExtraStory2", "BuyNonConsumableExtraStory3", "BuyNonConsumableExtraStory4", "BuyGemPack2", "BuyGemPack3", "BuyGemPack4", "BuyGemPack5", "BuyGemPack6", "BuyNoAds", "BuyStarterPack",
-        "CloseSuccessShop", "FailedToCompleteOverlayFadeOut", "LoadPreviousMessages", "RestartGame", "RestartMiniGame", "RestorePurchases",
+        "CloseSuccessShop", "FailedToCompleteOverlayFadeOut", "LoadPreviousMessages", "OnDownloadMagicStory", "RestartGame", "RestartMiniGame", "RestorePurchases",
         "ShowRewardedAdVideoGem", "ShowRewardedAdVideoPotion", "ShowVideoAsDoubleReward", "SwitchToDE", "SwitchToEN", "SwitchToHU",
     };
 
     /// <summary>
     /// Handlers no button of this scene is wired to: the developer's wipe, the map's direct story
-    /// switches (the map plays a story through OnPlayStoryClick, which checks it is unlocked) and
-    /// the location jump's inner step.
+    /// switches (the map plays a story through OnPlayStoryClick, which checks it is unlocked), and
+    /// the steps the game's own code takes: the location jump's, the story's single button's (it
+    /// opens the games and moves the story on), the jump-back panel's, the upgrade's and the sounds.
     /// </summary>
     public static readonly HashSet<string> NotWired = new HashSet<string>
     {
         "OnDeleteClick", "OnExtraStory2Click", "OnExtraStory3Click", "OnExtraStory4Click", "OnExtraStory6Click", "OnExtraStory7Click",
-        "OnMapMainStoryLocationYesClick",
+        "OnMapMainStoryLocationYesClick", "OnMapMainStoryLocationClick", "CallWaitGifNextFromButtonClick", "ButtonClickChapters",
+        "OnMiniGameOpenClick", "OnMiniGameCloseClick", "OnPuzzleGameCloseClickPart2", "OnLockGameOpenClick", "OnDaggerGameOpenClick",
+        "OnDexterityGameOpenClick", "OnPuzzleGameOpenClick", "OnJumpGameOpenClick", "OnDodgeGameOpenClick",
+        "OnClickJumpBackInStoryYes", "OnClickJumpBackInStoryNo", "OnUpgradeGemButtonClick", "PlayClickSoundOnClick", "ChainOpenSoundOnClick",
     };
+
+    /// <summary>Scene buttons whose click the editor wires straight to an object, with no script.</summary>
+    public static readonly Dictionary<Button, Action> OnClick = new Dictionary<Button, Action>();
 
     static Scene()
     {
@@ -198,6 +250,11 @@ static class Scene
         for (int n = 2; n <= 4; n++)
             Buttons["Purchaser.BuyNonConsumableExtraStory" + n] = Buttons["ShopManager.BuyExtraStory"];
         Buttons["MiniGameManager.OnPuzzleGameCloseClickPart1"] = c => new Component[] { GM.gm.mgm._puzzleGame.transform };
+        foreach (string[] rule in ShownBy)
+            foreach (string handler in rule[1].Split(' '))
+                Buttons[handler] = c => rule[0].Split(' ').Select(path => Part(GM.gm, path).transform).ToArray();
+        // A picture in the chat opens its big view.
+        Buttons["SettingsController.OnSmallImageClick"] = c => Engine.AllSceneObjects().Where(go => go.name.StartsWith("prefabImage")).Select(go => go.transform).ToArray();
         // Each avatar's buy and select buttons; a select button shows only for an owned avatar.
         for (int n = 1; n <= 8; n++)
         {
@@ -230,6 +287,7 @@ static class Scene
     {
         filled.Clear();
         Clips.Clear();
+        OnClick.Clear();
         Dictionary<Type, Component> managers = new Dictionary<Type, Component>();
         foreach (Type t in Managers) managers[t] = Engine.AddComponent(new GameObject(t.Name), t);
         GM gm = (GM)managers[typeof(GM)];
@@ -261,6 +319,8 @@ static class Scene
         foreach (Component c in managers.Values.Concat(new Component[] { shopm.GetComponent<Purchaser>() }))
             Fill(c, c == tm || c is TutorialManager || c is InGameNotificationManager ? chat : c.gameObject);
 
+        // One music object plays the story's music and answers the music switch.
+        sm.gameMusic = tm.gameMusic;
         CurrencyManager cm = (CurrencyManager)managers[typeof(CurrencyManager)];
         cm._currentGemsText.transform.SetParent(chat.transform, false);
 
@@ -476,6 +536,24 @@ static class Scene
         GameObject oneOptionLabel = tm.buttonOneOption.GetComponent<OneOptionButton>().textOneOption.gameObject;
         Clips[(tm.animatorButtons, "FadeInOneOption")] = () => oneOptionLabel.SetActive(true);
         Clips[(tm.animatorButtons, "FadeInMiniGame")] = () => oneOptionLabel.SetActive(false);
+        Clips[(tm.animatorButtons, "FadeOut")] = () => oneOptionLabel.SetActive(false);
+
+        // Each settings switch shows its state: its On or Off clip shows that label only.
+        LocalisationManager lm = (LocalisationManager)managers[typeof(LocalisationManager)];
+        foreach (var (toggle, on, off) in new[] { (sm.toggleMusic, lm._musicOn, lm._musicOff), (sm.toggleSoundFX, lm._soundFXOn, lm._soundFXOff), (sm.toggleFastMode, lm._fastModeOn, lm._fastModeOff), (sm.toggleNotifications, lm._notificationOn, lm._notificationOff) })
+        {
+            Clips[(toggle.GetComponent<Animator>(), "On")] = () => { on.gameObject.SetActive(true); off.gameObject.SetActive(false); };
+            Clips[(toggle.GetComponent<Animator>(), "Off")] = () => { on.gameObject.SetActive(false); off.gameObject.SetActive(true); };
+        }
+
+        // Panels with no text or picture of their own are shown by their name.
+        foreach (GameObject panel in new[] { sm.panelLikeTheGame, sm.panelBigImage })
+            panel.AddComponent<Text>().text = "[" + panel.name + "]";
+
+        // The wait box's button opens the fast-mode offer.
+        Button waitFastMode = Child(tm.waitBox, "buttonFastMode").AddComponent<Button>();
+        Child(waitFastMode.gameObject, "buttonFastModeText").AddComponent<Text>().text = "FAST MODE";
+        OnClick[waitFastMode] = () => sm.panelFastMode.SetActive(true);
     }
 
     /// <summary>Puts each script on an object of its own under the root.</summary>
@@ -596,16 +674,23 @@ static class Scene
         }
         foreach (string[] game in GameRoots)
             foreach (string part in game.Skip(1)) LabelPanels[part] = "mgm." + game[0];
+        foreach (string label in SkillsLabels) LabelPanels[label] = "panelPractice";
         foreach (Component c in filled)
             foreach (FieldInfo f in InspectorFields(c.GetType()))
             {
                 if (!LabelPanels.TryGetValue(f.Name, out string panel)) continue;
                 GameObject label = f.GetValue(c) is Component part ? part.gameObject : f.GetValue(c) as GameObject;
-                string[] path = panel.Contains(".") ? panel.Split('.') : new[] { "sm", panel };
-                object holder = typeof(GM).GetField(path[0]).GetValue(gm);
-                GameObject target = (GameObject)holder.GetType().GetField(path[1]).GetValue(holder);
-                label.transform.SetParent(target.transform, false);
+                label.transform.SetParent(Part(gm, panel.Contains(".") ? panel : "sm." + panel).transform, false);
             }
+    }
+
+    /// <summary>A part of the scene by its field: "sm.panelX" is the field panelX of GM's sm.</summary>
+    static GameObject Part(GM gm, string path)
+    {
+        string[] names = path.Split('.');
+        object holder = typeof(GM).GetField(names[0]).GetValue(gm);
+        object part = holder.GetType().GetField(names[1]).GetValue(holder);
+        return part as GameObject ?? ((Component)part).gameObject;
     }
 
     /// <summary>Points each empty field of a game script's type at the scene's object of that type.</summary>

@@ -107,8 +107,9 @@ public sealed class Session
                     string[] target = rest.Split(new[] { ' ' }, 2);
                     string[] typeField = target[0].Split('.');
                     Component owner = Find(typeField[0]);
-                    FieldInfo field = owner.GetType().GetField(typeField[1]);
-                    ((InputField)field.GetValue(owner)).text = target.Length > 1 ? target[1] : "";
+                    FieldInfo field = typeField.Length == 2 ? owner.GetType().GetField(typeField[1]) : null;
+                    if (!(field?.GetValue(owner) is InputField input)) throw new ArgumentException(target[0] + " is not an input field");
+                    input.text = target.Length > 1 ? target[1] : "";
                     Step();
                     break;
                 default:
@@ -132,6 +133,11 @@ public sealed class Session
         if (dot < 0) throw new ArgumentException("unknown command: " + call);
         Component owner = Find(call.Substring(0, dot));
         string name = call.Substring(dot + 1);
+        if (owner is Button sceneButton && name == "onClick" && Scene.OnClick.TryGetValue(sceneButton, out Action click))
+        {
+            if (sceneButton.interactable) click();
+            return;
+        }
         if (!((name.StartsWith("On") && name.Contains("Click") || name.EndsWith("Click")) && !Scene.NotWired.Contains(name) || Scene.OtherButtons.Contains(name)))
             throw new ArgumentException(name + " is not a button");
         string[] values = args.Length == 0 ? new string[0] : args.Split(' ');

@@ -30,9 +30,9 @@ public class SettingsTests
     {
         Launch game = Launch.Saved(Launch.AtForest);
         Assert.True(GM.gm.tm.isWaiting);
-        game.Do("SettingsController.OnFastModeNoClick");
+        game.Do("Button[buttonFastMode].onClick", "SettingsController.OnFastModeNoClick");
         Assert.Equal(GM.gm.readShort, GM.gm.tm.readTimeShort);
-        game.Do("SettingsController.OnFastModeYesClick");
+        game.Do("Button[buttonFastMode].onClick", "SettingsController.OnFastModeYesClick");
         Assert.Equal(2, PlayerPrefs.GetInt("FASTMODE"));
         Assert.Equal(0, PlayerPrefs.GetInt("IS_WAITING_1"));
         Assert.Contains("Away: [ AWAY FOR 5 SECS ]", game.Do("wait 2.5"));
@@ -43,6 +43,7 @@ public class SettingsTests
     public void CreditsLanguagePanelAndLinksOpen()
     {
         Launch game = new Launch();
+        game.Do("SettingsController.OnSettingsExpandCollapseClick");
         Assert.Contains("_creditsText: ", game.Do("SettingsController.OnCreditsSettingsClick"));
         game.Do("SettingsController.OnCreditsCloseClick");
         Assert.Contains("_english: " + new LangEN().English, game.Do("SettingsController.OnLanguageClick"));
@@ -56,7 +57,7 @@ public class SettingsTests
     public void RestartWipesTheSaveButTheLanguageAndStartsAfresh()
     {
         Launch game = Launch.Saved(Launch.AtRiddle.Concat(new[] { "LANGUAGE=\"GERMAN\"", "GEMS=50" }).ToArray());
-        game.Do("SettingsController.OnRestartButtonClick", "SettingsController.OnGameRestartClickNo");
+        game.Do("SettingsController.OnSettingsExpandCollapseClick", "SettingsController.OnRestartButtonClick", "SettingsController.OnGameRestartClickNo");
         Assert.False(GM.gm.sm.panelRestart.activeSelf);
         game.Do("SettingsController.OnRestartButtonClick", "SettingsController.OnGameRestartClickYes", "wait 0.2");
         Assert.Equal("GERMAN", PlayerPrefs.GetString("LANGUAGE"));
@@ -69,7 +70,7 @@ public class SettingsTests
     public void QuitEndsTheAppAfterItsPause()
     {
         Launch game = new Launch();
-        game.Do("SettingsController.OnQuitButtonClick", "SettingsController.OnGameQuitClickNo");
+        game.Do("SettingsController.OnSettingsExpandCollapseClick", "SettingsController.OnQuitButtonClick", "SettingsController.OnGameQuitClickNo");
         Assert.False(GM.gm.sm.panelQuit.activeSelf);
         game.Do("SettingsController.OnQuitButtonClick", "SettingsController.OnGameQuitClickYes", "wait 2");
         Assert.False(Engine.QuitRequested);
@@ -88,14 +89,14 @@ public class SettingsTests
         Assert.Contains("[rate-us window shown]", game.Do("SettingsController.OnLikeTheGameYesClick"));
         Assert.True(GM.gm.sm.panelRateUs.activeSelf);
         Assert.Contains("[rate-us window hidden]", game.Do("SettingsController.OnRateAppCloseButtonClick"));
-        Assert.Contains("[rate-us window shown]", game.Do("SettingsController.OnRateAppButtonClick"));
+        Assert.Contains("[rate-us window shown]", game.Do("SettingsController.OnSettingsExpandCollapseClick", "SettingsController.OnRateAppButtonClick"));
     }
 
     [Fact]
     public void ShareTakesAScreenshotAndOpensTheSheet()
     {
         Launch game = new Launch();
-        Assert.Contains("[share: screenshot taken]", game.Do("Sharing.OnShareClick"));
+        Assert.Contains("[share: screenshot taken]", game.Do("SettingsController.OnSettingsExpandCollapseClick", "Sharing.OnShareClick"));
         string shared = game.Do("wait 1.1");
         Assert.True(shared.IndexOf("[share: screenshot button shown]") < shared.IndexOf("[share: share sheet opened]"));
     }
@@ -104,7 +105,7 @@ public class SettingsTests
     public void LeaderboardsGetTheSkillGemsAndStories()
     {
         Launch game = Launch.Saved("GEMS=42", "MAX_LEVEL_GAME1=4", "EXTRA_STORY_3_UNLOCKED=2");
-        string shown = game.Do("Sharing.OnToplistClick");
+        string shown = game.Do("SettingsController.OnSettingsExpandCollapseClick", "Sharing.OnToplistClick");
         Assert.Contains("[leaderboard score: YOUR_LEADERBOARD_ID_SKILL = 9]", shown);
         Assert.Contains("[leaderboard score: YOUR_LEADERBOARD_ID_GEMS = 42]", shown);
         Assert.Contains("[leaderboard score: YOUR_LEADERBOARD_ID_STORIES = 2]", shown);

@@ -192,7 +192,7 @@ public class ShopTests
     public void ItemsAreListedEquippedAndSold()
     {
         Launch game = Launch.Saved("GEMS=0", "ITEM_A_103=2");
-        game.Do("ItemManager.OnItemAOpenClick");
+        game.Do("ProfileManager.OnProfileOpenClick", "ItemManager.OnItemAOpenClick");
         Assert.Equal(2, Engine.Find<ItemAttributes>().Count());
         game.Do("ItemAttributes[Tranquility].OnSelectItemClick");
         Assert.Equal(103, PlayerPrefs.GetInt("SELECTED_A_ID"));
@@ -210,7 +210,7 @@ public class ShopTests
     public void ASecondCopyOfAListedItemShowsOnItsOwnCard()
     {
         Launch game = Launch.Saved("ITEM_A_103=2");
-        game.Do("ItemManager.OnItemAOpenClick", "ItemManager.OnItemACloseClick");
+        game.Do("ProfileManager.OnProfileOpenClick", "ItemManager.OnItemAOpenClick", "ItemManager.OnItemACloseClick");
         PlayerPrefs.SetInt("ITEM_A_100", 2);
         game.Do("ItemManager.OnItemAOpenClick");
         ItemAttributes wand = Engine.Find<ItemAttributes>().First(card => card.ID == 100);

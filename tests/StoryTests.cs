@@ -112,7 +112,7 @@ public class StoryTests
     public void FastModeSkipsTheWaitWithAnAwayBubble()
     {
         Launch game = Launch.Saved(Launch.AtForest);
-        game.Do("SettingsController.OnFastModeSettingsClick");
+        game.Do("SettingsController.OnSettingsExpandCollapseClick", "SettingsController.OnFastModeSettingsClick");
         Launch fast = game.Restart();
         string shown = fast.Output + fast.Do("wait 2");
         Assert.Contains("Away: [ AWAY FOR 5 SECS ]", shown);
@@ -195,11 +195,13 @@ public class StoryTests
         Launch game = new Launch();
         LocalisationManager texts = (LocalisationManager)Session.Find("LocalisationManager");
         Assert.Equal(new LangEN().Quit, texts._quit.text);
+        game.Do("LocalisationManager.SwitchToDE", "SettingsController.OnSettingsExpandCollapseClick", "SettingsController.OnLanguageClick");
+        Assert.Equal("ENGLISH", PlayerPrefs.GetString("LANGUAGE", "ENGLISH"));
         game.Do("LocalisationManager.SwitchToDE", "wait 0.5");
         Assert.Equal("GERMAN", PlayerPrefs.GetString("LANGUAGE"));
         texts = (LocalisationManager)Session.Find("LocalisationManager");
         Assert.Equal(new LangDE().Quit, texts._quit.text);
-        game.Do("LocalisationManager.SwitchToHU", "wait 0.5");
+        game.Do("SettingsController.OnSettingsExpandCollapseClick", "SettingsController.OnLanguageClick", "LocalisationManager.SwitchToHU", "wait 0.5");
         Assert.Equal(new LangHU().Quit, ((LocalisationManager)Session.Find("LocalisationManager"))._quit.text);
         Launch.NoErrors();
     }
@@ -210,7 +212,7 @@ public class StoryTests
         Launch game = new Launch();
         game.Do("wait 4");
         Assert.Contains("[notification scheduled in 5 s: God of Magic: Nice to meet you, +Name+!]", game.Do("pause"));
-        game.Do("resume", "SettingsController.OnNotificationSettingsClick");
+        game.Do("resume", "SettingsController.OnSettingsExpandCollapseClick", "SettingsController.OnNotificationSettingsClick");
         Assert.DoesNotContain("notification", game.Do("pause"));
         Assert.Equal(2, PlayerPrefs.GetInt("NOTIFICATIONS_ON"));
     }
@@ -235,9 +237,11 @@ public class StoryTests
         Assert.True(GM.gm.sm.panelBigImage.activeSelf);
         game.Do("SettingsController.OnBigImageCloseClick");
         Assert.False(GM.gm.sm.panelBigImage.activeSelf);
-        // The voice note has no clip in this build, so a tap plays nothing and the music stays on.
-        game.Do("AudioMessage.OnClickAudioMessage", "wait 0.1");
-        Assert.False(GM.gm.sm.gameMusic.GetComponent<AudioSource>().mute);
+        // The voice note plays over the story's music, which is muted until a second tap stops it.
+        Assert.Contains("AudioMessage: Stop Audio Message", game.Do("AudioMessage.OnClickAudioMessage", "wait 0.1"));
+        Assert.True(GM.gm.tm.gameMusic.GetComponent<AudioSource>().mute);
+        Assert.Contains("AudioMessage: Play Audio Message", game.Do("AudioMessage.OnClickAudioMessage", "wait 0.1"));
+        Assert.False(GM.gm.tm.gameMusic.GetComponent<AudioSource>().mute);
         Launch.NoErrors();
     }
 

@@ -145,7 +145,10 @@ namespace UnityEngine
         /// <summary>Adds an asset under Resources/, as a build would hold it.</summary>
         public static void Register(string path, Object asset) { assets[path] = asset; }
 
-        public static Object Load(string path) { return assets.TryGetValue(path, out Object o) ? o : null; }
+        /// <summary>A missing sound under Audio/ is a blank clip of this many seconds.</summary>
+        const float BlankSoundLength = 5f;
+
+        public static Object Load(string path) { return assets.TryGetValue(path, out Object o) ? o : path.StartsWith("Audio/") ? Load<AudioClip>(path) : null; }
 
         public static T Load<T>(string path) where T : Object
         {
@@ -154,6 +157,7 @@ namespace UnityEngine
             {
                 T blank = (T)Activator.CreateInstance(typeof(T), true);
                 blank.name = path;
+                if (blank is AudioClip sound && path.StartsWith("Audio/")) sound.length = BlankSoundLength;
                 assets[path] = blank;
                 return blank;
             }
