@@ -359,9 +359,10 @@ static class Scene
         var screens = (TalroDor.BallX.UIManager)dodgeParts[1];
         Component[] spin = Attach(sm.panelSpin, typeof(ObraNor.SpinWheel), typeof(ObraNor.SpinUIManager));
 
-        // The spell battle: a hundred levels, each a spell more and its ward a little faster; the
-        // practice arrows; the burst of a won battle (also the dexterity game's).
-        ((LevelManager)managers[typeof(LevelManager)]).levels = Enumerable.Range(1, 100).Select(n => new Level { spellCount = n + 2, rotationSpeed = 60f + 3f * n }).ToList();
+        // The spell battle: a hundred levels, each with its ward a little faster and a spell more
+        // every 15 levels, so that all fit round the ward; the practice arrows; the burst of a won
+        // battle (also the dexterity game's).
+        ((LevelManager)managers[typeof(LevelManager)]).levels = Enumerable.Range(1, 100).Select(n => new Level { spellCount = 3 + n / 15, rotationSpeed = 60f + 3f * n }).ToList();
         GameObject burst = Engine.CreateAsset("Explosion");
         burst.AddComponent<ParticleEmitter>();
         burst.AddComponent<ParticleExplosionLogic>().particleAnimator = burst.AddComponent<ParticleAnimator>();
@@ -372,7 +373,8 @@ static class Scene
         // only the tiles, as it clears all its children.
         GameObject tile = Engine.CreateAsset("Tile");
         tile.AddComponent<MeshRenderer>();
-        Set(tile.AddComponent<ST_PuzzleTile>(), "label", Child(tile, "Tile").AddComponent<Text>());
+        tile.AddComponent<ST_PuzzleTile>();
+        Child(tile, "Tile").AddComponent<Text>();
         puzzle.Tile = tile;
         puzzle.tilesParent = puzzle.gameObject;
 

@@ -231,12 +231,22 @@ public sealed class Session
         foreach (GameObject go in Engine.AllSceneObjects())
         {
             if (!go.activeInHierarchy) continue;
+            ST_PuzzleTile tile = go.GetComponent<ST_PuzzleTile>();
+            if (tile != null) ShowTile(tile);
             Text t = go.GetComponent<Text>();
             if (t != null && t.enabled && !string.IsNullOrEmpty(t.text)) list.Add(t);
             Image i = go.GetComponent<Image>();
             if (i != null && i.enabled && i.sprite != null && i.sprite.name.Contains("/")) list.Add(i);
         }
         return list;
+    }
+
+    /// <summary>A puzzle tile's label: the piece it holds and where it is, while it is not the empty slot.</summary>
+    static void ShowTile(ST_PuzzleTile tile)
+    {
+        Text label = tile.transform.Find("Tile").GetComponent<Text>();
+        label.enabled = tile.GetComponent<Renderer>().enabled;
+        label.text = "piece " + (int)(tile.ArrayLocation.y * GM.gm.puzzleGameManager.Width + tile.ArrayLocation.x + 1) + " at " + (int)tile.GridLocation.x + "," + (int)tile.GridLocation.y;
     }
 
     static string Content(Graphic g) { return g is Text t ? t.text.Replace("\n", " / ") : "[" + ((Image)g).sprite.name + "]"; }

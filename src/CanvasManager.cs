@@ -21,6 +21,15 @@ public class CanvasManager : Singleton<CanvasManager>
 		int played = int.Parse(GM.gm.mgm.miniGameLevel);
 		GM.gm.buttonPreviousDagger.SetActive(played > 1);
 		GM.gm.buttonNextDagger.SetActive(played < PlayerPrefs.GetInt("CURRENT_LEVEL_GAME2", 1) && played < 100);
+
+		// The instant clear's practice price is the level played's, at the single rate.
+		GM.gm.mgm.buttonInstantSpell.SetActive(played < 100);
+		if (played < 100)
+		{
+			GM.gm.mgm.completeCost = GM.gm.cm.requiredGems[played] * 1f;
+			GM.gm.mgm.roundedCost = (int)(GM.gm.mgm.completeCost + 0.5f);
+			GM.gm.mgm.buttonInstantSpell.GetComponentInChildren<Text>().text = GM.gm.mgm.roundedCost.ToString();
+		}
 	}
 
 	/// <summary>
@@ -64,7 +73,7 @@ public class CanvasManager : Singleton<CanvasManager>
 			return;
 		}
 
-		if (PlayerPrefs.GetInt("CURRENT_LEVEL_GAME2", 1) < level + 1)
+		if (level < 100 && PlayerPrefs.GetInt("CURRENT_LEVEL_GAME2", 1) < level + 1)
 		{
 			PlayerPrefs.SetInt("CURRENT_LEVEL_GAME2", level + 1);
 			PlayerPrefs.Save();

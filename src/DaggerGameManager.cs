@@ -5,8 +5,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Battle of the spell game (game "2"). The enemy's ward turns while the battle's sequence is
-/// alive; each tap casts a spell that lodges in the ward where it faces the player. A spell cast
+/// Battle of the spell game (game "2"). The enemy's ward turns while the battle's game is open
+/// and not over; each tap casts a spell that lodges in the ward where it faces the player. A spell cast
 /// where an earlier one faces the player is blocked and loses the battle; landing the level's
 /// spells wins it.
 /// </summary>
@@ -84,7 +84,7 @@ public class DaggerGameManager : MonoBehaviour
 
 	private void Update()
 	{
-		if (isGameOver || !sequence.IsActive() || GM.gm.shopm.SHOP_OPEN || GM.gm.cm.REWARD_OPEN || GM.gm.cm._currentHearths <= 0)
+		if (isGameOver || GM.gm.shopm.SHOP_OPEN || GM.gm.cm.REWARD_OPEN || GM.gm.cm._currentHearths <= 0)
 			return;
 
 		wardAngle += battle.rotationSpeed * Time.deltaTime;
@@ -93,7 +93,7 @@ public class DaggerGameManager : MonoBehaviour
 
 	private void OnTouchScreen(Vector2 position)
 	{
-		if (isGameOver || !sequence.IsActive())
+		if (isGameOver)
 			return;
 
 		if (Blocked)

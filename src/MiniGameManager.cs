@@ -1297,10 +1297,6 @@ public class MiniGameManager : MonoBehaviour
 					ActivateStoryModeCanvasesFromGameView();
 				break;
 			case "4":
-				// The puzzle can be given up only once its shuffle is done.
-				if (GM.gm.puzzleGameManager.doneJuggling == false)
-					return;
-
 				FAILED_OPEN = false;
 				backgroundOverlay.SetActive(false);
 				CameraPuzzle.SetActive(false);

@@ -49,6 +49,7 @@ public class OneOptionButton : MonoBehaviour
 
 			/* VIDEO: UnityAds goes on with the story after the ad */
 			case "Video":
+				Hide();
 				GM.gm.shopm.GetComponent<UnityAds>().ShowVideoInStoryMode();
 				break;
 

@@ -60,11 +60,12 @@ public class Purchaser : MonoBehaviour, IStoreListener
     // Use this for initialization
     void Start()
     {
+        // Every scene's price labels are filled once the store is ready.
+        pricesSet = false;
+        InvokeRepeating("CheckProductLocalPrices", 2.0f, 2.0f);
         // If we haven't set up the Unity Purchasing reference
         if (m_StoreController == null)
         {
-            pricesSet = false;
-            InvokeRepeating("CheckProductLocalPrices", 2.0f, 2.0f);
             // Begin to configure our connection to Purchasing
             InitializePurchasing();
         }

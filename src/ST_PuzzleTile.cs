@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// One tile of the sliding puzzle (game "4"). The board fills the screen's width from 100 px
@@ -19,8 +18,6 @@ public class ST_PuzzleTile : MonoBehaviour
 	/// True once the tile has come to rest where it belongs.
 	/// </summary>
 	public bool CorrectLocation;
-
-	[SerializeField] private Text label;
 
 	private const float boardBottom = 100f;
 	private const float slideTime = 0.1f;
@@ -68,8 +65,6 @@ public class ST_PuzzleTile : MonoBehaviour
 
 		CorrectLocation = ArrayLocation == GridLocation;
 		GetComponent<Renderer>().enabled = Active;
-		label.enabled = Active;
-		label.text = "piece " + (int)(ArrayLocation.y * GM.gm.puzzleGameManager.Width + ArrayLocation.x + 1) + " at " + (int)GridLocation.x + "," + (int)GridLocation.y;
 	}
 
 	/// <summary>

@@ -721,7 +721,7 @@ public class TextBoxManager : MonoBehaviour
 
                //IF IT IS NOT THE SAME LINE AS THE PREVIOUS NOTIFICATION, SEND NOTIFICATION
                if (lineToSend!=lineSent) {
-                  androidLocalNotifications._notificationMessage = (textLines[currentLine]);
+                  androidLocalNotifications._notificationMessage = (textLines[currentLine]).Replace("+Name+", PlayerPrefs.GetString("USER_NAME", "friend"));
                   lineSent = androidLocalNotifications._notificationMessage;
                   androidLocalNotifications._notificationDelayTimeSec = time;
                   androidLocalNotifications.SimpleNotification();

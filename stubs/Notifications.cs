@@ -7,11 +7,9 @@ public enum NotificationIcon { Message }
 
 public static class NotificationManager
 {
-    static int lastId;
-
     public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon)
     {
         Engine.Report("notification scheduled in " + delay.TotalSeconds + " s: " + title + ": " + message);
-        return ++lastId;
+        return 0;
     }
 }

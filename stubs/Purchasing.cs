@@ -46,7 +46,6 @@ namespace UnityEngine.Purchasing
     {
         public string id { get; internal set; }
         public string storeSpecificId { get; internal set; }
-        internal ProductType type;
     }
 
     public class ProductMetadata
@@ -86,7 +85,7 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new ProductDefinition { id = id, storeSpecificId = id, type = type });
+            products.Add(new ProductDefinition { id = id, storeSpecificId = id });
             return this;
         }
     }
@@ -105,7 +104,7 @@ namespace UnityEngine.Purchasing
     /// <summary>The stand-in store: it answers every purchase unpaid unless a test paid for it.</summary>
     sealed class Store : IStoreController, IExtensionProvider, IAppleExtensions
     {
-        static int paidPurchases;
+        internal static int paidPurchases;
         readonly IStoreListener listener;
         internal readonly ProductCollection products = new ProductCollection();
 

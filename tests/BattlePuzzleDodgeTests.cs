@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using DG.Tweening;
 using TalroDor.BallX;
@@ -53,9 +54,24 @@ public class BattlePuzzleDodgeTests
         game.Do("CurrencyManager.OnRewardLayerClick", "wait 1", "CurrencyManager.OnRewardLayerClick");
         Assert.Contains("textLevel: LEVEL 1", game.Do("CanvasManager.OnLastLevelClick"));
         Assert.Contains("can't be pressed now", game.Do("CanvasManager.OnLastLevelClick"));
-        game.Do("MiniGameManager.OnDaggerGameCloseClick");
-        Assert.False(GM.gm.daggerGameManager.sequence.IsActive());
+        game.Do("MiniGameManager.OnDaggerGameCloseClick", "tap");
+        Assert.False(GM.gm.daggerGameManager.gameObject.activeInHierarchy);
         Assert.True(GM.gm.sm.practiceExpanded);
+        Launch.NoErrors();
+    }
+
+    [Theory]
+    [InlineData(20)]
+    [InlineData(100)]
+    public void BattleAtAHighLevelCanBeWonByPlay(int level)
+    {
+        Launch game = Launch.Saved("CURRENT_LEVEL_GAME2=" + level);
+        game.Do("SettingsController.OnPracticeModeClick", "MiniGameManager.OnDaggerGameOpenFromSkillClick", "wait 0.1");
+        int spells = GM.gm.levelManager.GetLevel(level).spellCount;
+        for (int i = 0; i < spells; i++) game.TapOn("TAP!");
+        Assert.Equal(Math.Min(level + 1, 100), PlayerPrefs.GetInt("CURRENT_LEVEL_GAME2"));
+        Assert.DoesNotContain("BLOCKED", game.Output.ToString());
+        game.Do("CurrencyManager.OnRewardLayerClick", "wait 1", "CurrencyManager.OnRewardLayerClick", "MiniGameManager.OnDaggerGameCloseClick");
         Launch.NoErrors();
     }
 
@@ -151,6 +167,21 @@ public class BattlePuzzleDodgeTests
         game.Do("MiniGameManager.OnMiniGameCompleteStoryModeClick", "wait 3");
         Assert.Equal(2, PlayerPrefs.GetInt("31_GIVEUP_1"));
         Assert.False(GM.gm.mgm._puzzleGame.activeSelf);
+        Launch.NoErrors();
+    }
+
+    [Fact]
+    public void PuzzleInTheStoryCanBeGivenUpAfterItsTimeRanOut()
+    {
+        Launch game = Launch.Saved(AtGames);
+        ClearWithGems(game);
+        ClearWithGems(game);
+        ClearWithGems(game);
+        game.Do("wait 2", "OneOptionButton.OnOneOptionButtonClick");
+        Assert.Contains("textOverlayTitle: Time is up!", game.Do("wait 125"));
+        game.Do("MiniGameManager.OnGiveUpButtonClick");
+        Assert.Contains("Char2: No shame in running away.", game.Do("wait 3"));
+        Assert.Equal(1, PlayerPrefs.GetInt("31_GIVEUP_1"));
         Launch.NoErrors();
     }
 

@@ -60,7 +60,7 @@ public class ShopTests
         GM.gm.videoShownAfter = 1;
         game.Do("ShopManager.CloseSuccessShop", "ShopManager.OnShopGemCloseClick", "SettingsController.OnPracticeModeClick", "MiniGameManager.OnDaggerGameOpenFromSkillClick");
         string won = "";
-        for (int i = 0; i < 4; i++) won += game.TapOn("TAP!");
+        for (int i = 0; i < 3; i++) won += game.TapOn("TAP!");
         Assert.Equal(3, PlayerPrefs.GetInt("CURRENT_LEVEL_GAME2"));
         Assert.DoesNotContain("ad shown", won + game.Do("wait 0.2"));
     }

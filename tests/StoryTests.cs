@@ -78,9 +78,12 @@ public class StoryTests
     {
         Launch game = Launch.Saved(Launch.AtEnd.Concat(new[] { "43_REWARDED_ITEM_1=2" }).ToArray());
         game.Do("wait 2", "OneOptionButton.OnOneOptionButtonClick", "wait 2");
-        string watched = game.Do("OneOptionButton.OnOneOptionButtonClick", "wait 0.5");
+        // A second press finds the button gone: it does not act on the next line early.
+        string watched = game.Do("OneOptionButton.OnOneOptionButtonClick", "OneOptionButton.OnOneOptionButtonClick", "wait 0.5");
         Assert.Contains("[ad shown: rewardedVideo]", watched);
         Assert.Contains("Speech: Thank you, Ana. See you soon!", watched);
+        Assert.Contains("textOneOption: Start Chapter 2!", game.Do("wait 4"));
+        Assert.Equal("1", PlayerPrefs.GetString("PLAYED_STORY", "1"));
 
         Launch paid = Launch.Saved(Launch.AtEnd.Concat(new[] { "43_REWARDED_ITEM_1=2", "NO_ADS=2" }).ToArray());
         paid.Do("wait 2", "OneOptionButton.OnOneOptionButtonClick");
@@ -210,8 +213,8 @@ public class StoryTests
     public void LeavingTheAppSchedulesTheNextLineUnlessNotificationsAreOff()
     {
         Launch game = new Launch();
-        game.Do("wait 4");
-        Assert.Contains("[notification scheduled in 5 s: God of Magic: Nice to meet you, +Name+!]", game.Do("pause"));
+        game.Do("wait 4", "OneOptionButton.OnOneOptionButtonClick", "type TextInput.nameInputField Ana", "TextInput.OnNameInputDoneClick");
+        Assert.Contains("[notification scheduled in 5 s: God of Magic: Nice to meet you, Ana!]", game.Do("pause"));
         game.Do("resume", "SettingsController.OnSettingsExpandCollapseClick", "SettingsController.OnNotificationSettingsClick");
         Assert.DoesNotContain("notification", game.Do("pause"));
         Assert.Equal(2, PlayerPrefs.GetInt("NOTIFICATIONS_ON"));

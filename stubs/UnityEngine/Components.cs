@@ -51,18 +51,10 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    /// <summary>Records the triggers set, in order, and whether it runs.</summary>
+    /// <summary>Plays the clip a trigger starts, as the host's scene has it.</summary>
     public class Animator : Behaviour
     {
-        internal List<string> triggers = new List<string>();
-
-        public void SetTrigger(string name)
-        {
-            triggers.Add(name);
-            Engine.Animate(this, name);
-        }
-
-        internal override void OnCloned() { triggers = new List<string>(); }
+        public void SetTrigger(string name) { Engine.Animate(this, name); }
     }
 
     /// <summary>Plays a clip for its length; a blank clip has length 0, so it ends at once.</summary>
@@ -101,9 +93,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        internal int emitted;
-
-        public void Emit(int count) { emitted += count; }
+        public void Emit(int count) { }
     }
 
     public class ParticleAnimator : Component
@@ -113,8 +103,6 @@ namespace UnityEngine
 
     public class ParticleEmitter : Component
     {
-        internal int emitted;
-
-        public void Emit(int count) { emitted += count; }
+        public void Emit(int count) { }
     }
 }

@@ -72,6 +72,7 @@ namespace UnityEngine
             QuitRequested = false;
             Input.EndFrame();
             DG.Tweening.DOTween.KillAll();
+            Purchasing.Store.paidPurchases = 0;
         }
 
         /// <summary>Makes Random repeatable.</summary>

@@ -38,11 +38,9 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        internal float ex, ey, ez;
-
         internal static Quaternion identity { get { return new Quaternion(); } }
 
-        public static Quaternion Euler(float x, float y, float z) { return new Quaternion { ex = x, ey = y, ez = z }; }
+        public static Quaternion Euler(float x, float y, float z) { return new Quaternion(); }
     }
 
     public struct Color

@@ -24,10 +24,7 @@ namespace UnityEngine
         }
     }
 
-    public class Collision2D
-    {
-        internal Collider2D collider;
-    }
+    public class Collision2D { }
 
     public struct RaycastHit2D
     {
@@ -95,9 +92,9 @@ namespace UnityEngine
         static void Contact((Collider2D, Collider2D) pair, string method)
         {
             foreach (Component c in pair.Item1.gameObject.components.ToArray())
-                if (c is MonoBehaviour mb) Engine.CallMagic(mb, method, new Collision2D { collider = pair.Item2 });
+                if (c is MonoBehaviour mb) Engine.CallMagic(mb, method, new Collision2D());
             foreach (Component c in pair.Item2.gameObject.components.ToArray())
-                if (c is MonoBehaviour mb) Engine.CallMagic(mb, method, new Collision2D { collider = pair.Item1 });
+                if (c is MonoBehaviour mb) Engine.CallMagic(mb, method, new Collision2D());
         }
     }
 }

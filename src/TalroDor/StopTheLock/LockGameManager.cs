@@ -59,8 +59,7 @@ namespace TalroDor.StopTheLock
 			notchesLeft = level + 2;
 			pickAngle = 0;
 			notchAngle = notchSpacing;
-			if (GM.gm != null)
-				GM.gm.lockGamePlayer.firstMove = true;
+			GM.gm.lockGamePlayer.firstMove = true;
 			ShowRound(string.Empty);
 		}
 
