@@ -64,10 +64,10 @@ sealed class Launch
 
     // Saved games in story 1 (src/Stories/story1.txt): at the choice, after the right answer at the
     // riddle, and at the reward of the last chapter.
-    public static readonly string[] AtChoice = { "SAVED_LINE_1=18", "SAVED_CHAPTER_1=18", "USER_NAME=Ana" };
-    public static readonly string[] AtForest = { "SAVED_LINE_1=26", "SAVED_CHAPTER_1=26", "22_LINE_BUTTON_1=2", "USER_NAME=Ana" };
-    public static readonly string[] AtRiddle = { "SAVED_LINE_1=38", "SAVED_CHAPTER_1=38", "22_LINE_BUTTON_1=2", "USER_NAME=Ana" };
-    public static readonly string[] AtEnd = AtRiddle.Concat(new[] { "SAVED_LINE_1=42", "SAVED_CHAPTER_1=42", "39_ANSWER_1=1", "39_PLAYER_ANSWER_STRING_1=piano" }).ToArray();
+    public static readonly string[] AtChoice = { "SAVED_LINE_1=17", "SAVED_CHAPTER_1=17", "USER_NAME=Ana" };
+    public static readonly string[] AtForest = { "SAVED_LINE_1=26", "SAVED_CHAPTER_1=26", "21_LINE_BUTTON_1=2", "USER_NAME=Ana" };
+    public static readonly string[] AtRiddle = { "SAVED_LINE_1=38", "SAVED_CHAPTER_1=38", "21_LINE_BUTTON_1=2", "USER_NAME=Ana" };
+    public static readonly string[] AtEnd = AtRiddle.Concat(new[] { "SAVED_LINE_1=45", "SAVED_CHAPTER_1=45", "39_ANSWER_1=1", "39_PLAYER_ANSWER_STRING_1=piano" }).ToArray();
 
     public static void NoErrors() { Assert.Empty(Engine.Errors); }
 }

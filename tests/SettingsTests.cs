@@ -81,11 +81,13 @@ public class SettingsTests
     [Fact]
     public void RateUsOpensFromThePromptAndFromSettings()
     {
-        Launch game = new Launch();
-        game.Do("wait 0.1");
-        GM.gm.tm.currentLine = 942;
-        GM.gm.tut.CheckTutorialLine();
-        Assert.True(GM.gm.sm.panelLikeTheGame.activeSelf);
+        // Resumed at the last chapter of story 1, whose first line asks whether the player likes the game.
+        Launch game = Launch.Saved(Launch.AtEnd.Concat(new[] { "46_REWARDED_ITEM_1=2", "SAVED_LINE_1=941", "SAVED_CHAPTER_1=941" }).ToArray());
+        Assert.Contains("panelLikeTheGame: [panelLikeTheGame]", game.Output + game.Do("wait 2"));
+        game.Do("SettingsController.OnLikeTheGameNoClick");
+        Assert.False(GM.gm.sm.panelLikeTheGame.activeSelf);
+        game = game.Restart();
+        Assert.Contains("panelLikeTheGame: [panelLikeTheGame]", game.Output + game.Do("wait 2"));
         Assert.Contains("[rate-us window shown]", game.Do("SettingsController.OnLikeTheGameYesClick"));
         Assert.True(GM.gm.sm.panelRateUs.activeSelf);
         Assert.Contains("[rate-us window hidden]", game.Do("SettingsController.OnRateAppCloseButtonClick"));

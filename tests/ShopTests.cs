@@ -221,7 +221,7 @@ public class ShopTests
     [Fact]
     public void MapJumpsBackToAnOpenLocation()
     {
-        Launch game = Launch.Saved("SAVED_LINE_1=26", "SAVED_CHAPTER_1=26", "22_LINE_BUTTON_1=2", "MAP_LOCATION2_OPEN=2", "MAP_LOCATION2_AT_LINE=11", "PLAYER_AT_LOCATION=2");
+        Launch game = Launch.Saved("SAVED_LINE_1=26", "SAVED_CHAPTER_1=26", "21_LINE_BUTTON_1=2", "MAP_LOCATION2_OPEN=2", "MAP_LOCATION2_AT_LINE=11", "PLAYER_AT_LOCATION=2");
         game.Do("SettingsController.OnMapClick");
         Assert.True(GM.gm.mm.mapLocation2.GetComponent<MapLocation>().mapUnlocked);
         Assert.False(GM.gm.mm.mapLocation3.GetComponent<MapLocation>().mapUnlocked);

@@ -11,8 +11,9 @@ public class StoryTests
     {
         Launch game = Launch.Saved(Launch.AtChoice);
         Assert.Contains("buttonLeftText: Left", game.Output.ToString());
+        Assert.Contains("tutOptions: [Art/TutorialFinger]", game.Output.ToString());
         Assert.Contains("You: Let's take the left path.", game.Do("OptionButtonClick[buttonLeft].OnOptionButtonClick"));
-        Assert.Equal(1, PlayerPrefs.GetInt("22_LINE_BUTTON_1"));
+        Assert.Equal(1, PlayerPrefs.GetInt("21_LINE_BUTTON_1"));
         Assert.Contains("no active OptionButtonClick", game.Do("OptionButtonClick[buttonRight].OnOptionButtonClick"));
         Assert.Contains("Speech: Something is moving in the dark...", game.Do("wait 3"));
 
@@ -42,9 +43,11 @@ public class StoryTests
         Launch game = Launch.Saved(Launch.AtRiddle);
         game.Do("OneOptionButton.OnOneOptionButtonClick", "type TextInput.questionInputField Piano", "TextInput.OnQuestionInputDoneClick");
         Assert.Equal(2, PlayerPrefs.GetInt("39_ANSWER_1"));
-        Assert.Contains("textOneOption: Answer question!", game.Do("wait 3"));
+        string again = game.Do("wait 3");
+        Assert.Contains("textOneOption: Answer question!", again);
+        Assert.Contains("tut3: [Art/TutorialFinger]", again);
         game.Do("OneOptionButton.OnOneOptionButtonClick", "type TextInput.questionInputField a piano", "TextInput.OnQuestionInputDoneClick");
-        Assert.Equal(1, PlayerPrefs.GetInt("39_ANSWER_1"));
+        Assert.Equal(1, PlayerPrefs.GetInt("42_ANSWER_1"));
         Assert.Contains("textOneOption: Take 10 gems!", game.Do("wait 3"));
         Launch.NoErrors();
     }
@@ -55,7 +58,7 @@ public class StoryTests
         Launch game = Launch.Saved(Launch.AtEnd);
         game.Do("wait 2");
         Assert.Contains("_rewardTextValue: x0", game.Do("OneOptionButton.OnOneOptionButtonClick"));
-        Assert.Equal(2, PlayerPrefs.GetInt("43_REWARDED_ITEM_1"));
+        Assert.Equal(2, PlayerPrefs.GetInt("46_REWARDED_ITEM_1"));
         Assert.Contains("_rewardTextValue: x10", game.Do("CurrencyManager.OnRewardLayerClick", "wait 0.5"));
         game.Do("CurrencyManager.OnRewardLayerClick");
         Assert.Equal(10, PlayerPrefs.GetInt("GEMS"));
@@ -66,7 +69,7 @@ public class StoryTests
     [Fact]
     public void CollectedRewardIsMarkedAndNotGivenAgain()
     {
-        Launch game = Launch.Saved(Launch.AtEnd.Concat(new[] { "43_REWARDED_ITEM_1=2", "GEMS=10" }).ToArray());
+        Launch game = Launch.Saved(Launch.AtEnd.Concat(new[] { "46_REWARDED_ITEM_1=2", "GEMS=10" }).ToArray());
         Assert.Contains("textOneOption: Take 10 gems! / (Item already collected)", game.Output.ToString());
         Assert.DoesNotContain("_rewardTextValue", game.Do("OneOptionButton.OnOneOptionButtonClick"));
         Assert.Contains("textOneOption: Continue after video!", game.Do("wait 2"));
@@ -76,7 +79,7 @@ public class StoryTests
     [Fact]
     public void VideoGoesOnAfterTheAdAndIsSkippedWithNoAds()
     {
-        Launch game = Launch.Saved(Launch.AtEnd.Concat(new[] { "43_REWARDED_ITEM_1=2" }).ToArray());
+        Launch game = Launch.Saved(Launch.AtEnd.Concat(new[] { "46_REWARDED_ITEM_1=2" }).ToArray());
         game.Do("wait 2", "OneOptionButton.OnOneOptionButtonClick", "wait 2");
         // A second press finds the button gone: it does not act on the next line early.
         string watched = game.Do("OneOptionButton.OnOneOptionButtonClick", "OneOptionButton.OnOneOptionButtonClick", "wait 0.5");
@@ -85,7 +88,7 @@ public class StoryTests
         Assert.Contains("textOneOption: Start Chapter 2!", game.Do("wait 4"));
         Assert.Equal("1", PlayerPrefs.GetString("PLAYED_STORY", "1"));
 
-        Launch paid = Launch.Saved(Launch.AtEnd.Concat(new[] { "43_REWARDED_ITEM_1=2", "NO_ADS=2" }).ToArray());
+        Launch paid = Launch.Saved(Launch.AtEnd.Concat(new[] { "46_REWARDED_ITEM_1=2", "NO_ADS=2" }).ToArray());
         paid.Do("wait 2", "OneOptionButton.OnOneOptionButtonClick");
         string skipped = paid.Do("wait 2");
         Assert.Contains("Speech: Thank you, Ana. See you soon!", skipped);
@@ -129,7 +132,7 @@ public class StoryTests
         game.Do("wait 1", "OptionButtonClick[buttonLeft].OnOptionButtonClick");
         Assert.Contains("_gameOverRestart: RESTART", game.Do("wait 4"));
         game.Do("GM.RespawnButtonClick");
-        Assert.Equal(18, PlayerPrefs.GetInt("SAVED_CHAPTER_1"));
+        Assert.Equal(17, PlayerPrefs.GetInt("SAVED_CHAPTER_1"));
         Assert.Contains("buttonLeftText: Left", game.Do("wait 1"));
         game.Do("screen");
         Assert.DoesNotContain("Something is moving", game.Do("screen"));
@@ -139,7 +142,7 @@ public class StoryTests
     [Fact]
     public void EndOfTheFirstPartStartsTheSecond()
     {
-        Launch game = Launch.Saved(Launch.AtEnd.Concat(new[] { "43_REWARDED_ITEM_1=2", "NO_ADS=2" }).ToArray());
+        Launch game = Launch.Saved(Launch.AtEnd.Concat(new[] { "46_REWARDED_ITEM_1=2", "NO_ADS=2" }).ToArray());
         game.Do("wait 2", "OneOptionButton.OnOneOptionButtonClick");
         Assert.Contains("textOneOption: Start Chapter 2!", game.Do("wait 4"));
         game.Do("OneOptionButton.OnOneOptionButtonClick");
@@ -169,7 +172,7 @@ public class StoryTests
         string reloaded = game.Do("JumpBackInStory[left path].OnClickMessageMe", "JumpBackInStoryPanel.OnClickPanelYes", "wait 1");
         Assert.Contains("buttonLeftText: Left", reloaded);
         Assert.DoesNotContain("You: Let's take the left path.", reloaded);
-        Assert.Equal(0, PlayerPrefs.GetInt("22_LINE_BUTTON_1"));
+        Assert.Equal(0, PlayerPrefs.GetInt("21_LINE_BUTTON_1"));
         Launch.NoErrors();
     }
 
@@ -180,7 +183,7 @@ public class StoryTests
         string reloaded = game.Do("JumpBackInStory[right path].OnClickMessageMe", "JumpBackInStoryPanel.OnClickPanelYes", "wait 1");
         Assert.Contains("buttonRightText: Right", reloaded);
         Assert.DoesNotContain("Great job", reloaded);
-        Assert.Equal(18, PlayerPrefs.GetInt("SAVED_CHAPTER_1"));
+        Assert.Equal(17, PlayerPrefs.GetInt("SAVED_CHAPTER_1"));
     }
 
     [Fact]
@@ -188,7 +191,7 @@ public class StoryTests
     {
         Launch game = Launch.Saved(Launch.AtRiddle);
         game.Do("JumpBackInStory[right path].OnClickMessageMe", "JumpBackInStoryPanel.OnClickPanelNo", "wait 1");
-        Assert.Equal(2, PlayerPrefs.GetInt("22_LINE_BUTTON_1"));
+        Assert.Equal(2, PlayerPrefs.GetInt("21_LINE_BUTTON_1"));
         Assert.False(GM.gm.sm.panelJumpBackInStory.activeSelf);
     }
 
