@@ -142,8 +142,6 @@ static class Scene
         ["ItemAttributes.OnSellItemButtonClick"] = c => new Component[] { ((ItemAttributes)c).buttonSell.GetComponent<Button>() },
         ["ShopManager.BuyExtraStory"] = c => new Component[] { GM.gm.mm.mapExtraStoryBuyButton.GetComponent<Button>() },
         ["ShopManager.BuyNoAds"] = c => new Component[] { ((ShopManager)c).buttonShopNoAdsTop.GetComponent<Button>(), ((ShopManager)c).buttonShopNoAdsBottom.GetComponent<Button>(), ((ShopManager)c).buttonNoAdsStory.transform },
-        ["MapManager.OnContinueClick"] = c => new Component[] { GM.gm.sm.panelExtraStoriesStart.transform },
-        ["MapManager.OnMapJumpLocationYesClick"] = c => new Component[] { GM.gm.mm.panelMapLocation.transform },
         ["UnityAds.ShowRewardedAdVideoGem"] = c => new Component[] { GM.gm.shopm._panelShopGem.transform, GM.gm.shopm._panelShopGemBottom.transform },
         ["UnityAds.ShowRewardedAdVideoPotion"] = c => new Component[] { GM.gm.shopm._panelShopHearth.transform, GM.gm.shopm._panelShopOutOfPotions.transform },
         ["UnityAds.ShowVideoAsDoubleReward"] = c => new Component[] { GM.gm.cm.doubleRewardSection.transform },
@@ -152,8 +150,6 @@ static class Scene
         ["ShopManager.CloseSuccessShop"] = c => new Component[] { GM.gm.shopm._panelShopSuccess.transform },
         ["ItemManager.OnSellItemYesClick"] = c => new Component[] { GM.gm.im.sell_buttonYes.transform },
         ["GM.RespawnButtonClick"] = c => new Component[] { GM.gm.sm.panelGameOver.transform },
-        ["SettingsController.OnGameRestartClickYes"] = c => new Component[] { GM.gm.sm.panelRestart.transform },
-        ["SettingsController.OnGameQuitClickYes"] = c => new Component[] { GM.gm.sm.panelQuit.transform },
         ["UIManager.OnReplayButtonClick"] = c => new Component[] { GM.gm.dodgeGameManager.buttonReplay.transform },
     };
 
@@ -164,8 +160,8 @@ static class Scene
         new[] { "sm.panelSettings", "SettingsController.OnMusicSettingsClick SettingsController.OnSoundFXSettingsClick SettingsController.OnFastModeSettingsClick SettingsController.OnNotificationSettingsClick SettingsController.OnLanguageClick SettingsController.OnRateAppButtonClick SettingsController.OnCreditsSettingsClick SettingsController.OnQuitButtonClick SettingsController.OnRestartButtonClick SettingsController.OnMoreGamesButtonClick SettingsController.OnDownloadMagicStory SettingsController.OnFacebookLikeClick Sharing.OnShareClick Sharing.OnToplistClick" },
         new[] { "sm.panelSettings sm.panelPractice sm.panelMap sm.panelSpin", "SettingsController.OnOverlayCancelClick" },
         new[] { "sm.panelMap", "SettingsController.OnMapCloseClick" },
-        new[] { "sm.panelRestart", "SettingsController.OnGameRestartClickNo" },
-        new[] { "sm.panelQuit", "SettingsController.OnGameQuitClickNo" },
+        new[] { "sm.panelRestart", "SettingsController.OnGameRestartClickYes SettingsController.OnGameRestartClickNo" },
+        new[] { "sm.panelQuit", "SettingsController.OnGameQuitClickYes SettingsController.OnGameQuitClickNo" },
         new[] { "sm.panelFastMode", "SettingsController.OnFastModeYesClick SettingsController.OnFastModeNoClick" },
         new[] { "sm.panelLanguage", "SettingsController.OnLanguageCloseClick LocalisationManager.SwitchToEN LocalisationManager.SwitchToDE LocalisationManager.SwitchToHU" },
         new[] { "sm.panelCredits", "SettingsController.OnCreditsCloseClick" },
@@ -194,8 +190,8 @@ static class Scene
         new[] { "am.avatarTutorial", "AvatarManager.OnAvatarTutorialClick" },
         new[] { "mm.mapStoryRestartButton", "MapManager.OnRestartClick" },
         new[] { "sm.panelExtraStoriesBuy", "MapManager.OnExtraStoryBuyCloseClick" },
-        new[] { "sm.panelExtraStoriesStart", "MapManager.OnExtraStoryStartCloseClick" },
-        new[] { "mm.panelMapLocation", "MapManager.OnMapMainStoryLocationCloseClick" },
+        new[] { "sm.panelExtraStoriesStart", "MapManager.OnContinueClick MapManager.OnExtraStoryStartCloseClick" },
+        new[] { "mm.panelMapLocation", "MapManager.OnMapJumpLocationYesClick MapManager.OnMapMainStoryLocationCloseClick" },
     };
 
     // Each mini-game's labels and buttons sit on its game's root: the game's names in the fields,

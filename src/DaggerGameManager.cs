@@ -5,10 +5,10 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Battle of the spell game (game "2"). The enemy's ward turns while the battle's game is open
-/// and not over; each tap casts a spell that lodges in the ward where it faces the player. A spell cast
-/// where an earlier one faces the player is blocked and loses the battle; landing the level's
-/// spells wins it.
+/// Battle of the spell game (game "2"). The enemy's ward turns while the game is open and the
+/// battle not over; each tap casts a spell that lodges in the ward where it faces the player. A
+/// spell cast where an earlier one faces the player is blocked and loses the battle; landing the
+/// level's spells wins it.
 /// </summary>
 public class DaggerGameManager : MonoBehaviour
 {

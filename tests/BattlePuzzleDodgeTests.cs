@@ -24,6 +24,17 @@ public class BattlePuzzleDodgeTests
         game.Do("wait 2", "OneOptionButton.OnOneOptionButtonClick", "InstantChallengeUnlock.OnIstantUnlockButtonClick", "wait 1.2", "MiniGameManager.OnMiniGameCompleteStoryModeClick", "wait 0.5");
     }
 
+    /// <summary>Clears the story's first three games with gems and opens its puzzle.</summary>
+    static Launch AtStoryPuzzle()
+    {
+        Launch game = Launch.Saved(AtGames);
+        ClearWithGems(game);
+        ClearWithGems(game);
+        ClearWithGems(game);
+        game.Do("wait 2", "OneOptionButton.OnOneOptionButtonClick");
+        return game;
+    }
+
     /// <summary>Aims the dodge shot at a point on the way to the target, low enough for a tap to count.</summary>
     static string ShootAt(Launch game, Vector3 target)
     {
@@ -155,11 +166,7 @@ public class BattlePuzzleDodgeTests
     [Fact]
     public void PuzzleInTheStoryIsSolvedAndGivingUpWaitsForTheShuffle()
     {
-        Launch game = Launch.Saved(AtGames);
-        ClearWithGems(game);
-        ClearWithGems(game);
-        ClearWithGems(game);
-        game.Do("wait 2", "OneOptionButton.OnOneOptionButtonClick");
+        Launch game = AtStoryPuzzle();
         Assert.Contains("can't be pressed now", game.Do("MiniGameManager.OnGiveUpButtonClick"));
         game.Do("wait 3");
         game.Do(SolveLevelOne);
@@ -173,11 +180,7 @@ public class BattlePuzzleDodgeTests
     [Fact]
     public void PuzzleInTheStoryCanBeGivenUpAfterItsTimeRanOut()
     {
-        Launch game = Launch.Saved(AtGames);
-        ClearWithGems(game);
-        ClearWithGems(game);
-        ClearWithGems(game);
-        game.Do("wait 2", "OneOptionButton.OnOneOptionButtonClick");
+        Launch game = AtStoryPuzzle();
         Assert.Contains("textOverlayTitle: Time is up!", game.Do("wait 125"));
         game.Do("MiniGameManager.OnGiveUpButtonClick");
         Assert.Contains("Char2: No shame in running away.", game.Do("wait 3"));
