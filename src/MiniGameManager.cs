@@ -1298,6 +1298,7 @@ public class MiniGameManager : MonoBehaviour
 				break;
 			case "4":
 				FAILED_OPEN = false;
+				GM.gm.sm.panelFailedToComplete.SetActive(false);
 				backgroundOverlay.SetActive(false);
 				CameraPuzzle.SetActive(false);
 

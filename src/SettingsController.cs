@@ -1301,7 +1301,7 @@ public class SettingsController : MonoBehaviour {
 
     /// <summary>
     /// OpenOverlay runs before the spin panel is shown, so the gem and potion counts are refreshed
-    /// first. The grid is hidden while the wheel is visible.
+    /// first.
     /// </summary>
     public void OnSpinOpenClick()
     {
@@ -1309,7 +1309,6 @@ public class SettingsController : MonoBehaviour {
         WoodOpenSoundPlay();
         OpenOverlay();
         panelSpin.SetActive(true);
-        GM.gm.tm.grid.SetActive(false);
        
 
         // RESET

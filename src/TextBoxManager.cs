@@ -722,7 +722,7 @@ public class TextBoxManager : MonoBehaviour
                //IF IT IS NOT THE SAME LINE AS THE PREVIOUS NOTIFICATION, SEND NOTIFICATION
                if (lineToSend!=lineSent) {
                   androidLocalNotifications._notificationMessage = (textLines[currentLine]).Replace("+Name+", PlayerPrefs.GetString("USER_NAME", "friend"));
-                  lineSent = androidLocalNotifications._notificationMessage;
+                  lineSent = lineToSend;
                   androidLocalNotifications._notificationDelayTimeSec = time;
                   androidLocalNotifications.SimpleNotification();
                }

@@ -184,6 +184,7 @@ public class BattlePuzzleDodgeTests
         Assert.Contains("textOverlayTitle: Time is up!", game.Do("wait 125"));
         game.Do("MiniGameManager.OnGiveUpButtonClick");
         Assert.Contains("Char2: No shame in running away.", game.Do("wait 3"));
+        Assert.False(GM.gm.sm.panelFailedToComplete.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("31_GIVEUP_1"));
         Launch.NoErrors();
     }

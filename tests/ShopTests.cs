@@ -128,7 +128,7 @@ public class ShopTests
     public void WheelSpinCostsASpinLightsItsSegmentsAndGivesAPrize()
     {
         Launch game = new Launch();
-        game.Do("wait 4", "SettingsController.OnSpinOpenClick");
+        game.Do("wait 1.5", "SettingsController.OnSpinOpenClick");
         Assert.Equal("2", GM.gm._SpinUIManager.spinsText.text);
         game.Do("SpinUIManager.OnSpinButtonClick", "wait 1");
         Assert.Equal(1, PlayerPrefs.GetInt("SPINS"));
@@ -138,6 +138,7 @@ public class ShopTests
         Assert.True(GM.gm.cm._rewardLayer.activeSelf);
         game.Do("CurrencyManager.OnRewardLayerClick", "wait 1", "CurrencyManager.OnRewardLayerClick");
         Assert.False(GM.gm.cm.REWARD_OPEN);
+        Assert.Contains("textOneOption: What's your name?", game.Do("SettingsController.OnOverlayCancelClick", "screen"));
         Launch.NoErrors();
     }
 

@@ -217,10 +217,12 @@ public class StoryTests
     {
         Launch game = new Launch();
         game.Do("wait 4", "OneOptionButton.OnOneOptionButtonClick", "type TextInput.nameInputField Ana", "TextInput.OnNameInputDoneClick");
-        Assert.Contains("[notification scheduled in 5 s: God of Magic: Nice to meet you, Ana!]", game.Do("pause"));
-        game.Do("resume", "SettingsController.OnSettingsExpandCollapseClick", "SettingsController.OnNotificationSettingsClick");
+        game.Do("SettingsController.OnSettingsExpandCollapseClick", "SettingsController.OnNotificationSettingsClick");
         Assert.DoesNotContain("notification", game.Do("pause"));
         Assert.Equal(2, PlayerPrefs.GetInt("NOTIFICATIONS_ON"));
+        game.Do("resume", "SettingsController.OnNotificationSettingsClick");
+        Assert.Contains("[notification scheduled in 5 s: God of Magic: Nice to meet you, Ana!]", game.Do("pause"));
+        Assert.DoesNotContain("notification", game.Do("resume", "pause"));
     }
 
     [Fact]
