@@ -105,8 +105,12 @@ public class MapManager : MonoBehaviour
 	{
 		// Stops the text manager's running coroutines twice: once at once, and again after the
 		// 0.25 s wait, so anything started during that wait is also cut off before Start() runs it
-		// fresh.
+		// fresh. The wait of the story left behind stops checking its time, and its box goes.
 		GM.gm.tm.StopAllCoroutines ();
+		GM.gm.tm.CancelInvoke ("CheckTimeDifference");
+		GM.gm.tm.waitBox.SetActive (false);
+		GM.gm.tm.buttonLeft.GetComponent<Image>().enabled = true;
+		GM.gm.tm.buttonRight.GetComponent<Image>().enabled = true;
 		yield return new WaitForSeconds (0.25f);
 		GM.gm.tm.StopAllCoroutines ();
 		GM.gm.tm.Start ();

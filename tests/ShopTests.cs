@@ -237,14 +237,15 @@ public class ShopTests
     [Fact]
     public void ExtraStoryIsLockedUntilTheMainStoryEndsThenBoughtAndPlayed()
     {
-        Launch game = Launch.Saved("GEMS=600");
-        game.Do("SettingsController.OnMapClick", "MapLocation[mapStory2].OnPlayStoryClick");
+        Launch game = Launch.Saved(Launch.AtForest.Concat(new[] { "GEMS=600" }).ToArray());
+        game.Do("wait 1", "SettingsController.OnMapClick", "MapLocation[mapStory2].OnPlayStoryClick");
         Assert.Contains("can't be pressed now", game.Do("ShopManager.BuyExtraStory"));
         PlayerPrefs.SetInt("EXTRA_STORIES_PLAYABLE_", 2);
         game.Do("MapManager.OnExtraStoryBuyCloseClick", "MapLocation[mapStory2].OnPlayStoryClick", "ShopManager.BuyExtraStory");
         Assert.Equal(2, PlayerPrefs.GetInt("EXTRA_STORY_2_UNLOCKED"));
         Assert.Equal(100, PlayerPrefs.GetInt("GEMS"));
-        Assert.Contains("Speech: Hello? Is this the right number?", game.Do("MapManager.OnContinueClick", "wait 2"));
+        Assert.Contains("Speech: Hello? Is this the right number?", game.Do("MapManager.OnContinueClick", "wait 3"));
+        Assert.False(GM.gm.tm.waitBox.activeSelf);
         Assert.Equal("2", PlayerPrefs.GetString("PLAYED_STORY"));
         Launch.NoErrors();
     }
