@@ -111,6 +111,7 @@ static class Scene
         ["storyOverlayTitleText"] = "panelExtraStoriesBuy", ["completeMainStoryText"] = "panelExtraStoriesBuy",
         ["mapExtraStoryBuyButtonTextBuy"] = "panelExtraStoriesBuy", ["mapExtraStoryBuyButtonTextPrice"] = "panelExtraStoriesBuy",
         ["mapExtraStoryUnlockButtonText"] = "panelExtraStoriesBuy", ["storyOverlayStartTitleText"] = "panelExtraStoriesStart",
+        ["mapExtraStoryBuyButton"] = "panelExtraStoriesBuy", ["mapExtraStoryUnlockButton"] = "panelExtraStoriesBuy",
         ["startStoryExtraBodyText"] = "panelExtraStoriesStart",
         ["_busy"] = "tm.waitBox", ["_loadPrevious"] = "tm.loadPreviousMessagesButton",
     };
@@ -419,6 +420,7 @@ static class Scene
         for (int n = 1; n <= 10; n++)
         {
             GameObject spot = (GameObject)typeof(MapManager).GetField("mapLocation" + n).GetValue(mm);
+            spot.transform.SetParent(sm.panelMap.transform, false);
             spot.AddComponent<Animator>();
             MapLocation location = spot.AddComponent<MapLocation>();
             location.mapLocationID = n;
@@ -524,7 +526,8 @@ static class Scene
         PlaceLabels(gm);
 
         // The story's mini-game button rises from the Skills bar (ShowMiniGame / HideMiniGame); the
-        // single button's label fades in for its own lines and out for the mini-game's.
+        // single button's label fades in for its own lines and out for the mini-game's. FadeOut hides
+        // both faces, and the button is pressed through the face that shows.
         GameObject miniGameButton = Child(chat, "miniGameButton");
         miniGameButton.SetActive(false);
         foreach (Component label in new Component[] { gm.buttonGameTextLeft, gm.buttonGameTextRight, gm.buttonTextSkillLevel, gm.buttonTextItemSkillLevel, gm.textMiniGameDifficulty, mgm.textNoOfPotions })
@@ -532,9 +535,11 @@ static class Scene
         Clips[(sm.practiceExpandAnimator, "ShowMiniGame")] = () => miniGameButton.SetActive(true);
         Clips[(sm.practiceExpandAnimator, "HideMiniGame")] = () => miniGameButton.SetActive(false);
         GameObject oneOptionLabel = tm.buttonOneOption.GetComponent<OneOptionButton>().textOneOption.gameObject;
+        oneOptionLabel.SetActive(false);
         Clips[(tm.animatorButtons, "FadeInOneOption")] = () => oneOptionLabel.SetActive(true);
         Clips[(tm.animatorButtons, "FadeInMiniGame")] = () => oneOptionLabel.SetActive(false);
-        Clips[(tm.animatorButtons, "FadeOut")] = () => oneOptionLabel.SetActive(false);
+        Clips[(tm.animatorButtons, "FadeOut")] = () => { oneOptionLabel.SetActive(false); miniGameButton.SetActive(false); };
+        Buttons["OneOptionButton.OnOneOptionButtonClick"] = c => new Component[] { oneOptionLabel.transform, miniGameButton.transform };
 
         // Each settings switch shows its state: its On or Off clip shows that label only.
         LocalisationManager lm = (LocalisationManager)managers[typeof(LocalisationManager)];

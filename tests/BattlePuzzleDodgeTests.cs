@@ -115,7 +115,7 @@ public class BattlePuzzleDodgeTests
     public void BattleGivenUpGoesToItsChapter()
     {
         Launch game = Launch.Saved(AtBattle);
-        game.Do("OneOptionButton.OnOneOptionButtonClick", "MiniGameManager.OnGiveUpButtonClick");
+        game.Do("wait 1", "OneOptionButton.OnOneOptionButtonClick", "MiniGameManager.OnGiveUpButtonClick");
         Assert.Contains("Char1: The guard is too strong. Run!", game.Do("wait 2"));
         Assert.Equal(1, PlayerPrefs.GetInt("17_GIVEUP_5"));
         Assert.False(GM.gm.mgm._daggerGame.activeSelf);
