@@ -237,12 +237,7 @@ public class BuyUpgrade : MonoBehaviour
             // The new level is stored before ShowRewardLogic runs, so the reward display uses the
             // upgraded value.
             GM.gm.mgm.miniGameLevel = GM.gm.maxLvlMapped.ToString();
-            GM.gm.cm.showReward = true;
-            GM.gm.cm.showSkillUpgrade = true;
-            GM.gm.dailyReward = false;
-            GM.gm.cm.doubleRewardSection.SetActive(false);
-            GM.gm.cm.ShowRewardLogic();
-            GM.gm.sm.LevelUpSoundPlay();
+            GM.gm.cm.ShowLevelUpReward();
 
 
             // After the increment the level may have reached 100. In that case the label shows

@@ -79,12 +79,7 @@ public class CanvasManager : Singleton<CanvasManager>
 			PlayerPrefs.Save();
 			GM.gm.mgm.miniGameNumber = "2";
 			GM.gm.mgm.miniGameLevel = (level + 1).ToString();
-			GM.gm.cm.showReward = true;
-			GM.gm.cm.showSkillUpgrade = true;
-			GM.gm.dailyReward = false;
-			GM.gm.cm.doubleRewardSection.SetActive(false);
-			GM.gm.cm.ShowRewardLogic();
-			GM.gm.sm.LevelUpSoundPlay();
+			GM.gm.cm.ShowLevelUpReward();
 		}
 		PlayLevel(level < 100 ? level + 1 : level, true);
 		SetButtons();

@@ -142,6 +142,19 @@ public class CurrencyManager : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// A new level of a mini-game: its reward with the skill upgrade, never doubled, and the
+	/// level-up sound.
+	/// </summary>
+	public void ShowLevelUpReward(){
+		showReward = true;
+		showSkillUpgrade = true;
+		GM.gm.dailyReward = false;
+		doubleRewardSection.SetActive(false);
+		ShowRewardLogic();
+		GM.gm.sm.LevelUpSoundPlay();
+	}
+
+	/// <summary>
 	/// Rolls and grants a gem, spin or potion reward before the overlay opens, so the stored totals
 	/// already include the reward when the animation starts.
 	/// </summary>

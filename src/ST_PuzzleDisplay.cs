@@ -298,13 +298,7 @@ public class ST_PuzzleDisplay : MonoBehaviour
                     PlayerPrefs.SetInt("CURRENT_LEVEL_GAME4", int.Parse(GM.gm.mgm.miniGameLevel));
                     PlayerPrefs.Save();
                     GM.gm.mgm.miniGameNumber = "4";
-                    GM.gm.cm.showReward = true;
-                    GM.gm.cm.showSkillUpgrade = true;
-                    GM.gm.dailyReward = false;
-                    GM.gm.cm.doubleRewardSection.SetActive(false);
-                    GM.gm.cm.ShowRewardLogic();
-
-                    GM.gm.sm.LevelUpSoundPlay();
+                    GM.gm.cm.ShowLevelUpReward();
                 }
 
                 if (GM.gm.tm.soundFXOn)

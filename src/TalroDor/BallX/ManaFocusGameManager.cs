@@ -353,12 +353,7 @@ namespace TalroDor.BallX
 				PlayerPrefs.SetInt("CURRENT_LEVEL_GAME6", dodgeLevel);
 				PlayerPrefs.Save();
 				GM.gm.mgm.miniGameNumber = "6";
-				GM.gm.cm.showReward = true;
-				GM.gm.cm.showSkillUpgrade = true;
-				GM.gm.dailyReward = false;
-				GM.gm.cm.doubleRewardSection.SetActive(false);
-				GM.gm.cm.ShowRewardLogic();
-				GM.gm.sm.LevelUpSoundPlay();
+				GM.gm.cm.ShowLevelUpReward();
 			}
 		}
 

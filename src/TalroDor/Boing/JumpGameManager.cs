@@ -160,12 +160,7 @@ namespace TalroDor.Boing
 				PlayerPrefs.SetInt("CURRENT_LEVEL_GAME5", jumpLevel);
 				PlayerPrefs.Save();
 				GM.gm.mgm.miniGameNumber = "5";
-				GM.gm.cm.showReward = true;
-				GM.gm.cm.showSkillUpgrade = true;
-				GM.gm.dailyReward = false;
-				GM.gm.cm.doubleRewardSection.SetActive(false);
-				GM.gm.cm.ShowRewardLogic();
-				GM.gm.sm.LevelUpSoundPlay();
+				GM.gm.cm.ShowLevelUpReward();
 			}
 		}
 

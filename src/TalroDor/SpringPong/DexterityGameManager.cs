@@ -166,12 +166,7 @@ namespace TalroDor.SpringPong
 				PlayerPrefs.SetInt("CURRENT_LEVEL_GAME3", dexterityLevel);
 				PlayerPrefs.Save();
 				GM.gm.mgm.miniGameNumber = "3";
-				GM.gm.cm.showReward = true;
-				GM.gm.cm.showSkillUpgrade = true;
-				GM.gm.dailyReward = false;
-				GM.gm.cm.doubleRewardSection.SetActive(false);
-				GM.gm.cm.ShowRewardLogic();
-				GM.gm.sm.LevelUpSoundPlay();
+				GM.gm.cm.ShowLevelUpReward();
 			}
 		}
 

@@ -163,12 +163,7 @@ namespace TalroDor.StopTheLock
 					PlayerPrefs.SetInt("MAX_LEVEL_GAME1", level);
 					PlayerPrefs.Save();
 					GM.gm.mgm.miniGameNumber = "1";
-					GM.gm.cm.showReward = true;
-					GM.gm.cm.showSkillUpgrade = true;
-					GM.gm.dailyReward = false;
-					GM.gm.cm.doubleRewardSection.SetActive(false);
-					GM.gm.cm.ShowRewardLogic();
-					GM.gm.sm.LevelUpSoundPlay();
+					GM.gm.cm.ShowLevelUpReward();
 				}
 
 				GM.gm.videoShownAfter--;
