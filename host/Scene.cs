@@ -527,7 +527,8 @@ static class Scene
 
         // The story's mini-game button rises from the Skills bar (ShowMiniGame / HideMiniGame); the
         // single button's label fades in for its own lines and out for the mini-game's. FadeOut hides
-        // both faces, and the button is pressed through the face that shows.
+        // both faces and the choice buttons' labels, FadeIn brings those labels back, and a button is
+        // pressed through the face or label that shows.
         GameObject miniGameButton = Child(chat, "miniGameButton");
         miniGameButton.SetActive(false);
         foreach (Component label in new Component[] { gm.buttonGameTextLeft, gm.buttonGameTextRight, gm.buttonTextSkillLevel, gm.buttonTextItemSkillLevel, gm.textMiniGameDifficulty, mgm.textNoOfPotions })
@@ -538,8 +539,11 @@ static class Scene
         oneOptionLabel.SetActive(false);
         Clips[(tm.animatorButtons, "FadeInOneOption")] = () => oneOptionLabel.SetActive(true);
         Clips[(tm.animatorButtons, "FadeInMiniGame")] = () => oneOptionLabel.SetActive(false);
-        Clips[(tm.animatorButtons, "FadeOut")] = () => { oneOptionLabel.SetActive(false); miniGameButton.SetActive(false); };
+        Text[] choiceLabels = { tm.buttonLeft.transform.Find("buttonLeftText").GetComponent<Text>(), tm.buttonRight.transform.Find("buttonRightText").GetComponent<Text>() };
+        Clips[(tm.animatorButtons, "FadeIn")] = () => { foreach (Text label in choiceLabels) label.enabled = true; };
+        Clips[(tm.animatorButtons, "FadeOut")] = () => { oneOptionLabel.SetActive(false); miniGameButton.SetActive(false); foreach (Text label in choiceLabels) label.enabled = false; };
         Buttons["OneOptionButton.OnOneOptionButtonClick"] = c => new Component[] { oneOptionLabel.transform, miniGameButton.transform };
+        Buttons["OptionButtonClick.OnOptionButtonClick"] = c => new Component[] { c.GetComponentInChildren<Text>() };
 
         // Each settings switch shows its state: its On or Off clip shows that label only.
         LocalisationManager lm = (LocalisationManager)managers[typeof(LocalisationManager)];

@@ -47,7 +47,9 @@ public class JumpBackInStory : MonoBehaviour {
             line = 0;
         }
 
-        // Reloading the scene makes the story resume from the rewound SAVED_LINE_ and SAVED_CHAPTER_.
+        // Reloading the scene makes the story resume from the rewound SAVED_LINE_ and SAVED_CHAPTER_,
+        // with no wait left from the line it jumped back from.
+        PlayerPrefs.SetInt("IS_WAITING_" + GM.gm.storyID, 0);
         SceneManager.LoadScene("Sceene1");
     }
 

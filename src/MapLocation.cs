@@ -52,6 +52,7 @@ public class MapLocation : MonoBehaviour {
         // starts from the beginning.
         int line = PlayerPrefs.GetInt("MAP_LOCATION" + mapLocationID.ToString() + "_AT_LINE");
         PlayerPrefs.SetInt("SAVED_LINE_" + GM.gm.storyID, line);
+        PlayerPrefs.SetInt("IS_WAITING_" + GM.gm.storyID, 0);
 
         int chapter = PlayerPrefs.GetInt("MAP_LOCATION" + mapLocationID + "_AT_CHAPTER");
         // Chapters 2 and 3 only count when set to a non-zero value, so an unset slot cannot match

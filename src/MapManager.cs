@@ -394,6 +394,7 @@ public class MapManager : MonoBehaviour
 		PlayerPrefs.SetString ("PLAYED_STORY", GM.gm.browsedStoryID);
 		GM.gm.storyID = GM.gm.browsedStoryID;
 		PlayerPrefs.SetInt("SAVED_LINE_" + GM.gm.storyID, 0);
+		PlayerPrefs.SetInt("IS_WAITING_" + GM.gm.storyID, 0);
 		GM.gm.browsedStoryID = string.Empty;
 		GM.gm.tm.loadPreviousMessagesButton.SetActive(false);
 		LoadNewStory ();

@@ -187,6 +187,18 @@ public class StoryTests
     }
 
     [Fact]
+    public void JumpBackDuringAWaitLeavesThatWaitBehind()
+    {
+        Launch game = Launch.Saved(Launch.AtForest);
+        game.Do("JumpBackInStory[right path].OnClickMessageMe", "JumpBackInStoryPanel.OnClickPanelYes");
+        // The old wait's end time has passed: the choice still waits for a press.
+        PlayerPrefs.SetString("NOTIFICATION_SET_TIME_1", DateTime.Now.AddSeconds(-1).ToBinary().ToString());
+        Assert.DoesNotContain("Speech: Something is moving in the dark...", game.Do("wait 6"));
+        Assert.Contains(Session.VisibleTexts(), t => t.gameObject.name == "buttonRightText");
+        Launch.NoErrors();
+    }
+
+    [Fact]
     public void JumpBackCanBeDeclined()
     {
         Launch game = Launch.Saved(Launch.AtRiddle);
