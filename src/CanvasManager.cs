@@ -66,10 +66,7 @@ public class CanvasManager : Singleton<CanvasManager>
 	{
 		if (GM.gm.tm.gameView)
 		{
-			GM.gm.mgm._CanvasOverlay.SetActive(true);
-			GM.gm.sm.panelLevelCleared.SetActive(true);
-			GM.gm.sm.canvasOverlayAnimator.SetTrigger("LevelCleared");
-			GM.gm.sm.SuccessSoundPlay();
+			GM.gm.mgm.ShowLevelCleared();
 			return;
 		}
 
@@ -84,10 +81,6 @@ public class CanvasManager : Singleton<CanvasManager>
 		PlayLevel(level < 100 ? level + 1 : level, true);
 		SetButtons();
 
-		GM.gm.videoShownAfter--;
-		if (GM.gm.videoShownAfter <= 0)
-		{
-			GM.gm.shopm.GetComponent<UnityAds>().ShowVideoInSkillMode();
-		}
+		GM.gm.shopm.GetComponent<UnityAds>().CountVideoInSkillMode();
 	}
 }

@@ -48,10 +48,7 @@ public class InstantChallengeUnlock : MonoBehaviour
                 case "2":
                     if (GM.gm.tm.gameView == true)
                     {
-                        GM.gm.mgm._CanvasOverlay.SetActive(true);
-                        GM.gm.sm.panelLevelCleared.SetActive(true);
-                        GM.gm.sm.canvasOverlayAnimator.SetTrigger("LevelCleared");
-                        GM.gm.sm.SuccessSoundPlay();
+                        GM.gm.mgm.ShowLevelCleared();
                         GM.gm.mgm.backgroundOverlay.SetActive(false);
                     }
                     else
@@ -65,10 +62,7 @@ public class InstantChallengeUnlock : MonoBehaviour
                 case "3":
                     if (GM.gm.tm.gameView == true)
                     {
-                        GM.gm.mgm._CanvasOverlay.SetActive(true);
-                        GM.gm.sm.panelLevelCleared.SetActive(true);
-                        GM.gm.sm.canvasOverlayAnimator.SetTrigger("LevelCleared");
-                        GM.gm.sm.SuccessSoundPlay();
+                        GM.gm.mgm.ShowLevelCleared();
                         GM.gm.dexterityGameManager.point = 0;
                         GM.gm.dexterityGameManager.DOGameOver();
                         GM.gm.mgm.backgroundOverlay.SetActive(false);
@@ -111,10 +105,7 @@ public class InstantChallengeUnlock : MonoBehaviour
                 case "5":
                     if (GM.gm.tm.gameView == true)
                     {
-                        GM.gm.mgm._CanvasOverlay.SetActive(true);
-                        GM.gm.sm.panelLevelCleared.SetActive(true);
-                        GM.gm.sm.canvasOverlayAnimator.SetTrigger("LevelCleared");
-                        GM.gm.sm.SuccessSoundPlay();
+                        GM.gm.mgm.ShowLevelCleared();
                         GM.gm.mgm.backgroundOverlay.SetActive(false);
                     }
                     else
@@ -130,10 +121,7 @@ public class InstantChallengeUnlock : MonoBehaviour
                 case "6":
                     if (GM.gm.tm.gameView == true)
                     {
-                        GM.gm.mgm._CanvasOverlay.SetActive(true);
-                        GM.gm.sm.panelLevelCleared.SetActive(true);
-                        GM.gm.sm.canvasOverlayAnimator.SetTrigger("LevelCleared");
-                        GM.gm.sm.SuccessSoundPlay();
+                        GM.gm.mgm.ShowLevelCleared();
                         GM.gm.mgm.backgroundOverlay.SetActive(false);
                     }
                     else

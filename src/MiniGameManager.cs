@@ -173,6 +173,17 @@ public class MiniGameManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// A story mini-game won: the level-cleared panel over the game, with the success sound.
+	/// </summary>
+	public void ShowLevelCleared()
+	{
+		_CanvasOverlay.SetActive(true);
+		GM.gm.sm.panelLevelCleared.SetActive(true);
+		GM.gm.sm.canvasOverlayAnimator.SetTrigger("LevelCleared");
+		GM.gm.sm.SuccessSoundPlay();
+	}
+
+	/// <summary>
 	/// Shared tail of every close path. It drops the frame cap back to 30 (the open handlers raise
 	/// it to 60), then returns either to the story view or to the practice panel.
 	/// </summary>

@@ -308,13 +308,7 @@ public class ST_PuzzleDisplay : MonoBehaviour
                 GM.gm.mgm.puzzleLvl++;
                 GM.gm.mgm.miniGameLevel = GM.gm.mgm.puzzleLvl.ToString();
                 GM.gm.mgm.RestartPuzzleGame();
-                // The counter drops with each solve, and a video is shown once it reaches zero or
-                // below.
-                GM.gm.videoShownAfter--;
-                if (GM.gm.videoShownAfter <= 0)
-                {
-                    GM.gm.shopm.GetComponent<UnityAds>().ShowVideoInSkillMode();
-                }
+                GM.gm.shopm.GetComponent<UnityAds>().CountVideoInSkillMode();
             }
             else
             {

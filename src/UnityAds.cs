@@ -51,6 +51,19 @@ public class UnityAds : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A practice level won: the ad countdown shared through GM drops, and the video is shown once
+    /// it reaches zero or below.
+    /// </summary>
+    public void CountVideoInSkillMode()
+    {
+        GM.gm.videoShownAfter--;
+        if (GM.gm.videoShownAfter <= 0)
+        {
+            ShowVideoInSkillMode();
+        }
+    }
+
 	void HandleShowVideoInSkillMode (ShowResult result) {
 		switch (result)
         {

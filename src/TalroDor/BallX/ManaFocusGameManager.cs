@@ -299,23 +299,13 @@ namespace TalroDor.BallX
 				SetGameDifficultyLevel();
 				SetUpDodgeGamePanel();
 
-				// This is an ad countdown shared through GM. The video is shown once it reaches
-				// zero or below.
-				GM.gm.videoShownAfter--;
-
-				if (GM.gm.videoShownAfter <= 0)
-				{
-					GM.gm.shopm.GetComponent<UnityAds>().ShowVideoInSkillMode();
-				}
+				GM.gm.shopm.GetComponent<UnityAds>().CountVideoInSkillMode();
 			}
 			else
 			{
 				// In gameView the level is not advanced. GameOver runs to clear the board, and the
 				// "COMPLETED" HUD text keeps it from costing a heart.
-				GM.gm.mgm._CanvasOverlay.SetActive(true);
-				GM.gm.sm.panelLevelCleared.SetActive(true);
-				GM.gm.sm.canvasOverlayAnimator.SetTrigger("LevelCleared");
-				GM.gm.sm.SuccessSoundPlay();
+				GM.gm.mgm.ShowLevelCleared();
 				GameOver();
 				buttonReplay.SetActive(false);
 

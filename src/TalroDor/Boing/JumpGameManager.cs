@@ -126,10 +126,7 @@ namespace TalroDor.Boing
 			ShowRun("CLEARED");
 			if (GM.gm.tm.gameView)
 			{
-				GM.gm.mgm._CanvasOverlay.SetActive(true);
-				GM.gm.sm.panelLevelCleared.SetActive(true);
-				GM.gm.sm.canvasOverlayAnimator.SetTrigger("LevelCleared");
-				GM.gm.sm.SuccessSoundPlay();
+				GM.gm.mgm.ShowLevelCleared();
 			}
 			else
 			{
@@ -140,11 +137,7 @@ namespace TalroDor.Boing
 				LevelUp();
 				RestartGame();
 
-				GM.gm.videoShownAfter--;
-				if (GM.gm.videoShownAfter <= 0)
-				{
-					GM.gm.shopm.GetComponent<UnityAds>().ShowVideoInSkillMode();
-				}
+				GM.gm.shopm.GetComponent<UnityAds>().CountVideoInSkillMode();
 			}
 		}
 

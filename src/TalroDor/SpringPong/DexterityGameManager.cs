@@ -131,10 +131,7 @@ namespace TalroDor.SpringPong
 			DOGameOver();
 			if (GM.gm.tm.gameView)
 			{
-				GM.gm.mgm._CanvasOverlay.SetActive(true);
-				GM.gm.sm.panelLevelCleared.SetActive(true);
-				GM.gm.sm.canvasOverlayAnimator.SetTrigger("LevelCleared");
-				GM.gm.sm.SuccessSoundPlay();
+				GM.gm.mgm.ShowLevelCleared();
 			}
 			else
 			{
@@ -144,11 +141,7 @@ namespace TalroDor.SpringPong
 				}
 				LevelUp();
 
-				GM.gm.videoShownAfter--;
-				if (GM.gm.videoShownAfter <= 0)
-				{
-					GM.gm.shopm.GetComponent<UnityAds>().ShowVideoInSkillMode();
-				}
+				GM.gm.shopm.GetComponent<UnityAds>().CountVideoInSkillMode();
 			}
 		}
 

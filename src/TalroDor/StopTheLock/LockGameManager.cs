@@ -145,10 +145,7 @@ namespace TalroDor.StopTheLock
 
 			if (GM.gm.tm.gameView)
 			{
-				GM.gm.mgm._CanvasOverlay.SetActive(true);
-				GM.gm.sm.panelLevelCleared.SetActive(true);
-				GM.gm.sm.canvasOverlayAnimator.SetTrigger("LevelCleared");
-				GM.gm.sm.SuccessSoundPlay();
+				GM.gm.mgm.ShowLevelCleared();
 			}
 			else
 			{
@@ -166,11 +163,7 @@ namespace TalroDor.StopTheLock
 					GM.gm.cm.ShowLevelUpReward();
 				}
 
-				GM.gm.videoShownAfter--;
-				if (GM.gm.videoShownAfter <= 0)
-				{
-					GM.gm.shopm.GetComponent<UnityAds>().ShowVideoInSkillMode();
-				}
+				GM.gm.shopm.GetComponent<UnityAds>().CountVideoInSkillMode();
 			}
 			StartCoroutine(ShutLock());
 		}
