@@ -97,14 +97,15 @@ public class ItemManager : MonoBehaviour
     public int noOfItem;
 
     /// <summary>
-    /// Grants one copy of each default item on every start. This keeps the default wand, cloak and
-    /// ring IDs, which are also the fallback selections, always owned.
+    /// Grants one copy of each default item on the first start. This makes the default wand, cloak
+    /// and ring IDs, which are also the fallback selections, owned from the start; later starts
+    /// keep the saved counts.
     /// </summary>
     public void Awake()
     {
-        PlayerPrefs.SetInt("ITEM_A_100", 1);
-        PlayerPrefs.SetInt("ITEM_B_200", 1);
-        PlayerPrefs.SetInt("ITEM_C_300", 1);
+        PlayerPrefs.SetInt("ITEM_A_100", PlayerPrefs.GetInt("ITEM_A_100", 1));
+        PlayerPrefs.SetInt("ITEM_B_200", PlayerPrefs.GetInt("ITEM_B_200", 1));
+        PlayerPrefs.SetInt("ITEM_C_300", PlayerPrefs.GetInt("ITEM_C_300", 1));
 
         // The profile must show the equipped items before any bag is opened, so this runs right
         // after the defaults exist.
@@ -441,7 +442,7 @@ public class ItemManager : MonoBehaviour
                 // Lists the wand ID range and places panels in the wand grid.
                 for (int a = 100; a < 108; a++) {
                     //for item - in
-                    noOfItem = PlayerPrefs.GetInt("ITEM_"+itemType+"_"+a,0);
+                    noOfItem = PlayerPrefs.GetInt("ITEM_A_"+a,0);
                     if (noOfItem > 0)
                     {
                         bool willCreateItemA = false;
@@ -486,7 +487,7 @@ public class ItemManager : MonoBehaviour
                             item.GetComponent<ItemAttributes>().skill6_bonus.text = string.Empty;
                             ShowNumberOfItemsorNot();
                             item.GetComponent<ItemAttributes>().noOfOwnedItem = noOfItem;
-                            item.GetComponent<ItemAttributes>().type = itemType;
+                            item.GetComponent<ItemAttributes>().type = "A";
                             item.GetComponent<ItemAttributes>().ID = a;
                             item.GetComponent<ItemAttributes>().name.text = itemName;
                             item.GetComponent<ItemAttributes>().desc.text = itemDesc;

@@ -77,11 +77,12 @@ public class MapLocation : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Stories "1" and "5" are already loaded, so the map only closes and returns to the game view.
+    /// Stories "1" and "5" are already loaded, so the map only closes and returns to the game view;
+    /// from any other story, this entry's main story is loaded.
     /// </summary>
     public void OnMainStoryClick()
     {
-        string storyIDString = string.Empty;
+        string storyIDString = storyID;
         if (GM.gm.storyID == "1" || GM.gm.storyID == "5")
         {
             GM.gm.sm.PlayClickSoundOnClick();
@@ -93,8 +94,6 @@ public class MapLocation : MonoBehaviour {
             storyIDString = GM.gm.storyID;
         }
         else {
-            // This branch stores an empty story ID, because storyIDString is set only in the
-            // branch above.
             PlayerPrefs.SetString("PLAYED_STORY", storyIDString);
             GM.gm.storyID = storyIDString;
             GM.gm.mm.LoadNewStory();

@@ -194,8 +194,8 @@ public class MiniGameManager : MonoBehaviour
 
 		Application.targetFrameRate = 30;
 
-		// Coroutines on this behaviour are stopped except when miniGameType is "1".
-		if (miniGameType != "1")
+		// Coroutines on this behaviour are stopped except when miniGameNumber is "1" (the lock).
+		if (miniGameNumber != "1")
 			StopAllCoroutines();
 
 		if (GM.gm.tm.gameView)
@@ -1105,6 +1105,8 @@ public class MiniGameManager : MonoBehaviour
 
 		GM.gm.sm.panelFailedToComplete.SetActive(false);
 		GM.gm.sm.canvasOverlayAnimator.SetTrigger("Out");
+
+		FAILED_OPEN = false;
 	}
 
 	/// <summary>

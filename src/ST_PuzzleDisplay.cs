@@ -114,10 +114,11 @@ public class ST_PuzzleDisplay : MonoBehaviour
     public IEnumerator DestroyCurrentPuzzleTiles()
     {
         // Every child of this object is destroyed, which includes the tiles parented in
-        // CreatePuzzleTiles.
+        // CreatePuzzleTiles, with the material each tile was given there.
         tilesParent = this.gameObject;
         foreach (Transform child in tilesParent.transform)
         {
+            Destroy(child.GetComponent<Renderer>().material);
             Destroy(child.gameObject);
         }
 

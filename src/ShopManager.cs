@@ -498,7 +498,8 @@ public class ShopManager : MonoBehaviour
 	{
 		// Closing this panel ends the shop state only when no other shop panel is still visible.
 		// Otherwise SHOP_OPEN stays true for the panel underneath.
-		if (!_panelShopGem.activeInHierarchy && !_panelShopHearth.activeInHierarchy && !_panelShopOutOfPotions.activeInHierarchy)
+		if (!_panelShopGem.activeInHierarchy && !_panelShopHearth.activeInHierarchy && !_panelShopOutOfPotions.activeInHierarchy
+			&& !_panelShopSpin.activeInHierarchy && !_panelShopGemBottom.activeInHierarchy)
 		{
 			SHOP_OPEN = false;
 		}
@@ -698,14 +699,16 @@ public class ShopManager : MonoBehaviour
 
 		// SHOP_OPEN is cleared only when no parent shop panel remains open. The out-of-potions
 		// panel is also dismissed here, since buying from it resolves it.
-		if (!_panelShopGem.activeInHierarchy && !_panelShopHearth.activeInHierarchy && !_panelShopOutOfPotions.activeInHierarchy)
+		if (!_panelShopGem.activeInHierarchy && !_panelShopHearth.activeInHierarchy && !_panelShopOutOfPotions.activeInHierarchy
+			&& !_panelShopSpin.activeInHierarchy && !_panelShopGemBottom.activeInHierarchy)
 		{
 			SHOP_OPEN = false;
 		}
 
 		if (_panelShopOutOfPotions.activeInHierarchy)
 		{
-			SHOP_OPEN = false;
+			SHOP_OPEN = _panelShopGem.activeInHierarchy || _panelShopHearth.activeInHierarchy
+				|| _panelShopSpin.activeInHierarchy || _panelShopGemBottom.activeInHierarchy;
 			_panelShopOutOfPotions.SetActive(false);
 		}
 

@@ -12,8 +12,8 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	public static T Instance 
 	{
 		get {
-			// Static fields exist once per T. Any destroyed instance sets this flag, and Instance
-			// returns null until an Awake clears it.
+			// Static fields exist once per T. Destroying the instance in use sets this flag, and
+			// Instance returns null until an Awake clears it.
 			if (applicationIsQuitting) {
 				return null;
 			}
@@ -46,7 +46,8 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	}
 	
 	public void OnDestroy() {
-		applicationIsQuitting = true;
+		if (_instance == this)
+			applicationIsQuitting = true;
 	}
 
 

@@ -19,7 +19,11 @@ public class ShopTests
         Assert.Equal(45, PlayerPrefs.GetInt("GEMS"));
         Assert.Equal(13, PlayerPrefs.GetInt("HEARTHS"));
         Assert.False(GM.gm.shopm.SHOP_OPEN);
-        game.Do("ShopManager.OnShopSpinOpenClick", "ShopManager.OnSpinPack1Click", "ShopManager.CloseSuccessShop", "ShopManager.OnShopSpinCloseClick");
+        game.Do("ShopManager.OnShopSpinOpenClick", "ShopManager.OnSpinPack1Click", "ShopManager.CloseSuccessShop");
+        Assert.True(GM.gm.shopm.SHOP_OPEN);
+        game.Do("ShopManager.OnSpinPack3Click", "ShopManager.OnShopNotEnoughCloseClick");
+        Assert.True(GM.gm.shopm.SHOP_OPEN);
+        game.Do("ShopManager.OnShopSpinCloseClick");
         Assert.Equal(3, PlayerPrefs.GetInt("SPINS"));
         game.Do("ShopManager.OnShopHearthOpenClick", "ShopManager.OnPotionPack2Click");
         Assert.Equal(10, GM.gm.shopm.delta);
@@ -247,6 +251,8 @@ public class ShopTests
         Assert.Contains("Speech: Hello? Is this the right number?", game.Do("MapManager.OnContinueClick", "wait 3"));
         Assert.False(GM.gm.tm.waitBox.activeSelf);
         Assert.Equal("2", PlayerPrefs.GetString("PLAYED_STORY"));
+        game.Do("SettingsController.OnMapClick", "MapLocation[mapStory1].OnMainStoryClick");
+        Assert.Equal("1", PlayerPrefs.GetString("PLAYED_STORY"));
         Launch.NoErrors();
     }
 

@@ -63,7 +63,7 @@ public class SkillGameTests
     [Fact]
     public void MissAboveLevelFiveCostsAPotionAndNoneLeftStopsTheTaps()
     {
-        Launch game = Launch.Saved("MAX_LEVEL_GAME1=6", "HEARTHS=1");
+        Launch game = Launch.Saved("MAX_LEVEL_GAME1=6", "HEARTHS=1", "GEMS=10");
         game.Do("SettingsController.OnPracticeModeClick", "MiniGameManager.OnLockGameOpenFromSkillsClick", "tap");
         Assert.Contains("textCue: MISSED", game.Do("tap"));
         Assert.Equal(3, PlayerPrefs.GetInt("HEARTHS"));
@@ -73,6 +73,9 @@ public class SkillGameTests
         game.Do("ShopManager.CloseOutOfPotionsButtonClick", "tap");
         Assert.True(GM.gm.shopm._panelShopOutOfPotions.activeSelf);
         Assert.True(GM.gm.lockGamePlayer.firstMove);
+        game.Do("ShopManager.OnShopHearthOpenClick", "ShopManager.OnPotionPack1Click", "ShopManager.CloseSuccessShop");
+        Assert.False(GM.gm.shopm._panelShopOutOfPotions.activeSelf);
+        Assert.True(GM.gm.shopm.SHOP_OPEN);
     }
 
     [Fact]
