@@ -59,7 +59,7 @@ public class LoopFinderRobot : MonoBehaviour
 	  badTest = false;
     // all the stuff to do until we are after end of story
     // after end of story stop robot test
-	while (_currentLine <= _numberOfLinesInStory)
+	while (_currentLine < _numberOfLinesInStory - 1)
     {
 	  _currentLine++;
 
@@ -250,7 +250,15 @@ public class LoopFinderRobot : MonoBehaviour
 
 	public void CheckIfLineIsChapter()
 	{
-		DecideTypeOfLine();
+		// A target that JumpToChapter did not find (-1) is neither a chapter nor a button.
+		if(_currentLine < 0)
+		{
+			typeOfLine = "Other";
+		}
+		else
+		{
+			DecideTypeOfLine();
+		}
 		if(typeOfLine == "Chapter")
 		{
 			return;

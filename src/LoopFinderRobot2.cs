@@ -26,7 +26,7 @@ public class LoopFinderRobot2 : MonoBehaviour
 
     void Start()
     {
-        // This coroutine deletes all PlayerPrefs one second after start, including the saved test
+        // This coroutine deletes all PlayerPrefs one second after start, all but the saved test
         // counts.
         StartCoroutine(DelayedStart());
         // find how many test are saved (good tests count)
@@ -60,7 +60,7 @@ public class LoopFinderRobot2 : MonoBehaviour
         Debug.Log("Robot started");
         // Only "Chapter" lines act here; any other line is stepped over until a chapter header is
         // reached.
-        while (_currentLine <= _numberOfLinesInStory)
+        while (_currentLine < _numberOfLinesInStory - 1)
         {
             _currentLine++;
             // Go back until the start
@@ -137,6 +137,11 @@ public class LoopFinderRobot2 : MonoBehaviour
                             }
 
                             _currentLine++;
+                            if (_currentLine >= _numberOfLinesInStory)
+                            {
+                                Debug.Log("BUG: The story ends without an ending, at: " + _currentLine);
+                                yield break;
+                            }
                             DecideTypeOfLine();
                         }
 
@@ -235,6 +240,8 @@ public class LoopFinderRobot2 : MonoBehaviour
         // Delay to allow clean up of the other classes data
         yield return new WaitForSeconds(1f);
         PlayerPrefs.DeleteAll();
+        PlayerPrefs.SetInt("NUMBER_OF_GOOD_TESTS", GOOD_TESTS);
+        PlayerPrefs.SetInt("NUMBER_OF_BAD_TESTS", BAD_TESTS);
         // Delay to allow clean up of the other classes data
         yield return new WaitForSeconds(1f);
     }

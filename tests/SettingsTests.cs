@@ -134,7 +134,7 @@ public class SettingsTests
         game.Do("wait 2.5");
         LoopFinderRobot2 robot = Engine.Find<LoopFinderRobot2>().Last();
         Assert.Equal(GM.gm.tm.textLines.Length, robot._numberOfLinesInStory);
-        Assert.Equal(1, robot.GOOD_TESTS);
+        Assert.Equal(3, robot.GOOD_TESTS);
         Launch.NoErrors();
     }
 
@@ -147,5 +147,10 @@ public class SettingsTests
         game.Do("wait 0.1");
         Assert.Equal(1, placed.GetComponent<LoopFinderRobot2>().BAD_TESTS);
         Assert.Equal(0, placed.GetComponent<LoopFinderRobot2>().GOOD_TESTS);
+
+        GameObject endless = new GameObject("RobotLoopFinder");
+        endless.AddComponent<LoopFinderRobot2>().storyToTestTxt = new TextAsset("no ending", "\n\n%Start\nHi.\n->End\n%End\nBye.");
+        game.Do("wait 0.1");
+        Launch.NoErrors();
     }
 }
