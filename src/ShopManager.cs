@@ -698,8 +698,8 @@ public class ShopManager : MonoBehaviour
 		_panelShopSuccess.SetActive(false);
 
 		// SHOP_OPEN is cleared only when no parent shop panel remains open. The out-of-potions
-		// panel is also dismissed here, since buying from it resolves it.
-		if (!_panelShopGem.activeInHierarchy && !_panelShopHearth.activeInHierarchy && !_panelShopOutOfPotions.activeInHierarchy
+		// panel does not count, as it is dismissed here, since buying from it resolves it.
+		if (!_panelShopGem.activeInHierarchy && !_panelShopHearth.activeInHierarchy
 			&& !_panelShopSpin.activeInHierarchy && !_panelShopGemBottom.activeInHierarchy)
 		{
 			SHOP_OPEN = false;
@@ -707,8 +707,6 @@ public class ShopManager : MonoBehaviour
 
 		if (_panelShopOutOfPotions.activeInHierarchy)
 		{
-			SHOP_OPEN = _panelShopGem.activeInHierarchy || _panelShopHearth.activeInHierarchy
-				|| _panelShopSpin.activeInHierarchy || _panelShopGemBottom.activeInHierarchy;
 			_panelShopOutOfPotions.SetActive(false);
 		}
 
