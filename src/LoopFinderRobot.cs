@@ -285,6 +285,7 @@ public class LoopFinderRobot : MonoBehaviour
 			if(typeOfLine == "GoToChapter")
 			{
 				JumpToChapter();
+				CheckIfLineIsChapter();
 			}
 			else
 			{
@@ -309,6 +310,13 @@ public class LoopFinderRobot : MonoBehaviour
 				return;
 			}
 		}
+		// The go-to ends the chapter and the button, as in the main loop, and steps back one so
+		// the target header line itself is processed next.
+		startChapter = false;
+		endChapter = true;
+		startButton = false;
+		endButton = true;
+		_currentLine--;
 	}
 
 	public void HandleQuestion()
@@ -374,10 +382,9 @@ public class LoopFinderRobot : MonoBehaviour
 
 	private System.Collections.IEnumerator DestroyCurrentRobot()
 	{
-		// Runs 0.1 seconds after the new robot spawns. Destroy(this) removes only this component,
-		// not its GameObject.
+		// Runs 0.1 seconds after the new robot spawns, and removes this robot's GameObject with it.
 		yield return new WaitForSeconds(1.1f);
-		Destroy(this);
+		Destroy(gameObject);
 	}
 
 	private System.Collections.IEnumerator DelayedStart()

@@ -378,11 +378,10 @@ public class LoopFinderRobot2 : MonoBehaviour
 
     IEnumerator DestroyCurrentRobot()
     {
-        // Waits longer than the one-second spawn, because destroying this component stops its
-        // coroutines and would cancel the pending spawn. Only the component is destroyed, not its
-        // GameObject.
+        // Waits longer than the one-second spawn, because destroying this robot stops its
+        // coroutines and would cancel the pending spawn. Its GameObject goes with it.
         yield return new WaitForSeconds(1.1f);
-        Destroy(this);
+        Destroy(gameObject);
     }
 
 }   // End script
