@@ -607,7 +607,7 @@ public class TextBoxManager : MonoBehaviour
       if (PlayerPrefs.GetString("START_TIME_" + GM.gm.storyID) == string.Empty)
       {
          messageTimeText.text = System.DateTime.Today.DayOfWeek.ToString().ToUpper() + ", " + System.DateTime.Now.ToString("HH:mm");
-         PlayerPrefs.SetString("START_TIME_" + GM.gm.storyID, messageTimeText.text.ToString());
+         PlayerPrefs.SetString("START_TIME_" + GM.gm.storyID, messageTimeText.text);
       }
       /*ELSE THAT THE START DATE WAS SAVED*/
       else
@@ -764,10 +764,10 @@ public class TextBoxManager : MonoBehaviour
    {
       currentMessages = GM.gm.messagesGrid.GetComponent<RectTransform>().childCount;
 
-      // When there are more than 50 children, the child at count − 48 is hidden on each call. For
-      // example, with 51 children index 3 is hidden, so the first few items stay in place. Hidden
-      // items are still counted in childCount.
-      if (currentMessages > 50) {
+      // When there are more than maxMessages (50) children, the child at count − 48 is hidden on each
+      // call. For example, with 51 children index 3 is hidden, so the first few items stay in place.
+      // Hidden items are still counted in childCount.
+      if (currentMessages > maxMessages) {
          GM.gm.messagesGrid.transform.GetChild(currentMessages - 48).gameObject.SetActive(false);
       }
    }
@@ -1588,7 +1588,7 @@ public class TextBoxManager : MonoBehaviour
 
    public void CheckNameInTextLine() {
       //+NAME PIECES
-      textLine = (textLines[currentLine]).ToString().Replace("+Name+", PlayerPrefs.GetString("USER_NAME", "friend"));
+      textLine = textLines[currentLine].Replace("+Name+", PlayerPrefs.GetString("USER_NAME", "friend"));
    }
    
    
@@ -1600,7 +1600,7 @@ public class TextBoxManager : MonoBehaviour
       newTextDescription = null;
 
       //******* CHECK WHICH CHARACTER IT IS
-      string text = (textLines[currentLine]).ToString();
+      string text = textLines[currentLine];
       // Characters 1 and 2 of a description line are the two-digit character id, for example
       // "*05..." gives "05". The text shown is taken from index 3 onward, so the line needs at
       // least three characters.
@@ -1772,10 +1772,10 @@ public class TextBoxManager : MonoBehaviour
       // advanced currentLine by 2, so stepping back 1 reaches the left target and adding 2 reaches
       // the right target. currentLine finishes 3 past the first button line.
       currentLine--;
-      string originalLineCh = (textLines[currentLine]).ToString();
+      string originalLineCh = textLines[currentLine];
 
       currentLine += 2;
-      string originalLineChUp = (textLines[currentLine]).ToString();
+      string originalLineChUp = textLines[currentLine];
 
       //SPLIT THE ->-S TO GET THE BUTTONS' TEXT
       string[] partsCh = originalLineCh.Split('>');
@@ -1790,7 +1790,7 @@ public class TextBoxManager : MonoBehaviour
    /// </summary>
    public void GoToChapter()
    {
-      string originalLineGoToChapter = (textLines[currentLine]).ToString();
+      string originalLineGoToChapter = textLines[currentLine];
       string[] partsGoToChapter = originalLineGoToChapter.Split('>');
       goToChapter = partsGoToChapter[1];
 
@@ -1798,8 +1798,7 @@ public class TextBoxManager : MonoBehaviour
       // IndexOf matches the whole line, so the chapter header must read exactly "%" plus the name.
       // It must have no trailing '\r' or spaces, because the script is split on '\n' only. If no
       // header matches, IndexOf returns -1, and NextTextLine then starts again from line 0.
-      int currentLineInt = System.Array.IndexOf(textLines, title);
-      currentLine = currentLineInt;
+      currentLine = System.Array.IndexOf(textLines, title);
       currentChapter = currentLine;
       PlayerPrefs.SetInt("SAVED_CHAPTER_" + GM.gm.storyID, currentLine);
 
@@ -1815,7 +1814,7 @@ public class TextBoxManager : MonoBehaviour
    {
       Transform newImage = EZ_Pooling.EZ_PoolManager.Spawn(prefabImage, transform.position, transform.rotation);
       newImage.transform.SetParent(grid.transform, false);
-      string originalLineImage = (textLines[currentLine]).ToString();
+      string originalLineImage = textLines[currentLine];
       string[] partsImage = originalLineImage.Split(':');
       imageName = partsImage[1];
 
@@ -1832,7 +1831,7 @@ public class TextBoxManager : MonoBehaviour
    }
 
    private IEnumerator BlinkAndChangeBackground() {
-      string backgroundImageTextLine = (textLines[currentLine]).ToString();
+      string backgroundImageTextLine = textLines[currentLine];
       string[] backgroundImageParts = backgroundImageTextLine.Split(':');
       backgroundImageName = backgroundImageParts[1];
 
@@ -1853,7 +1852,7 @@ public class TextBoxManager : MonoBehaviour
 
    public void ChangeBackgroundImage()
    {
-      string backgroundImageTextLine = (textLines[currentLine]).ToString();
+      string backgroundImageTextLine = textLines[currentLine];
       string[] backgroundImageParts = backgroundImageTextLine.Split(':');
       backgroundImageName = backgroundImageParts[1];
 
@@ -1872,7 +1871,7 @@ public class TextBoxManager : MonoBehaviour
    {
       // The number after "+Map:" is parsed as an int, so a value that is not a number throws here.
       // The same number forms the per-location keys, for example "MAP_LOCATION3_OPEN".
-      string mapName = (textLines[currentLine]).ToString();
+      string mapName = textLines[currentLine];
       string[] mapNameParts = mapName.Split(':');
       string mapNameNumberString = mapNameParts[1];
       
@@ -1895,7 +1894,7 @@ public class TextBoxManager : MonoBehaviour
    {
       Transform newAudio = EZ_Pooling.EZ_PoolManager.Spawn(prefabAudio, transform.position, transform.rotation);
       newAudio.transform.SetParent(grid.transform, false);
-      string originalLineAudio = (textLines[currentLine]).ToString();
+      string originalLineAudio = textLines[currentLine];
       string[] partsAudio = originalLineAudio.Split(':');
       audioName = partsAudio[1];
 
@@ -1914,7 +1913,7 @@ public class TextBoxManager : MonoBehaviour
    /// </summary>
    public void ChangeGameMusic()
    {
-      string gameMusicTextLine = (textLines[currentLine]).ToString();
+      string gameMusicTextLine = textLines[currentLine];
       string[] gameMusicParts = gameMusicTextLine.Split(':');
       string gameMusicName = gameMusicParts[1];
 
@@ -1926,7 +1925,7 @@ public class TextBoxManager : MonoBehaviour
    {
       /* finding chapter for respawn button */
       
-      string respawnChaptersYes = (textLines[currentLine]).ToString();
+      string respawnChaptersYes = textLines[currentLine];
       // The respawn chapter is the third '+' field, as in "+GameOver+chapter". Its header line is
       // looked up by exact match, and it is -1 when no header matches.
       string[] respawnChapterParts = respawnChaptersYes.Split('+');
@@ -1944,10 +1943,10 @@ public class TextBoxManager : MonoBehaviour
    {
       // "+Wait:N" gives N in seconds. If N does not parse, TryParse leaves gameWaitSecs at 0, so
       // the wait ends at the first check.
-      string gameWaitSec = (textLines[currentLine]).ToString();
-      string[] gameMusicParts = gameWaitSec.Split(':');
+      string waitLine = textLines[currentLine];
+      string[] waitParts = waitLine.Split(':');
       
-      int.TryParse(gameMusicParts[1], out gameWaitSecs);
+      int.TryParse(waitParts[1], out gameWaitSecs);
       waitBox.SetActive(true);
       buttonLeft.GetComponent<Image>().enabled = false;
       buttonRight.GetComponent<Image>().enabled = false;
@@ -2069,21 +2068,21 @@ public class TextBoxManager : MonoBehaviour
 
       Transform newWaitHours = EZ_Pooling.EZ_PoolManager.Spawn(prefabWaitFastModeOn, transform.position, transform.rotation);
       newWaitHours.transform.SetParent(grid.transform, false);
-      string originalLineAudio = (textLines[currentLine]).ToString();
-      string[] partsAudio = originalLineAudio.Split(':');
+      string originalLineWait = textLines[currentLine];
+      string[] partsWait = originalLineWait.Split(':');
       // "+Wait:N" is shown in seconds when N is under 60 and in whole minutes otherwise. For
       // example, 150 shows as 2 minutes. Unlike Wait, this uses int.Parse, so a value that is not
       // a number throws.
-      int partsAudioInt = int.Parse(partsAudio[1]);
+      int waitSeconds = int.Parse(partsWait[1]);
 
-      if (partsAudioInt<60)
+      if (waitSeconds<60)
       {
-         newWaitHours.GetComponentInChildren<UnityEngine.UI.Text>().text = "[ " + Lang.Get.AwayFor + " " + partsAudio[1] + " " + Lang.Get.CapitalSeconds+ " ]";
+         newWaitHours.GetComponentInChildren<UnityEngine.UI.Text>().text = "[ " + Lang.Get.AwayFor + " " + partsWait[1] + " " + Lang.Get.CapitalSeconds+ " ]";
       }
-      else if (partsAudioInt>=60)
+      else if (waitSeconds>=60)
       {
-         string partsAudioMinutes = (partsAudioInt / 60).ToString();
-         newWaitHours.GetComponentInChildren<UnityEngine.UI.Text>().text = "[ " + Lang.Get.AwayFor + " " + partsAudioMinutes + " " + Lang.Get.CapitalMinutes + " ]";
+         string waitMinutes = (waitSeconds / 60).ToString();
+         newWaitHours.GetComponentInChildren<UnityEngine.UI.Text>().text = "[ " + Lang.Get.AwayFor + " " + waitMinutes + " " + Lang.Get.CapitalMinutes + " ]";
       }
    }
 
@@ -2121,7 +2120,7 @@ public class TextBoxManager : MonoBehaviour
       {
          // Length buckets: under 10, 10 to 29, 30 to 74, 75 to 149, then 150 and over. Each bucket
          // adds its own random jitter so messages do not arrive at a fixed rhythm.
-         int textLengthInInt = (textLines[currentLine]).ToString().Length;
+         int textLengthInInt = textLines[currentLine].Length;
          if (textLengthInInt<10)
          {
             waitSecForNextLine = readTimeShortest + Random.Range(-0.1f, 0.1f);
@@ -2163,7 +2162,7 @@ public class TextBoxManager : MonoBehaviour
    /// Handles the question.
    /// </summary>
    public void HandleQuestion() {
-      string[] questionParts = (textLines[currentLine]).ToString().Split('$');
+      string[] questionParts = textLines[currentLine].Split('$');
       // The parts are "+Question", the question, then 1 to 5 answers. For example,
       // "+Question$Why?$A$B" gives 2 answers. A count outside 1 to 5 leaves the earlier answers
       // unchanged.
@@ -2216,7 +2215,7 @@ public class TextBoxManager : MonoBehaviour
    public void HandleReward() {
       // Fields split on '+' are: empty, "Reward", button text, currency, value. This means the
       // line needs at least five '+'-separated parts.
-      string[] rewardParts = (textLines[currentLine]).ToString().Split('+');
+      string[] rewardParts = textLines[currentLine].Split('+');
       GM.gm.buttonRewardText = rewardParts[2];
       GM.gm.rewardCurrency = rewardParts[3];
       GM.gm.rewardValue = rewardParts[4];
@@ -2336,9 +2335,7 @@ public class TextBoxManager : MonoBehaviour
                   // and does not show the minigame bubble.
                   if (PlayerPrefs.GetInt(currentLine + "_GIVEUP_" + GM.gm.storyID, 0) == 1)
                   {
-                     string title2 = "%" + GM.gm.mgm.miniGameGiveUpChapter;
-                     int currentLineInt2 = System.Array.IndexOf(textLines, title2);
-                     currentLine = currentLineInt2;
+                     currentLine = System.Array.IndexOf(textLines, "%" + GM.gm.mgm.miniGameGiveUpChapter);
                   }
                   else
                   {
@@ -2618,10 +2615,8 @@ public class TextBoxManager : MonoBehaviour
       // replay.
       Transform tempLoadedTextDescription = null;
 
-      string character = (textLines[currentLine]).ToString();
-      string characterPart1 = character[1].ToString();
-      string characterPart2 = character[2].ToString();
-      string characternumber = characterPart1 + characterPart2;
+      string text = textLines[currentLine];
+      string characternumber = text[1].ToString() + text[2].ToString();
 
       //******* IF THE CHARACTER AVATAR + BUBBLE MUST BE SPAWNED
       if (withOtherAvatar)
@@ -2904,10 +2899,10 @@ public class TextBoxManager : MonoBehaviour
 
       /* JUST GETTING THE BUTTON LINES AGAIN */
       currentLine--;
-      string originalLineCh = (textLines[currentLine]).ToString();
+      string originalLineCh = textLines[currentLine];
 
       currentLine += 2;
-      string originalLineChUp = textLines[currentLine].ToString();
+      string originalLineChUp = textLines[currentLine];
 
       string[] partsCh = originalLineCh.Split('>');
       string[] partsChUp = originalLineChUp.Split('>');
@@ -2928,8 +2923,7 @@ public class TextBoxManager : MonoBehaviour
       if (savedButton == 1)
       {
          string title = "%" + leftButtonChapter;
-         int currentLineInt = System.Array.IndexOf(textLines, title);
-         currentLine = currentLineInt;
+         currentLine = System.Array.IndexOf(textLines, title);
          currentChapter = currentLine;
 
          /* CHECK THE LEFT ANSWER ON THIS TIME ON THE BUTTONLEFTSTRING */
@@ -2965,8 +2959,7 @@ public class TextBoxManager : MonoBehaviour
       {
          buttonRight.GetComponent<OptionButtonClick>().isClicked = true;
          string title = "%" + rightButtonChapter;
-         int currentLineInt = System.Array.IndexOf(textLines, title);
-         currentLine = currentLineInt;
+         currentLine = System.Array.IndexOf(textLines, title);
          currentChapter = currentLine;
 
          /* CHECK THE RIGHT ANSWER ON THIS TIME ON THE BUTTONLEFTSTRING */
@@ -3010,7 +3003,7 @@ public class TextBoxManager : MonoBehaviour
       // reset.
       while (i<=textNumberOfLines)
       {
-         string iString = (i).ToString();
+         string iString = i.ToString();
          i++;
 
          if (protectedButtonsList.Contains(iString))
@@ -3028,10 +3021,10 @@ public class TextBoxManager : MonoBehaviour
    /// </summary>
    public void LoadQuestion() {
       
-      Transform tempLoadButtons = EZ_Pooling.EZ_PoolManager.Spawn(GM.gm.tm.prefabSpeechMe, transform.position, transform.rotation);
-      tempLoadButtons.transform.SetParent(grid.transform, false);
+      Transform newSpeechMe = EZ_Pooling.EZ_PoolManager.Spawn(GM.gm.tm.prefabSpeechMe, transform.position, transform.rotation);
+      newSpeechMe.transform.SetParent(grid.transform, false);
 
-      tempLoadButtons.GetComponentInChildren<UnityEngine.UI.Text>().text = PlayerPrefs.GetString(currentLine + "_PLAYER_ANSWER_STRING_" + GM.gm.storyID);
+      newSpeechMe.GetComponentInChildren<UnityEngine.UI.Text>().text = PlayerPrefs.GetString(currentLine + "_PLAYER_ANSWER_STRING_" + GM.gm.storyID);
 
       // An answer flag of 1 keeps the replay on the question line. Any other value skips the line
       // after it.
@@ -3045,14 +3038,12 @@ public class TextBoxManager : MonoBehaviour
 
    public void LoadGoToChapter()
    {
-      string originalLineGoToChapter = (textLines[currentLine]).ToString();
+      string originalLineGoToChapter = textLines[currentLine];
       string[] partsGoToChapter = originalLineGoToChapter.Split('>');
       goToChapter = partsGoToChapter[1];
 
       string title = "%" + goToChapter;
-      int currentLineInt = System.Array.IndexOf(textLines, title);
-      currentLine = currentLineInt;
-      currentChapter = currentLine;
+      currentLine = System.Array.IndexOf(textLines, title);
       currentChapter = currentLine;
    }
    
@@ -3086,7 +3077,7 @@ public class TextBoxManager : MonoBehaviour
    {
       Transform newImage = EZ_Pooling.EZ_PoolManager.Spawn(prefabImage, transform.position, transform.rotation);
       newImage.transform.SetParent(grid.transform, false);
-      string originalLineImage = (textLines[currentLine]).ToString();
+      string originalLineImage = textLines[currentLine];
       string[] partsImage = originalLineImage.Split(':');
       imageName = partsImage[1];
 
@@ -3102,7 +3093,7 @@ public class TextBoxManager : MonoBehaviour
    {
       Transform newAudio = EZ_Pooling.EZ_PoolManager.Spawn(prefabAudio, transform.position, transform.rotation);
       newAudio.transform.SetParent(grid.transform, false);
-      string originalLineAudio = (textLines[currentLine]).ToString();
+      string originalLineAudio = textLines[currentLine];
       string[] partsAudio = originalLineAudio.Split(':');
       audioName = partsAudio[1];
 
