@@ -68,10 +68,9 @@ public class LoopFinderRobot : MonoBehaviour
 			_currentLine = 1;
 		}
 
-		int number = _currentLine;
 		// PlayerPrefs serves as a visited set. Reaching an already marked line counts as a
 		// duplicate, and 2000 duplicates are treated as a loop.
-		if(PlayerPrefs.GetInt("SAVEDLINE_ROBOT_" + number) == 1)
+		if(PlayerPrefs.GetInt("SAVEDLINE_ROBOT_" + _currentLine) == 1)
 		{
 			Debug.Log("Duplicate line: "  + _currentLine);
 			duplicateNumbers++;
@@ -84,7 +83,7 @@ public class LoopFinderRobot : MonoBehaviour
 		}
 
 		// save lines in Robot
-		PlayerPrefs.SetInt("SAVEDLINE_ROBOT_" + number, 1);
+		PlayerPrefs.SetInt("SAVEDLINE_ROBOT_" + _currentLine, 1);
 
 		// typeOfLine still holds the previous line's type here, so a finished run stops on the
 		// next pass.
@@ -238,14 +237,13 @@ public class LoopFinderRobot : MonoBehaviour
 
 	public void JumpToChapter()
 	{
-		string targetScene = _storyByLines[_currentLine].ToString();
+		string targetLine = _storyByLines[_currentLine];
 		// For example, "->Cave" splits on '>' into "Cave", and the search looks for the exact line
 		// "%Cave". IndexOf returns -1 when no line matches.
-		string [] textStorySplit = targetScene.Split('>');
+		string [] textStorySplit = targetLine.Split('>');
 		string newString = textStorySplit[1];
 		string searchString = "%" + newString;
-		int LagEN = System.Array.IndexOf(_storyByLines, searchString);
-		_currentLine = LagEN;
+		_currentLine = System.Array.IndexOf(_storyByLines, searchString);
 	}
 
 	public void CheckIfLineIsChapter()

@@ -218,18 +218,15 @@ public class LoopFinderRobot2 : MonoBehaviour
     public void JumpToChapter()
     {
         // Convert current line into string, split the 2 parts in 2 strings, isolate string2 together with A
-        string givenString = _storyByLines[_currentLine].ToString();
+        string givenString = _storyByLines[_currentLine];
         // "->Forest" splits into "-" and "Forest", and the header searched is "%Forest". Text
         // after a second '>' is dropped, and the match is exact, trailing characters included.
         string[] arrayWithParts = givenString.Split('>');
         string stringToSearch = arrayWithParts[1];
         string stringToSearchWithPercent = "%" + stringToSearch;
 
-        // Find it in story line
-        int indexInArray = System.Array.IndexOf(_storyByLines, stringToSearchWithPercent);
-
-        // Jump to this line
-        _currentLine = indexInArray;
+        // Find it in story line and jump to this line
+        _currentLine = System.Array.IndexOf(_storyByLines, stringToSearchWithPercent);
     }
 
     /*

@@ -775,10 +775,10 @@ public class MiniGameManager : MonoBehaviour
 			GM.gm.dexterityGameManager.dexterityLevel = int.Parse(miniGameLevel);
 
 
-		StartCoroutine(DexterityGameDelayedStart1());
+		StartCoroutine(DexterityGameDelayedStart());
 	}
 
-	public IEnumerator DexterityGameDelayedStart1()
+	public IEnumerator DexterityGameDelayedStart()
 	{
 		// The reload waits 0.5 s, giving the dexterity camera and objects activated above time to
 		// settle.
@@ -1117,16 +1117,16 @@ public class MiniGameManager : MonoBehaviour
 	/// </summary>
 	public void DecideWhichMiniGame()
 	{
-		string answer = GM.gm.tm.textLines[GM.gm.tm.currentLine].ToString();
+		string line = GM.gm.tm.textLines[GM.gm.tm.currentLine];
 
-		string[] leftEvalanswer = answer.Split('+');
+		string[] miniGameParts = line.Split('+');
 
-		miniGameNumber = leftEvalanswer[2];
-		miniGameLevel = leftEvalanswer[3];
+		miniGameNumber = miniGameParts[2];
+		miniGameLevel = miniGameParts[3];
 		// ENEMY AVATAR
-		if ((leftEvalanswer.Length == 5) && (miniGameNumber == "2"))
+		if ((miniGameParts.Length == 5) && (miniGameNumber == "2"))
 		{
-			enemyAvatar = leftEvalanswer[4];
+			enemyAvatar = miniGameParts[4];
 		}
 		else
 		{
@@ -1134,10 +1134,10 @@ public class MiniGameManager : MonoBehaviour
 		}
 
 		// IF THIS MINIGAME IS GIVE UP
-		if (leftEvalanswer.Length == 6)
+		if (miniGameParts.Length == 6)
 		{
 			GM.gm.mgm.showGiveUp = true;
-			miniGameGiveUpChapter = leftEvalanswer[5];
+			miniGameGiveUpChapter = miniGameParts[5];
 		}
 		else
 		{
@@ -1354,9 +1354,7 @@ public class MiniGameManager : MonoBehaviour
 
 		// Chapter markers in textLines are the chapter name prefixed with '%'. The exact string
 		// must match a line.
-		string checkThis = "%" + miniGameGiveUpChapter;
-		int altb = Array.IndexOf(GM.gm.tm.textLines, checkThis);
-		GM.gm.tm.currentLine = altb;
+		GM.gm.tm.currentLine = Array.IndexOf(GM.gm.tm.textLines, "%" + miniGameGiveUpChapter);
 
 		// Tweens are killed after the jump target is chosen and before the story animations start.
 		DOTween.KillAll();
