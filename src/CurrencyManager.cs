@@ -192,23 +192,17 @@ public class CurrencyManager : MonoBehaviour {
 
 				//ADD ONLY GEMS
 				int requiredGemsCoverCost = GM.gm.cm.requiredGems [int.Parse (GM.gm.mgm.miniGameLevel) - 1];
-				float _coverCost1 = (float)requiredGemsCoverCost;
 				// Gem reward = level cost × (tier cover cost / tier show chance). For example,
 				// level 25 reads 58; with a ratio of 0.5 / 0.25 = 2 the reward is 116. Mathf.Round
 				// sends .5 to the even neighbour, so 2.5 gives 2.
-				float _coverCost2 = _coverCost1 * (coverCostReward / showRewardPerc);
-				float _coverCost3 = Mathf.Round (_coverCost2);
-				_addGems = (int)_coverCost3;
+				_addGems = (int)Mathf.Round (requiredGemsCoverCost * (coverCostReward / showRewardPerc));
 				AddGems ();
 
 			} else if (GM.gm._rewardPercGem <= showRewardNumb && showRewardNumb <= GM.gm._rewardPercGem + GM.gm._rewardPercFreeSpin) {
 				ActivateSpinRewardOnOverlay ();
 
 				int requiredGemsCoverCost = GM.gm.cm.requiredGems [int.Parse (GM.gm.mgm.miniGameLevel) - 1];
-				float _coverCost1 = (float)requiredGemsCoverCost;
-				float _coverCost2 = _coverCost1 * (coverCostReward / showRewardPerc);
-				float _coverCost3 = Mathf.Round (_coverCost2);
-				_addGems = (int)_coverCost3;
+				_addGems = (int)Mathf.Round (requiredGemsCoverCost * (coverCostReward / showRewardPerc));
 
 				// Spin count is the gem-equivalent value in whole spins, using integer division,
 				// then clamped to 1..5. For example, 116 gems with a spin cost of 30 gives 3
@@ -771,19 +765,19 @@ public class CurrencyManager : MonoBehaviour {
 
 			while (_currentTextValue < _addValueByType) {
 
-				int _dummyAdd = _addValueByType - _currentTextValue;
+				int _leftToAdd = _addValueByType - _currentTextValue;
 
 				// The step depends on how much is left: 1000 when 1000 or more remains, 100 for
 				// 100–999, 10 for 10–99, and otherwise 1. No step exceeds what remains, so the
 				// text ends exactly on the amount. For example, 116 shows 100, 110, 111 … 116.
-				if (_dummyAdd >= 10) {
-					if (_dummyAdd < 10) {
+				if (_leftToAdd >= 10) {
+					if (_leftToAdd < 10) {
 						_currentTextValue++;
-					} else if (_dummyAdd < 100 && _dummyAdd >= 10) {
+					} else if (_leftToAdd < 100 && _leftToAdd >= 10) {
 						_currentTextValue = _currentTextValue + 10;
-					} else if (_dummyAdd < 1000 && _dummyAdd >= 100) {
+					} else if (_leftToAdd < 1000 && _leftToAdd >= 100) {
 						_currentTextValue = _currentTextValue + 100;
-					} else if (_dummyAdd >= 1000) {
+					} else if (_leftToAdd >= 1000) {
 						_currentTextValue = _currentTextValue + 1000;
 					}
 				} else {
@@ -863,20 +857,20 @@ public class CurrencyManager : MonoBehaviour {
 	/// 5. Each tier supplies both factors of the gem formula together.
 	/// </summary>
 	public void DecideGameTier(){
-		int _tempMGTier = int.Parse (GM.gm.mgm.miniGameLevel);
-		if (_tempMGTier <= 20) {
+		int _miniGameLevel = int.Parse (GM.gm.mgm.miniGameLevel);
+		if (_miniGameLevel <= 20) {
 			mGTier = 1;
 			coverCostReward = coverCostRewTier1;
 			showRewardPerc = showRewardTier1;
-		} else if (_tempMGTier > 20 && _tempMGTier <= 30) {
+		} else if (_miniGameLevel > 20 && _miniGameLevel <= 30) {
 			mGTier = 2;
 			coverCostReward = coverCostRewTier2;
 			showRewardPerc = showRewardTier2;
-		} else if (_tempMGTier > 30 && _tempMGTier <= 50) {
+		} else if (_miniGameLevel > 30 && _miniGameLevel <= 50) {
 			mGTier = 3;
 			coverCostReward = coverCostRewTier3;
 			showRewardPerc = showRewardTier3;
-		} else if (_tempMGTier > 50 && _tempMGTier <= 75) {
+		} else if (_miniGameLevel > 50 && _miniGameLevel <= 75) {
 			mGTier = 4;
 			coverCostReward = coverCostRewTier4;
 			showRewardPerc = showRewardTier4;

@@ -642,8 +642,7 @@ public class ItemManager : MonoBehaviour
         text_skill5_bonus_skill.text = "+"+skill5_bonus.ToString();
         text_skill6_bonus_skill.text = "+"+skill6_bonus.ToString();
 
-        int tmp_skillTotal_bonus_skill = skill1_bonus+skill2_bonus+skill3_bonus+skill4_bonus+skill5_bonus+skill6_bonus;
-        text_skillTotal_bonus_skill.text = "+"+tmp_skillTotal_bonus_skill.ToString();
+        text_skillTotal_bonus_skill.text = "+"+(skill1_bonus+skill2_bonus+skill3_bonus+skill4_bonus+skill5_bonus+skill6_bonus).ToString();
 
         // The mini-game button only shows an item image while the current line type is "MiniGame".
         if(GM.gm.tm.typeOfLine=="MiniGame")
@@ -1141,27 +1140,27 @@ public class ItemManager : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         // The start value is the total before the sale: new total minus the amount just added. For
         // example, 1200 - 500 = 700.
-        int tmp_count = GM.gm.cm._currentGems - GM.gm.cm._addGems;
-        while (tmp_count < GM.gm.cm._currentGems)
+        int gemsShown = GM.gm.cm._currentGems - GM.gm.cm._addGems;
+        while (gemsShown < GM.gm.cm._currentGems)
         {
             // The gap is at least 10000 gems here.
-            if (tmp_count<=GM.gm.cm._currentGems-10000){
-                tmp_count = tmp_count + 200;
+            if (gemsShown<=GM.gm.cm._currentGems-10000){
+                gemsShown = gemsShown + 200;
             }
-            else if(tmp_count<=GM.gm.cm._currentGems-1000){
-                tmp_count = tmp_count + 200;
+            else if(gemsShown<=GM.gm.cm._currentGems-1000){
+                gemsShown = gemsShown + 200;
             }
-            else if (tmp_count<=GM.gm.cm._currentGems-100){
-                tmp_count = tmp_count + 20;
+            else if (gemsShown<=GM.gm.cm._currentGems-100){
+                gemsShown = gemsShown + 20;
             }
-            else if (tmp_count<=GM.gm.cm._currentGems-50){
-                tmp_count = tmp_count + 2;
+            else if (gemsShown<=GM.gm.cm._currentGems-50){
+                gemsShown = gemsShown + 2;
             }
             else{
                 // Single steps for the last 49 gems or fewer, so the loop ends on the exact total.
-                tmp_count = tmp_count + 1;
+                gemsShown = gemsShown + 1;
             }
-            GM.gm.sm.textGemsSellItem.text = "x"+tmp_count.ToString();
+            GM.gm.sm.textGemsSellItem.text = "x"+gemsShown.ToString();
             yield return new WaitForSeconds(0.01f);
         }
     }

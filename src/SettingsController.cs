@@ -653,68 +653,68 @@ public class SettingsController : MonoBehaviour {
         // Reads the current gem count before it is formatted; for example 150 gems is written as
         // "150" on every label.
         GM.gm.cm.CheckCurrentGems();
-        string price = GM.gm.cm._currentGems.ToString();
+        string gems = GM.gm.cm._currentGems.ToString();
 
-        textGemsMap.text = price;
-        textGemsSettings.text = price;
-        textGemsSkills.text = price;
-        textGemsShopGem.text = price;
-        textGemsShopHearth.text = price;
-        textGemsOutofPot.text = price;
+        textGemsMap.text = gems;
+        textGemsSettings.text = gems;
+        textGemsSkills.text = gems;
+        textGemsShopGem.text = gems;
+        textGemsShopHearth.text = gems;
+        textGemsOutofPot.text = gems;
         
         if (GM.gm.mgm._lockPickGame.activeInHierarchy)
         {
-            textGemsLockGame.text = price;
+            textGemsLockGame.text = gems;
         }
 
         if (GM.gm.mgm._daggerGame.activeInHierarchy)
         {
-            textGemsDaggerGame.text = price;
+            textGemsDaggerGame.text = gems;
         }
 
         if (GM.gm.mgm._dexterityGame.activeInHierarchy)
         {
-            textGemsDexterityGame.text = price;
+            textGemsDexterityGame.text = gems;
         }
 
         if (GM.gm.mgm._puzzleGame.activeInHierarchy)
         {
-            textGemsPuzzleGame.text = price;
+            textGemsPuzzleGame.text = gems;
         }
 
         if (GM.gm.mgm._jumpGame.activeInHierarchy)
         {
-            textGemsJumpGame.text = price;
+            textGemsJumpGame.text = gems;
         }
 
         if (GM.gm.mgm._dodgeGame.activeInHierarchy)
         {
-            textGemsDodgeGame.text = price;
+            textGemsDodgeGame.text = gems;
         }
 
         if (GM.gm.am.panelAvatarShop.activeInHierarchy)
         {
-            textGemsAvatarShop.text = price;
+            textGemsAvatarShop.text = gems;
         }
 
         if (GM.gm.sm.panelProfile.activeInHierarchy)
         {
-            GM.gm.pm._gemText.text = price;
+            GM.gm.pm._gemText.text = gems;
         }
 
         if (GM.gm.sm.panelStarterPack.activeInHierarchy)
         {
-            textGemsStarterPackShop.text = price;
+            textGemsStarterPackShop.text = gems;
         }
 
         if (panelSellItem.activeInHierarchy)
         {
-            textGemsSellItem.text = price;
+            textGemsSellItem.text = gems;
         }
 
         if (GM.gm.shopm._panelShopSpin.activeInHierarchy)
         {
-            textGemsSpinShop.text = price;
+            textGemsSpinShop.text = gems;
         }
     }
 
@@ -725,74 +725,74 @@ public class SettingsController : MonoBehaviour {
     public void SetHearthsOnAllPanels()
     {
         GM.gm.cm.CheckCurrentPotions();
-        string price = GM.gm.cm._currentHearths.ToString();
+        string potions = GM.gm.cm._currentHearths.ToString();
 
-        textHearthsMap.text = price;
-        textHearthsSettings.text = price;
-        textHearthsSkills.text = price;
-        textHearthsShopGem.text = price;
-        textHearthsShopHearth.text = price;
-        textHearthsOutofPot.text = price;
+        textHearthsMap.text = potions;
+        textHearthsSettings.text = potions;
+        textHearthsSkills.text = potions;
+        textHearthsShopGem.text = potions;
+        textHearthsShopHearth.text = potions;
+        textHearthsOutofPot.text = potions;
         if (GM.gm.mgm._lockPickGame.activeInHierarchy)
         {
-            textHearthsLockGame.text = price;
+            textHearthsLockGame.text = potions;
         }
 
         if (GM.gm.mgm._daggerGame.activeInHierarchy)
         {
-            textHearthsDaggerGame.text = price;
+            textHearthsDaggerGame.text = potions;
         }
 
         if (GM.gm.mgm._dexterityGame.activeInHierarchy)
         {
-            textHearthsDexterityGame.text = price;
+            textHearthsDexterityGame.text = potions;
         }
 
         if (GM.gm.mgm._puzzleGame.activeInHierarchy)
         {
-            textHearthsPuzzleGame.text = price;
+            textHearthsPuzzleGame.text = potions;
         }
 
         if (GM.gm.mgm._jumpGame.activeInHierarchy)
         {
-            textHearthsJumpGame.text = price;
+            textHearthsJumpGame.text = potions;
         }
 
         if (GM.gm.mgm._dodgeGame.activeInHierarchy)
         {
-            textHearthsDodgeGame.text = price;
+            textHearthsDodgeGame.text = potions;
         }
 
         if (GM.gm.am.panelAvatarShop.activeInHierarchy)
         {
-            textHearthsAvatarShop.text = price;
+            textHearthsAvatarShop.text = potions;
         }
 
         if (GM.gm.sm.panelProfile.activeInHierarchy)
         {
-            GM.gm.pm._potionText.text = price;
+            GM.gm.pm._potionText.text = potions;
         }
 
         if (GM.gm.sm.panelStarterPack.activeInHierarchy)
         {
-            textHearthsStarterPackShop.text = price;
+            textHearthsStarterPackShop.text = potions;
         }
 
         if (panelSellItem.activeInHierarchy)
         {
-            textHearthsSellItem.text = price;
+            textHearthsSellItem.text = potions;
         }
     }
 
     public void SetSpinsOnAllPanels()
     {
         GM.gm.cm.CheckCurrentSpins();
-        string price = GM.gm.cm._currentSpins.ToString();
+        string spins = GM.gm.cm._currentSpins.ToString();
         GM.gm._SpinUIManager.spinsText.text = GM.gm.cm._currentSpins.ToString();
 
 		if(GM.gm.shopm._panelShopSpin.activeInHierarchy)
 		{
-			textSpinSpinShop.text = price;
+			textSpinSpinShop.text = spins;
 		}
     }
 
