@@ -19,7 +19,7 @@ public class JumpBackInStory : MonoBehaviour {
 	public void OnClickJumpBackInStoryYes () {
 		GM.gm.sm.PlayClickSoundOnClick();
 
-	    buttonText = GetComponentInChildren<Text>().text.ToString();
+	    buttonText = GetComponentInChildren<Text>().text;
 
 	    // Choice lines are stored as "&1#" or "&2#" plus the button text, or plus "short$" when the
 	    // bubble shows a long form; FindIndex returns -1 when neither form is found.

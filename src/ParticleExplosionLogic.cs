@@ -10,16 +10,15 @@ public class ParticleExplosionLogic : MonoBehaviour {
 	public Color ccWhite;
 	public Color ccGreen;
 	public void Do(){
-		Color[] n =particleAnimator.colorAnimation;
+		Color[] colors =particleAnimator.colorAnimation;
 		// Every colour key becomes cc with its own random alpha from 0.2 to 0.5. cc keeps the last
 		// alpha.
 		for (int i = 0, j = particleAnimator.colorAnimation.Length; i < j; i++)
 		{
-			float alpha = (Random.Range(0.2f, 0.5f));
-			cc.a = alpha;
-			n[i] = cc;
+			cc.a = Random.Range(0.2f, 0.5f);
+			colors[i] = cc;
 		}
-		particleAnimator.colorAnimation = n;
+		particleAnimator.colorAnimation = colors;
 		// The integer Range excludes its maximum, so 100 to 199 particles.
 		GetComponent<ParticleEmitter> ().Emit(Random.Range(100,200));
 		// The object removes itself 5 seconds after the burst.
@@ -28,14 +27,13 @@ public class ParticleExplosionLogic : MonoBehaviour {
 
 	// Dex Game Particle explosion ...
 	public void DoDexGame(){
-		Color[] n =particleAnimator.colorAnimation;
+		Color[] colors =particleAnimator.colorAnimation;
 		for (int i = 0, j = particleAnimator.colorAnimation.Length; i < j; i++)
 		{
-			float alpha = (Random.Range(0.2f, 0.5f));
-			cc.a = alpha;
-			n[i] = cc;
+			cc.a = Random.Range(0.2f, 0.5f);
+			colors[i] = cc;
 		}
-		particleAnimator.colorAnimation = n;
+		particleAnimator.colorAnimation = colors;
 		GetComponent<ParticleEmitter> ().Emit(Random.Range(100,200));
 		Destroy (gameObject, 5f);
 	}

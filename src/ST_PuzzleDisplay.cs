@@ -325,20 +325,19 @@ public class ST_PuzzleDisplay : MonoBehaviour
     Vector2 ConvertIndexToGrid(int index)
     {
         // Worked example: with Width 3, index 7 gives 7, then 4, then 1, so the result is (1, 2).
-        int Iindex = index;
         int y = 0;
         for (int i = 0; i < Height; i++)
         {
-            if (Iindex < Width)
+            if (index < Width)
             {
-                return new Vector2(Iindex, y);
+                return new Vector2(index, y);
             }
 
-            Iindex -= Width;
+            index -= Width;
             y += 1;
         }
 
-        return new Vector2(Iindex, y);
+        return new Vector2(index, y);
     }
 
     public void CreatePuzzleTiles()

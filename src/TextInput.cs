@@ -28,14 +28,14 @@ public class TextInput : MonoBehaviour
         {
             // Checked every frame while the panel is open, so Done stays disabled while the field
             // is empty.
-            if (nameInputField.text.ToString() == string.Empty) nameInputButton.interactable = false;
+            if (nameInputField.text == string.Empty) nameInputButton.interactable = false;
             else nameInputButton.interactable = true;
         }
 
         //question panel
         if (GM.gm.sm.panelQuestion.activeInHierarchy)
         {
-            if (questionInputField.text.ToString() == string.Empty) questionInputButton.interactable = false;
+            if (questionInputField.text == string.Empty) questionInputButton.interactable = false;
             else questionInputButton.interactable = true;
         }
 
@@ -46,7 +46,7 @@ public class TextInput : MonoBehaviour
     //OnNameInputDoneClick
     public void OnNameInputDoneClick()
     {
-        PlayerPrefs.SetString("USER_NAME", nameInputField.text.ToString());
+        PlayerPrefs.SetString("USER_NAME", nameInputField.text);
 
         GM.gm.sm.PlayClickSoundOnClick();
         GM.gm.sm.canvasOverlayAnimator.SetTrigger("Out");
@@ -90,14 +90,14 @@ public class TextInput : MonoBehaviour
 
     public void MessageWithAnswer()
     {
-        if (questionInputField.text.ToString() == string.Empty)
+        if (questionInputField.text == string.Empty)
         {
             questionInputField.text = "I don't know.";
         }
 
         newSpeechMe = EZ_Pooling.EZ_PoolManager.Spawn(GM.gm.tm.prefabSpeechMe, transform.position, transform.rotation);
         newSpeechMe.transform.SetParent(grid.transform, false);
-        newSpeechMe.GetComponentInChildren<Text>().text = questionInputField.text.ToString();
+        newSpeechMe.GetComponentInChildren<Text>().text = questionInputField.text;
 
 
         CheckIfAnswerIsCorrect();
@@ -107,29 +107,29 @@ public class TextInput : MonoBehaviour
     public void CheckIfAnswerIsCorrect()
     {
 
-        PlayerPrefs.SetString(GM.gm.tm.currentLine.ToString() + "_PLAYER_ANSWER_STRING_" + GM.gm.storyID, questionInputField.text.ToString());
+        PlayerPrefs.SetString(GM.gm.tm.currentLine.ToString() + "_PLAYER_ANSWER_STRING_" + GM.gm.storyID, questionInputField.text);
         //check if answer and input match
        
 
-        if (questionInputField.text.ToString() != string.Empty && questionInputField.text.ToString() == GM.gm.questionAnswer1 && GM.gm.questionAnswer1 != string.Empty)
+        if (questionInputField.text != string.Empty && questionInputField.text == GM.gm.questionAnswer1 && GM.gm.questionAnswer1 != string.Empty)
         {
             // Matching is exact and case-sensitive, and an empty accepted answer never matches, so
             // unused answer slots are skipped. 1 marks an accepted reply.
             PlayerPrefs.SetInt(GM.gm.tm.currentLine.ToString() + "_ANSWER_" + GM.gm.storyID , 1);
         }
-        else if (questionInputField.text.ToString() != string.Empty && questionInputField.text.ToString() == GM.gm.questionAnswer2 && GM.gm.questionAnswer2 != string.Empty)
+        else if (questionInputField.text != string.Empty && questionInputField.text == GM.gm.questionAnswer2 && GM.gm.questionAnswer2 != string.Empty)
         {
             PlayerPrefs.SetInt(GM.gm.tm.currentLine.ToString() + "_ANSWER_" + GM.gm.storyID, 1);
         }
-        else if (questionInputField.text.ToString() != string.Empty && questionInputField.text.ToString() == GM.gm.questionAnswer3 && GM.gm.questionAnswer3 != string.Empty)
+        else if (questionInputField.text != string.Empty && questionInputField.text == GM.gm.questionAnswer3 && GM.gm.questionAnswer3 != string.Empty)
         {
             PlayerPrefs.SetInt(GM.gm.tm.currentLine.ToString() + "_ANSWER_" + GM.gm.storyID, 1);
         }
-        else if (questionInputField.text.ToString() != string.Empty && questionInputField.text.ToString() == GM.gm.questionAnswer4 && GM.gm.questionAnswer4 != string.Empty)
+        else if (questionInputField.text != string.Empty && questionInputField.text == GM.gm.questionAnswer4 && GM.gm.questionAnswer4 != string.Empty)
         {
             PlayerPrefs.SetInt(GM.gm.tm.currentLine.ToString() + "_ANSWER_" + GM.gm.storyID, 1);
         }
-        else if (questionInputField.text.ToString() != string.Empty && questionInputField.text.ToString() == GM.gm.questionAnswer5 && GM.gm.questionAnswer5 != string.Empty)
+        else if (questionInputField.text != string.Empty && questionInputField.text == GM.gm.questionAnswer5 && GM.gm.questionAnswer5 != string.Empty)
         {
             PlayerPrefs.SetInt(GM.gm.tm.currentLine.ToString() + "_ANSWER_" + GM.gm.storyID, 1);
         }
