@@ -82,7 +82,6 @@ public class MapLocation : MonoBehaviour {
     /// </summary>
     public void OnMainStoryClick()
     {
-        string storyIDString = storyID;
         if (GM.gm.storyID == "1" || GM.gm.storyID == "5")
         {
             GM.gm.sm.PlayClickSoundOnClick();
@@ -91,11 +90,10 @@ public class MapLocation : MonoBehaviour {
             GM.gm.sm.canvasMapAnimator.SetTrigger("MapOut");
             StartCoroutine(GM.gm.sm.SetInactiveNotUsedCanvasesMap());
             GM.gm.sm.BackToGameView();
-            storyIDString = GM.gm.storyID;
         }
         else {
-            PlayerPrefs.SetString("PLAYED_STORY", storyIDString);
-            GM.gm.storyID = storyIDString;
+            PlayerPrefs.SetString("PLAYED_STORY", storyID);
+            GM.gm.storyID = storyID;
             GM.gm.mm.LoadNewStory();
         }
         
